@@ -1,0 +1,74 @@
+using System;
+using System.Text;
+using MeldaBex.CommonControls.Filtering.Interfaces;
+using MeldaBex.CommonControls.ValueProviders.Interfaces;
+using Autodesk.Revit.DB;
+
+namespace MeldaBex.CommonControls.Filtering.Interfaces
+{
+    /// <summary>
+    /// Class IsDoubleGreater.
+    /// Implements the <see cref="ICriteriaComparer{System.Object}" />
+    /// </summary>
+    /// <seealso cref="ICriteriaComparer{System.Object}" />
+    public class IsDoubleGreater : ICriteriaComparer<object>
+    {
+        /// <summary>
+        /// Gets or sets the unique identifier.
+        /// </summary>
+        /// <value>The unique identifier.</value>
+        public string Guid { get; set; } = "126A230F-9AB4-40D9-9DDE-4CE2D49833A3";
+
+        /// <summary>
+        /// Gets or sets the name.
+        /// </summary>
+        /// <value>The name.</value>
+        public string Name { get; set; } = SelvaRa.Localization.GetString("globalCaptionSearchIsGreaterThan", "is greater than");
+
+        #region Implementation of ICriteriaComparer<object>
+
+        /// <summary>
+        /// Meetses the criteria.
+        /// </summary>
+        /// <param name="e">The item to search through.</param>
+        /// <param name="valueProvider">The provider.</param>
+        /// <param name="criteriaToEvaluate">The criteria.</param>
+        /// <returns><c>true</c> if the element meets the criteria, <c>false</c> otherwise.</returns>
+        public bool MeetsCriteria(Element e, IValueGeterAndSetter<Element, object> valueProvider, object criteriaToEvaluate)
+        {
+            var value = valueProvider.Provide(e);
+
+            // An empty or whitespace search term matches every element.
+            if (string.IsNullOrWhiteSpace(criteriaToEvaluate?.ToString()))
+            {
+                return true;
+            }
+
+            // With a term present, an element with no value never matches.
+            if (string.IsNullOrWhiteSpace(value?.ToString()))
+            {
+                return false;
+            }
+
+            double doubleValue = 0d;
+            double doubleCriteria = 0d;
+            // Both sides must parse as doubles in the current culture, otherwise the element does
+            // not match.
+            var resultOfParseDoubleValue = double.TryParse(value?.ToString(), out doubleValue);
+            if (resultOfParseDoubleValue == true)
+            {
+                var resultOfParseDoubleQueri = double.TryParse(criteriaToEvaluate?.ToString(), out doubleCriteria);
+                if (resultOfParseDoubleQueri == true)
+                {
+                    // Strict comparison with no tolerance: a value of 5 against a term of 5 does
+                    // not match.
+                    return doubleValue > doubleCriteria;
+                }
+            }
+
+            return false;
+        }
+
+        #endregion Implementation of ICriteriaComparer<object>
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using System.Text;
+using MeldaBex.CommonControls.Filtering.Interfaces;
+using MeldaBex.CommonControls.ValueProviders.Interfaces;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+
+namespace MeldaBex.CommonControls.Filtering.Interfaces
+{
+    /// <summary>
+    /// Class IsStringBeginsWith.
+    /// Implements the <see cref="ICriteriaComparer{System.Object}" />
+    /// </summary>
+    /// <seealso cref="ICriteriaComparer{System.Object}" />
+    public class IsStringBeginsWith : ICriteriaComparer<object>
+    {
+        /// <summary>
+        /// Gets or sets the unique identifier.
+        /// </summary>
+        /// <value>The unique identifier.</value>
+        public string Guid { get; set; } = "3FB20F54-7618-4599-BF39-5E4B64699B71";
+
+        /// <summary>
+        /// Gets or sets the name.
+        /// </summary>
+        /// <value>The name.</value>
+        public string Name { get; set; } = SelvaRa.Localization.GetString("globalCaptionSearchBeginsWith", "begins with");
+
+        #region Implementation of ICriteriaComparer<object>
+
+        /// <summary>
+        /// Meetses the criteria.
+        /// </summary>
+        /// <param name="e">The item to search through.</param>
+        /// <param name="valueProvider">The provider.</param>
+        /// <param name="criteria">The criteria.</param>
+        /// <returns><c>true</c> if the element meets the criteria, <c>false</c> otherwise.</returns>
+        public bool MeetsCriteria(Element e, IValueGeterAndSetter<Element, object> valueProvider, object criteria)
+        {
+            var value = valueProvider.Provide(e);
+
+            // When both value and term are empty, the element matches; the next check covers the
+            // same case, since any empty term matches.
+            if (string.IsNullOrWhiteSpace(value?.ToString()))
+            {
+                if (string.IsNullOrWhiteSpace(criteria?.ToString()))
+                {
+                    return true;
+                }
+            }
+            if (string.IsNullOrWhiteSpace(criteria?.ToString()))
+            {
+                return true;
+            }
+
+            // With a term present, an element with no value never matches.
+            if (string.IsNullOrWhiteSpace(value?.ToString()))
+            {
+                return false;
+            }
+
+            // Case-insensitive through culture-sensitive ToLower; for example "Wall-01" begins
+            // with "wall".
+            return value?.ToString().ToLower().StartsWith(criteria?.ToString().ToLower()) == true;
+        }
+
+        #endregion Implementation of ICriteriaComparer<object>
+    }
+}

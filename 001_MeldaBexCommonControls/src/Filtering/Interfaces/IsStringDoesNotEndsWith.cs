@@ -1,0 +1,67 @@
+using System;
+using System.Text;
+using MeldaBex.CommonControls.Filtering.Interfaces;
+using MeldaBex.CommonControls.ValueProviders.Interfaces;
+using Autodesk.Revit.DB;
+
+namespace MeldaBex.CommonControls.Filtering.Interfaces
+{
+    /// <summary>
+    /// Class IsStringDoesNotEndsWith.
+    /// Implements the <see cref="ICriteriaComparer{System.Object}" />
+    /// </summary>
+    /// <seealso cref="ICriteriaComparer{System.Object}" />
+    public class IsStringDoesNotEndsWith : ICriteriaComparer<object>
+    {
+        /// <summary>
+        /// Gets or sets the unique identifier.
+        /// </summary>
+        /// <value>The unique identifier.</value>
+        public string Guid { get; set; } = "AA3CF92E-ABF6-4B9C-B59D-9FF003B408F2";
+
+        /// <summary>
+        /// Gets or sets the name.
+        /// </summary>
+        /// <value>The name.</value>
+        public string Name { get; set; } = SelvaRa.Localization.GetString("globalCaptionSearchDoesNotEndWith", "does not end with");
+
+        #region Implementation of ICriteriaComparer<object>
+
+        /// <summary>
+        /// Meetses the criteria.
+        /// </summary>
+        /// <param name="e">The item to search through.</param>
+        /// <param name="valueProvider">The provider.</param>
+        /// <param name="criteria">The criteria.</param>
+        /// <returns><c>true</c> if the element meets the criteria, <c>false</c> otherwise.</returns>
+        public bool MeetsCriteria(Element e, IValueGeterAndSetter<Element, object> valueProvider, object criteria)
+        {
+            var value = valueProvider.Provide(e);
+            // When both value and term are empty, the element matches; the next check covers the
+            // same case.
+            if (string.IsNullOrWhiteSpace(value?.ToString()))
+            {
+                if (string.IsNullOrWhiteSpace(criteria?.ToString()))
+                {
+                    return true;
+                }
+            }
+            if (string.IsNullOrWhiteSpace(criteria?.ToString()))
+            {
+                return true;
+            }
+
+            // With a term present, an element with no value is excluded rather than counted as not
+            // ending with the term.
+            if (string.IsNullOrWhiteSpace(value?.ToString()))
+            {
+                return false;
+            }
+
+            // Case-insensitive negation of EndsWith; for example "Wall-01" against "02" matches.
+            return value?.ToString().ToLower().EndsWith(criteria?.ToString().ToLower()) == false;
+        }
+
+        #endregion Implementation of ICriteriaComparer<object>
+    }
+}

@@ -1,0 +1,67 @@
+using System;
+using System.Text;
+using MeldaBex.CommonControls.Filtering.Interfaces;
+using MeldaBex.CommonControls.ValueProviders.Interfaces;
+using Autodesk.Revit.DB;
+
+namespace MeldaBex.CommonControls.Filtering.Interfaces
+{
+    /// <summary>
+    /// Class IsStringEqual.
+    /// Implements the <see cref="ICriteriaComparer{System.Object}" />
+    /// </summary>
+    /// <seealso cref="ICriteriaComparer{System.Object}" />
+    public class IsStringEqual : ICriteriaComparer<object>
+    {
+        /// <summary>
+        /// Gets or sets the unique identifier.
+        /// </summary>
+        /// <value>The unique identifier.</value>
+        public string Guid { get; set; } = "5857880D-44B1-4F4B-8421-EDEF4B720BE2";
+
+        /// <summary>
+        /// Gets or sets the name.
+        /// </summary>
+        /// <value>The name.</value>
+        public string Name { get; set; } = SelvaRa.Localization.GetString("globalCaptionSearchEquals", "equals");
+
+        #region Implementation of ICriteriaComparer<object>
+
+        /// <summary>
+        /// Meetses the criteria.
+        /// </summary>
+        /// <param name="e">The item to search through.</param>
+        /// <param name="valueProvider">The provider.</param>
+        /// <param name="criteria">The criteria.</param>
+        /// <returns><c>true</c> if the element meets the criteria, <c>false</c> otherwise.</returns>
+        public bool MeetsCriteria(Element e, IValueGeterAndSetter<Element, object> valueProvider, object criteria)
+        {
+            var value = valueProvider.Provide(e);
+            // When both value and term are empty, the element matches; the next check covers the
+            // same case.
+            if (string.IsNullOrWhiteSpace(value?.ToString()))
+            {
+                if (string.IsNullOrWhiteSpace(criteria?.ToString()))
+                {
+                    return true;
+                }
+            }
+            if (string.IsNullOrWhiteSpace(criteria?.ToString()))
+            {
+                return true;
+            }
+
+            // With a term present, an element with no value never matches.
+            if (string.IsNullOrWhiteSpace(value?.ToString()))
+            {
+                return false;
+            }
+
+            // Case-insensitive whole-string comparison with no trimming, so "Wall " does not equal
+            // "wall".
+            return value?.ToString().ToLower() == criteria?.ToString().ToLower();
+        }
+
+        #endregion Implementation of ICriteriaComparer<object>
+    }
+}

@@ -1,0 +1,8 @@
+namespace MeldaBex.Repository.Repositories.Interfaces
+{
+    public interface IRepositoryWithMaybe<T> : IGetRepositoryWithMaybe<T>
+    {
+        void Delete(T item);
+        void Save(T item);
+    }
+}
