@@ -1,0 +1,14 @@
+using MeldaBex.DebugUtilities;
+using Xunit;
+
+namespace MeldaBex.Tests.Utilities
+{
+  public class DebugUtilsTests
+  {
+    [Fact]
+    public void PrivateMemoryOfThisProcessIsReported()
+    {
+      Assert.True(DebugUtils.GetCurrentProcessPrivateMemorySize64() > 0);
+    }
+  }
+}
