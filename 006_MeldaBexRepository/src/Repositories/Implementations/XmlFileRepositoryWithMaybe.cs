@@ -41,7 +41,7 @@ namespace MeldaBex.Repository.Repositories.Implementations
         /// </summary>
         public void Delete(T configuration)
         {
-            var fullPath = RepositoryFullPath + ".xml";
+            var fullPath = RepositoryFullPath;
 
             if (File.Exists(fullPath))
             {
