@@ -151,6 +151,7 @@ namespace MeldaBex.Revit.ExcelReader
             string product3I = Resources.ApplicationData_Product3I;
             string subproduct3I = Resources.ApplicationData_SubProduct3I;
             string path = Path.Combine(folderPath, product3I, subproduct3I);
+            Directory.CreateDirectory(path);
             // The extension comparison is case-sensitive, so ".XLSX" takes the else branch and
             // ends up with "m" appended after the full name.
             if (Path.GetExtension(source) == ".xlsm")
