@@ -1,0 +1,191 @@
+// Stand-in of the Revit API (Autodesk.Revit.DB elements): elements as the model file gives them.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB.ExtensibleStorage;
+
+namespace Autodesk.Revit.DB
+{
+  public class Element
+  {
+    internal readonly List<Parameter> parameters = new List<Parameter>();
+    internal readonly List<Solid> solids = new List<Solid>();
+    internal readonly Dictionary<Guid, Entity> entities = new Dictionary<Guid, Entity>();
+    /// <summary>Ids of related elements by role: type, host, level, family, zone, assembly, group.</summary>
+    internal readonly Dictionary<string, ElementId> refs = new Dictionary<string, ElementId>();
+
+    public ElementId Id { get; internal set; }
+    public string UniqueId { get; internal set; }
+    public Document Document { get; internal set; }
+    public Category Category { get; internal set; }
+    public string Name { get; set; }
+    public Location Location { get; internal set; }
+
+    internal ElementId Ref(string role) { return refs.TryGetValue(role, out ElementId id) ? id : ElementId.InvalidElementId; }
+    internal Element RefElement(string role) { return Document.GetElement(Ref(role)); }
+
+    public ElementId LevelId => Ref("level");
+    public ElementId AssemblyInstanceId => Ref("assembly");
+    public ElementId GroupId => Ref("group");
+    public ElementId GetTypeId() { return Ref("type"); }
+
+    public ParameterSet Parameters => new ParameterSet(parameters);
+    public IList<Parameter> GetParameters(string name) { return parameters.Where(p => p.Definition.Name == name).ToList(); }
+    public Parameter LookupParameter(string name) { return parameters.FirstOrDefault(p => p.Definition.Name == name); }
+    public Parameter get_Parameter(BuiltInParameter parameterId)
+    {
+      return parameters.FirstOrDefault(p => ((InternalDefinition)p.Definition).BuiltInParameter == parameterId);
+    }
+
+    /// <summary>The element's solids.</summary>
+    public GeometryElement get_Geometry(Options options) { return new GeometryElement(solids); }
+
+    /// <summary>The box around the element's solids; null when it has none.</summary>
+    public BoundingBoxXYZ get_BoundingBox(View view)
+    {
+      var points = solids.SelectMany(s => s.FaceLoops).SelectMany(l => l).ToList();
+      if (points.Count == 0) return null;
+      return new BoundingBoxXYZ
+      {
+        Min = new XYZ(points.Min(p => p.X), points.Min(p => p.Y), points.Min(p => p.Z)),
+        Max = new XYZ(points.Max(p => p.X), points.Max(p => p.Y), points.Max(p => p.Z)),
+      };
+    }
+
+    /// <summary>A copy of the entity stored under the schema, or an invalid entity.</summary>
+    public Entity GetEntity(Schema schema)
+    {
+      return entities.TryGetValue(schema.GUID, out Entity e) ? new Entity(e) : new Entity();
+    }
+
+    public void SetEntity(Entity entity)
+    {
+      Guid guid = entity.Schema.GUID;
+      RestoreEntityOnUndo(guid);
+      entities[guid] = new Entity(entity);
+    }
+
+    public bool DeleteEntity(Schema schema)
+    {
+      if (!entities.ContainsKey(schema.GUID)) return false;
+      RestoreEntityOnUndo(schema.GUID);
+      entities.Remove(schema.GUID);
+      return true;
+    }
+
+    private void RestoreEntityOnUndo(Guid guid)
+    {
+      bool had = entities.TryGetValue(guid, out Entity old);
+      Document.Changed(() => { if (had) entities[guid] = old; else entities.Remove(guid); });
+    }
+  }
+
+  public class ParameterSet : IEnumerable
+  {
+    private readonly List<Parameter> list;
+    internal ParameterSet(IEnumerable<Parameter> parameters) { list = parameters.ToList(); }
+    public int Size => list.Count;
+    public bool IsEmpty => list.Count == 0;
+    public IEnumerator GetEnumerator() { return list.GetEnumerator(); }
+  }
+
+  public class ElementSet : IEnumerable
+  {
+    private readonly List<Element> list = new List<Element>();
+
+    /// <summary>False when the element is in the set already.</summary>
+    public bool Insert(Element element)
+    {
+      if (Contains(element)) return false;
+      list.Add(element);
+      return true;
+    }
+
+    public bool Contains(Element element) { return list.Any(e => e.Id == element.Id); }
+    public int Size => list.Count;
+    public bool IsEmpty => list.Count == 0;
+    public IEnumerator GetEnumerator() { return list.GetEnumerator(); }
+  }
+
+  public class ElementType : Element { }
+  public class Family : Element { }
+  public class Material : Element { }
+  public class Phase : Element { }
+  public class View : Element { }
+
+  public class FamilySymbol : ElementType
+  {
+    public Family Family => RefElement("family") as Family;
+    public string FamilyName => Family?.Name;
+  }
+
+  public class Level : Element
+  {
+    public double Elevation { get; internal set; }
+    public double ProjectElevation => Elevation;
+  }
+
+  public class Opening : Element
+  {
+    internal IList<XYZ> rect;
+    public Element Host => RefElement("host");
+    public bool IsRectBoundary => rect != null;
+    /// <summary>The two opposite corners of a rectangular opening.</summary>
+    public IList<XYZ> BoundaryRect => rect;
+  }
+
+  public class HostObject : Element
+  {
+    /// <summary>The ids of the family instances (and, if asked, openings) hosted by this element.</summary>
+    public IList<ElementId> FindInserts(bool addRectOpenings, bool includeShadows, bool includeEmbeddedWalls, bool includeSharedEmbeddedInserts)
+    {
+      return Document.elements.Values
+        .Where(e => (e is FamilyInstance || (addRectOpenings && e is Opening)) && e.Ref("host") == Id)
+        .Select(e => e.Id).ToList();
+    }
+  }
+
+  public class HostObjAttributes : ElementType
+  {
+    internal CompoundStructure structure;
+
+    /// <summary>A copy of the type's layers; null when the type has none.</summary>
+    public CompoundStructure GetCompoundStructure() { return structure?.Copy(); }
+
+    public void SetCompoundStructure(CompoundStructure structure)
+    {
+      CompoundStructure old = this.structure;
+      Document.Changed(() => this.structure = old);
+      this.structure = structure.Copy();
+    }
+  }
+
+  public class WallType : HostObjAttributes
+  {
+    public double Width => structure?.GetWidth() ?? 0;
+  }
+
+  public class Wall : HostObject
+  {
+    public WallType WallType => Document.GetElement(GetTypeId()) as WallType;
+    public double Width => WallType?.Width ?? 0;
+    public bool Flipped { get; internal set; }
+
+    /// <summary>Towards the wall's exterior: the right of its location line's direction, reversed when flipped.</summary>
+    public XYZ Orientation
+    {
+      get
+      {
+        Curve c = (Location as LocationCurve).Curve;
+        XYZ a = c.GetEndPoint(0), b = c.GetEndPoint(1);
+        double dx = b.X - a.X, dy = b.Y - a.Y, len = Math.Sqrt(dx * dx + dy * dy), sign = Flipped ? -1 : 1;
+        return new XYZ(sign * dy / len, -sign * dx / len, 0);
+      }
+    }
+  }
+
+  public class CeilingAndFloor : HostObject { }
+  public class Floor : CeilingAndFloor { }
+  public class RoofBase : HostObject { }
+}

@@ -1,0 +1,38 @@
+// Stand-in of the Revit API (Autodesk.Revit.DB.FamilyInstance): a placed family, with the points rooms are found by.
+using System.Collections.Generic;
+using Autodesk.Revit.DB.Architecture;
+using Autodesk.Revit.DB.Structure;
+
+namespace Autodesk.Revit.DB
+{
+  public class FamilyInstance : Element
+  {
+    internal XYZ calculationPoint;
+    internal IList<XYZ> fromToPoints;
+
+    public FamilySymbol Symbol => Document.GetElement(GetTypeId()) as FamilySymbol;
+    public Element Host => RefElement("host");
+    public XYZ FacingOrientation { get; internal set; }
+    public XYZ HandOrientation { get; internal set; }
+    public StructuralMaterialType StructuralMaterialType { get; internal set; }
+
+    public bool HasSpatialElementCalculationPoint => calculationPoint != null;
+    public XYZ GetSpatialElementCalculationPoint() { return calculationPoint; }
+    public bool HasSpatialElementFromToCalculationPoints => fromToPoints != null;
+    /// <summary>Two points: the "from" side first, then the "to" side.</summary>
+    public IList<XYZ> GetSpatialElementFromToCalculationPoints() { return fromToPoints; }
+
+    public Room get_FromRoom(Phase phase) { return fromToPoints == null ? null : Document.GetRoomAtPoint(fromToPoints[0]); }
+    public Room get_ToRoom(Phase phase) { return fromToPoints == null ? null : Document.GetRoomAtPoint(fromToPoints[1]); }
+
+    /// <summary>The space at the calculation point, else at the location point.</summary>
+    public Mechanical.Space Space
+    {
+      get
+      {
+        XYZ p = calculationPoint ?? (Location as LocationPoint)?.Point;
+        return p == null ? null : Document.GetSpaceAtPoint(p);
+      }
+    }
+  }
+}
