@@ -51,7 +51,7 @@ namespace Autodesk.Revit.DB
         List<XYZ> ends = Points(x.Element("Curve"));
         e.Location = new LocationCurve(Line.CreateBound(ends[0], ends[1])) { element = e };
       }
-      foreach (XElement s in x.Elements("Solid")) e.solids.Add(new Solid(s.Elements("Face").Select(Points).ToList()));
+      foreach (XElement s in x.Elements("Solid")) e.solids.Add(new Solid(s.Elements("Face").Select(f => new PlanarFace(Points(f))).ToList()));
       foreach (XElement p in x.Elements("Parameter")) e.parameters.Add(ReadParameter(e, p));
       foreach (XElement en in x.Elements("Entity")) ReadEntity(e, en);
 

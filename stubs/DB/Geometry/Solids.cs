@@ -259,6 +259,9 @@ namespace Autodesk.Revit.DB
     }
 
     public FaceArray Faces { get; } = new FaceArray();
+    /// <summary>The corner points of each face loop (as the model file stores them).</summary>
+    internal List<List<XYZ>> FaceLoops => Faces.Cast<Face>().SelectMany(f => f.EdgeLoops.Cast<EdgeArray>())
+      .Select(loop => loop.Cast<Edge>().Select(e => e.AsCurve().GetEndPoint(0)).ToList()).ToList();
     public EdgeArray Edges { get; } = new EdgeArray();
 
     public double Volume => Tetrahedra().Sum(t => t.Item1);
