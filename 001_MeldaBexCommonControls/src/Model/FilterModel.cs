@@ -8,12 +8,6 @@ using System.Windows;
 
 namespace MeldaBex.CommonControls.Model
 {
-    public enum FilterBooleanOperation
-    {
-        Or,
-        And
-    }
-
     /// <summary>
     /// Holds the user's chosen filter, condition, search term and and/or join for one filter row,
     /// raising change notifications for binding.
@@ -123,7 +117,7 @@ namespace MeldaBex.CommonControls.Model
         }
 
         /// <summary>
-        /// Defaults to Or, the first enum member, until set.
+        /// Defaults to And, the first enum member, until set.
         /// </summary>
         FilterBooleanOperation _currentBooleanOperation;
         /// <summary>

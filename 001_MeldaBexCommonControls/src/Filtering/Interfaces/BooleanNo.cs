@@ -28,7 +28,7 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
         /// Gets or sets the name.
         /// </summary>
         /// <value>The name.</value>
-        public string Name { get; set; } = SelvaRa.Localization.GetString("globalCaptionNo", "No");
+        public string Name { get; set; } = Ac.Mui.Localization.GetString("globalCaptionNo", "No");
 
         #region Implementation of ICriteriaComparer<object>
 

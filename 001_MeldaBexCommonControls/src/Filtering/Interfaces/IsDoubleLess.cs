@@ -23,7 +23,7 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
         /// Gets or sets the name.
         /// </summary>
         /// <value>The name.</value>
-        public string Name { get; set; } = SelvaRa.Localization.GetString("globalCaptionIsLess", "is less");
+        public string Name { get; set; } = Ac.Mui.Localization.GetString("globalCaptionIsLess", "is less");
 
         #region Implementation of ICriteriaComparer<object>
 

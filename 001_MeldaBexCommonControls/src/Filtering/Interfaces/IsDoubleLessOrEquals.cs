@@ -24,7 +24,7 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
         /// Gets or sets the name.
         /// </summary>
         /// <value>The name.</value>
-        public string Name { get; set; } = SelvaRa.Localization.GetString("globalCaptionSearchIsLessThanOrEqualsTo", "is less than or equals to");
+        public string Name { get; set; } = Ac.Mui.Localization.GetString("globalCaptionSearchIsLessThanOrEqualsTo", "is less than or equals to");
 
         #region Implementation of ICriteriaComparer<object>
 

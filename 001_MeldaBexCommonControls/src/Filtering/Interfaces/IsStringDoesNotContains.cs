@@ -24,7 +24,7 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
         /// Gets or sets the name.
         /// </summary>
         /// <value>The name.</value>
-        public string Name { get; set; } = SelvaRa.Localization.GetString("globalCaptionSearchDoesNotContain", "does not contain");
+        public string Name { get; set; } = Ac.Mui.Localization.GetString("globalCaptionSearchDoesNotContain", "does not contain");
 
         #region Implementation of ICriteriaComparer<object>
 

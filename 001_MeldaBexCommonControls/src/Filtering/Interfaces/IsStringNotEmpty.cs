@@ -23,7 +23,7 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
         /// Gets or sets the name.
         /// </summary>
         /// <value>The name.</value>
-        public string Name { get; set; } = SelvaRa.Localization.GetString("globalCaptionSearchNotEmpty", "not empty");
+        public string Name { get; set; } = Ac.Mui.Localization.GetString("globalCaptionSearchNotEmpty", "not empty");
 
         #region Implementation of ICriteriaComparer<object>
 

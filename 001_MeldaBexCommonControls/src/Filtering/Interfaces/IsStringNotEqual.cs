@@ -23,7 +23,7 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
         /// Gets or sets the name.
         /// </summary>
         /// <value>The name.</value>
-        public string Name { get; set; } = SelvaRa.Localization.GetString("globalCaptionSearchDoesNotEqual", "is not equal");
+        public string Name { get; set; } = Ac.Mui.Localization.GetString("globalCaptionSearchDoesNotEqual", "is not equal");
 
         #region Implementation of ICriteriaComparer<object>
 

@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using MeldaBex.Repository.Data.Factory.Implemantaions;
 using MeldaBex.Repository.Data.Factory.Interfaces;
 using MeldaBex.Repository.Data.Xml.Implemantations;
 using MeldaBex.Repository.Data.Xml.Interfaces;

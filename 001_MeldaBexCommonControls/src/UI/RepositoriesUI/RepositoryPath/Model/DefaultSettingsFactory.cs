@@ -16,7 +16,7 @@ namespace MeldaBex.CommonControls.UI.RepositoriesUI.RepositoryPath.Model
 			// Null, empty or whitespace input falls back to the application data tool folder.
 			if (String.IsNullOrWhiteSpace(initialPath))
             {
-                _initialPath = AppDomainUtils.ApplicationData.GetApplicationDataAndToolFolder();
+                _initialPath = Utilities.AppDomainUtils.ApplicationData.GetApplicationDataAndToolFolder();
             }
             else
             {

@@ -34,7 +34,7 @@ namespace MeldaBex.CommonControls.UI.RepositoriesUI.RepositoryPath.View
             InitializeComponent();
             AssignHelpCommand();
             // Window size and position are saved to and restored from this file.
-            IRepository<WindowStateSettings> rep = WindowStateSettingsHelper.ConstructRepository(AppDomainUtils.ApplicationData.GetFileName("ConfigurePathsWindowSettings.xml", false));
+            IRepository<WindowStateSettings> rep = WindowStateSettingsHelper.ConstructRepository(Utilities.AppDomainUtils.ApplicationData.GetFileName("ConfigurePathsWindowSettings.xml", false));
             new WindowStateSettingsHelper(this, rep);
         }
 
@@ -87,7 +87,7 @@ namespace MeldaBex.CommonControls.UI.RepositoriesUI.RepositoryPath.View
         {
             // The base URL given to the constructor is passed through the app domain config before
             // the link is opened.
-            HttpLinkLauncher.OpenLink(AppDomainUtils.ConfigAppDomain.GetHelpUrl(HelpURl));
+            HttpLinkLauncher.OpenLink(Utilities.AppDomainUtils.ConfigAppDomain.GetHelpUrl(HelpURl));
         }
     }
 }

@@ -779,7 +779,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Forms
                             if (!_filterViews[i].comboBoxBooleanOperation.Items.IsNullOrEmptyIList())
                             {
                                 // A missing join operation defaults to And.
-                                _filterViews[i].comboBoxBooleanOperation.SelectedValue = config?.ElementsFilter[i]?.NextFilterJoinOperation ?? FilterBooleanOperation.AndOperation;
+                                _filterViews[i].comboBoxBooleanOperation.SelectedValue = config?.ElementsFilter[i]?.NextFilterJoinOperation ?? FilterBooleanOperation.And;
                             }
 
                         }
