@@ -19,7 +19,17 @@ namespace Autodesk.Revit.DB
     public string UniqueId { get; internal set; }
     public Document Document { get; internal set; }
     public Category Category { get; internal set; }
-    public string Name { get; set; }
+    internal string name;
+    public string Name
+    {
+      get => name;
+      set
+      {
+        string old = name;
+        Document.Changed(() => name = old);
+        name = value;
+      }
+    }
     public Location Location { get; internal set; }
 
     internal ElementId Ref(string role) { return refs.TryGetValue(role, out ElementId id) ? id : ElementId.InvalidElementId; }

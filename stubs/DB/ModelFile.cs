@@ -41,7 +41,7 @@ namespace Autodesk.Revit.DB
       e.Id = new ElementId(id);
       e.UniqueId = (string)x.Attribute("uniqueId") ?? "00000000-0000-0000-0000-000000000000-" + id.ToString("x8");
       e.Document = doc;
-      e.Name = (string)x.Attribute("name") ?? "";
+      e.name = (string)x.Attribute("name") ?? "";
       if (x.Attribute("category") != null) e.Category = doc.Settings.Categories[Enum<BuiltInCategory>(x, "category")];
       foreach (string role in Roles.Where(r => x.Attribute(r) != null)) e.refs[role] = new ElementId((int)x.Attribute(role));
 
