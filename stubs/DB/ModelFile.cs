@@ -41,7 +41,7 @@ namespace Autodesk.Revit.DB
       e.Id = new ElementId(id);
       e.UniqueId = (string)x.Attribute("uniqueId") ?? "00000000-0000-0000-0000-000000000000-" + id.ToString("x8");
       e.Document = doc;
-      e.Name = (string)x.Attribute("name") ?? "";
+      e.name = (string)x.Attribute("name") ?? "";
       if (x.Attribute("category") != null) e.Category = doc.Settings.Categories[Enum<BuiltInCategory>(x, "category")];
       foreach (string role in Roles.Where(r => x.Attribute(r) != null)) e.refs[role] = new ElementId((int)x.Attribute(role));
 
@@ -51,7 +51,7 @@ namespace Autodesk.Revit.DB
         List<XYZ> ends = Points(x.Element("Curve"));
         e.Location = new LocationCurve(Line.CreateBound(ends[0], ends[1])) { element = e };
       }
-      foreach (XElement s in x.Elements("Solid")) e.solids.Add(new Solid(s.Elements("Face").Select(f => new PlanarFace(Points(f))).ToList()));
+      foreach (XElement s in x.Elements("Solid")) e.solids.Add(new Solid(s.Elements("Face").Select(Points).ToList()));
       foreach (XElement p in x.Elements("Parameter")) e.parameters.Add(ReadParameter(e, p));
       foreach (XElement en in x.Elements("Entity")) ReadEntity(e, en);
 
