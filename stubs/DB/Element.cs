@@ -174,6 +174,7 @@ namespace Autodesk.Revit.DB
   public class WallType : HostObjAttributes
   {
     public double Width => structure?.GetWidth() ?? 0;
+    public WallKind Kind { get; internal set; } = WallKind.Basic;
   }
 
   public class Wall : HostObject

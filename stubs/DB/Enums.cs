@@ -7,7 +7,7 @@ namespace Autodesk.Revit.DB
     ALL_MODEL_MARK = -1001, ELEM_CATEGORY_PARAM, HOST_ID_PARAM, REBAR_ELEM_HOST_MARK, STRUCTURAL_MATERIAL_TYPE,
     ROOM_NAME, ROOM_NUMBER, ROOM_DEPARTMENT, ROOM_TYPE, SPACE_ASSOC_ROOM_NAME, SPACE_ASSOC_ROOM_NUMBER,
     WALL_BASE_CONSTRAINT, WALL_BASE_OFFSET, WALL_TOP_OFFSET, WALL_HEIGHT_TYPE, WALL_USER_HEIGHT_PARAM,
-    WALL_BOTTOM_IS_ATTACHED, WALL_TOP_IS_ATTACHED,
+    WALL_BOTTOM_IS_ATTACHED, WALL_TOP_IS_ATTACHED, FUNCTION_PARAM,
   }
 
   public enum BuiltInCategory
@@ -40,6 +40,8 @@ namespace Autodesk.Revit.DB
   public enum RectangularGridSegmentOrientation { Horizontal, Vertical }
 
   public enum WallSweepType { Sweep, Reveal }
+
+  public enum WallKind { Unknown = -1, Basic, Curtain, Stacked }
 }
 
 namespace Autodesk.Revit.DB.Structure

@@ -16,6 +16,9 @@ namespace Autodesk.Revit.DB
     public XYZ HandOrientation { get; internal set; }
     public StructuralMaterialType StructuralMaterialType { get; internal set; }
 
+    /// <summary>The family's geometry before cuts: the stand-in's instances are never cut, so their solids.</summary>
+    public GeometryElement GetOriginalGeometry(Options options) { return get_Geometry(options); }
+
     public bool HasSpatialElementCalculationPoint => calculationPoint != null;
     public XYZ GetSpatialElementCalculationPoint() { return calculationPoint; }
     public bool HasSpatialElementFromToCalculationPoints => fromToPoints != null;

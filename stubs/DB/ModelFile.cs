@@ -75,6 +75,7 @@ namespace Autodesk.Revit.DB
           fi.fromToPoints = x.Element("FromTo") == null ? null : Points(x.Element("FromTo"));
           break;
       }
+      if (e is WallType wt && x.Attribute("kind") != null) wt.Kind = Enum<WallKind>(x, "kind");
       doc.elements[id] = e;
     }
 
@@ -154,6 +155,7 @@ namespace Autodesk.Revit.DB
           if (fi.fromToPoints != null) x.Add(new XElement("FromTo", Text(fi.fromToPoints)));
           break;
       }
+      if (e is WallType wt && wt.Kind != WallKind.Basic) x.Add(new XAttribute("kind", wt.Kind));
       if (e.Location is LocationPoint lp) x.Add(new XElement("Point", Text(new[] { lp.Point })));
       if (e.Location is LocationCurve lc) x.Add(new XElement("Curve", Text(new[] { lc.Curve.GetEndPoint(0), lc.Curve.GetEndPoint(1) })));
       foreach (Parameter p in e.parameters)

@@ -292,6 +292,17 @@ namespace Autodesk.Revit.DB
     }
   }
 
+  public static partial class SolidUtils
+  {
+    /// <summary>A copy of the solid moved by the transform; the stand-in moves solids of planar faces only.</summary>
+    public static Solid CreateTransformed(Solid solid, Transform transform)
+    {
+      return new Solid(solid.Faces.Cast<Face>().Select(f => f is PlanarFace
+        ? (Face)new PlanarFace(f.EdgeLoops.Cast<EdgeArray>().Select(l => (IList<XYZ>)l.Cast<Edge>().Select(e => transform.OfPoint(e.AsCurve().GetEndPoint(0))).ToList()).ToArray())
+        : throw new NotSupportedException("The stand-in transforms planar faces only.")).ToList());
+    }
+  }
+
   public partial class GeometryElement : IEnumerable<GeometryObject>
   {
     private readonly List<GeometryObject> _objects;

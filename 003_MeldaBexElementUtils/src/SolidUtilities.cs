@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+
+namespace MeldaBex.ElementUtils
+{
+    public static class SolidUtilities
+    {
+        /// <summary>The solids of the element's geometry; with onlyWithVolume, empty solids are left out.</summary>
+        public static List<Solid> GetSolids(Element element, bool onlyWithVolume)
+        {
+            return Solids(element.get_Geometry(new Options { DetailLevel = ViewDetailLevel.Fine }), onlyWithVolume);
+        }
+
+        /// <summary>The element's solids with volume, as the model shows them, moved by the transform (none when null).</summary>
+        public static List<Solid> GetVisibleSolids(Element element, Transform transform)
+        {
+            return Transformed(GetSolids(element, true), transform);
+        }
+
+        /// <summary>A family instance's solids before any cut, moved by the transform; the visible solids of other elements.</summary>
+        public static List<Solid> GetOriginalGeometryForFamilyInstance(Element element, Transform transform)
+        {
+            if (element is FamilyInstance familyInstance)
+            {
+                return Transformed(Solids(familyInstance.GetOriginalGeometry(new Options { DetailLevel = ViewDetailLevel.Fine }), true), transform);
+            }
+            return GetVisibleSolids(element, transform);
+        }
+
+        private static List<Solid> Solids(GeometryElement geometry, bool onlyWithVolume)
+        {
+            if (geometry == null)
+            {
+                return new List<Solid>();
+            }
+            return geometry.OfType<Solid>().Where(s => !onlyWithVolume || s.Volume > 0).ToList();
+        }
+
+        private static List<Solid> Transformed(List<Solid> solids, Transform transform)
+        {
+            return transform == null ? solids : solids.Select(s => SolidUtils.CreateTransformed(s, transform)).ToList();
+        }
+    }
+
+    public static class VolumeUtils
+    {
+        /// <summary>True when the element has a solid with volume (void-only elements have none).</summary>
+        public static bool IsNonZeroVolume(Element element)
+        {
+            return SolidUtilities.GetSolids(element, true).Any();
+        }
+    }
+}
