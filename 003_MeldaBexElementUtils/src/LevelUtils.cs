@@ -9,5 +9,11 @@ namespace MeldaBex.ElementUtils
         {
             return element.Document.GetElement(element.LevelId) as Level;
         }
+
+        /// <summary>The name of the level the element is on, or null.</summary>
+        public static string GetLevelName(Element element)
+        {
+            return GetLevel(element)?.Name;
+        }
     }
 }

@@ -196,6 +196,19 @@ namespace Autodesk.Revit.DB
     }
   }
 
+  /// <summary>A picked element.</summary>
+  public class Reference
+  {
+    public Reference(Element element) { ElementId = element.Id; }
+    public ElementId ElementId { get; }
+  }
+
+  /// <summary>A model line: its location line is its curve.</summary>
+  public class ModelCurve : Element
+  {
+    public Curve GeometryCurve => (Location as LocationCurve)?.Curve;
+  }
+
   public class CeilingAndFloor : HostObject { }
   public class Floor : CeilingAndFloor { }
   public class RoofBase : HostObject { }

@@ -39,3 +39,14 @@ namespace Autodesk.Revit.DB
     }
   }
 }
+
+namespace Autodesk.Revit.DB.Structure
+{
+  public class RebarShape : ElementType { }
+
+  public class Rebar : Element
+  {
+    /// <summary>The shape named by the REBAR_SHAPE parameter.</summary>
+    public ElementId GetShapeId() { return get_Parameter(BuiltInParameter.REBAR_SHAPE)?.AsElementId() ?? ElementId.InvalidElementId; }
+  }
+}

@@ -45,6 +45,8 @@ namespace Autodesk.Revit.DB
       return inside;
     }
   }
+
+  public class Area : SpatialElement { }
 }
 
 namespace Autodesk.Revit.DB.Architecture

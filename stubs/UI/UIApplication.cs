@@ -57,10 +57,23 @@ namespace Autodesk.Revit.UI.Selection
 
     public ICollection<ElementId> GetElementIds() { return ids.ToList(); }
     public void SetElementIds(ICollection<ElementId> elementIds) { ids = elementIds.ToList(); }
+
+    /// <summary>There is no user to pick in the stand-in: every pick ends as if Esc was pressed.</summary>
+    public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt)
+    {
+      throw new Exceptions.OperationCanceledException();
+    }
   }
+
+  public enum ObjectType { Nothing, Element, PointOnElement, Edge, Face, LinkedElement, Subelement }
 
   public interface ISelectionFilter
   {
     bool AllowElement(Element elem);
   }
+}
+
+namespace Autodesk.Revit.Exceptions
+{
+  public class OperationCanceledException : System.Exception { }
 }

@@ -10,6 +10,14 @@ namespace MeldaBex.Utilities
     }
 
     /// <summary>
+    /// Creates the folder and its parents unless it is there already.
+    /// </summary>
+    public static void CreateDirectory(string path)
+    {
+      Directory.CreateDirectory(path);
+    }
+
+    /// <summary>
     /// Deletes the file when it exists. Returns false when it is still there afterwards.
     /// </summary>
     public static bool DeleteFile(string path)
