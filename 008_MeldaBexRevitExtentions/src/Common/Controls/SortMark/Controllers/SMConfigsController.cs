@@ -1,6 +1,5 @@
 using Ac.Mui;
 using MeldaBex.Revit.Extentions.Common.Controls.SortMark.Config;
-using MeldaBex.Revit.Extentions.Common.Controls.SortMark.Views;
 using System.Collections.Generic;
 using System.Windows.Forms;
 

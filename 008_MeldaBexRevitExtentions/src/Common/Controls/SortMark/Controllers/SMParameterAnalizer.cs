@@ -185,12 +185,12 @@ using System.Linq;
 
         // проверка типа фильтрации параметра
         bool? filterNumberCondition = FilterNumberCondition( config.FilterParameterTypes, p.StorageType );
-        bool? filterInternalCondition = FilterInternalCondition( config.FilterBuiltInParameters, p.Definition.BuiltInParameter );
+        bool? filterInternalCondition = FilterInternalCondition( config.FilterBuiltInParameters, (p.Definition as InternalDefinition)?.BuiltInParameter ?? BuiltInParameter.INVALID );
         bool? filterReadonlyCondition = FilterReadonlyCondition( config.FilterReadonlyParameters, p.IsReadOnly );
 
-        // Each filter returns null when its setting is null, and null is not true, so a parameter
-        // is kept only when all three settings are set and all three match.
-        bool? filterCondition = new bool?( filterNumberCondition == true && filterInternalCondition == true && filterReadonlyCondition == true );
+        // Each filter returns null when its setting is null, meaning no filtering by it, so a
+        // parameter is kept when no set filter rejects it.
+        bool? filterCondition = new bool?( filterNumberCondition != false && filterInternalCondition != false && filterReadonlyCondition != false );
 
         // если параметр прошел фильтрацию
         if( filterCondition.Value ) {
@@ -257,7 +257,7 @@ using System.Linq;
           }
 
           // тип хранения
-          spm.StorageType = p.StorageType;
+          spm.StorageType = (SMParameter.ParameterStorageType)(int)p.StorageType;
           // Any exception while reading the definition type leaves DefinitionParameterType unset
           // without skipping the parameter.
           try {
@@ -346,7 +346,7 @@ using System.Linq;
           // A parameter counts as present only when found on the checked element with the same
           // storage type; a same-named parameter holding another kind of value leaves Exists
           // unchanged.
-          if( parameterInstance != null && parameterInstance.StorageType == parameter.StorageType ) {
+          if( parameterInstance != null && (int)parameterInstance.StorageType == (int)parameter.StorageType ) {
 
             switch( parameter.Source ) {
               case SMParameter.ParameterSource.Instance:

@@ -10,7 +10,6 @@ using System.Linq;
 using System.Text;
 using Autodesk.Revit.UI;
 using Ac.Mui;
-using MeldaBex.GlobalConstants;
 
 namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.MultiConfig
 {

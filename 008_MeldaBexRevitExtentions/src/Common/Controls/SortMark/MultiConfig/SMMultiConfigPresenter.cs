@@ -1,3 +1,4 @@
+using Ac.Mui;
 using MeldaBex.Repository;
 using Autodesk.Revit.DB;
 using MeldaBex.Revit.Extentions.Common.ConfigurationFiles;

@@ -1,0 +1,5 @@
+namespace MeldaBex.Global
+{
+    /// <summary>How a tool's dialog ended.</summary>
+    public enum FormExitCodes { OK, CANCEL, CONFIG_GENERATED }
+}
