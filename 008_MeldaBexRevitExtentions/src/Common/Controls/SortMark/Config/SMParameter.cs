@@ -11,6 +11,8 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Config
     {
         public enum ParameterSource { Instance, Type, Family, Host, HostType, Space, InstanceShared, TypeShared }
 
+        /// <summary>Named apart in XML from Revit's ParameterType, which DefinitionParameterType stores.</summary>
+        [XmlType("SMParameterType")]
         public enum ParameterType { Parameter, BuildInParameter, Calculated }
 
         /// <summary>The first five have Revit's StorageType numbers; Element shows an element id as the element's name.</summary>
