@@ -4,8 +4,6 @@ using Autodesk.Revit.DB;
 using MeldaBex.Revit.Extentions.Common.ConfigurationFiles;
 using MeldaBex.Revit.Extentions.Common.Controls.SortMark.Config;
 using MeldaBex.Revit.Extentions.Utilities;
-using MeldaBex.GlobalConstants;
-using MeldaBex.MepUtils;
 using MeldaBex.Utilities;
 using System;
 using System.Linq;
