@@ -15,9 +15,13 @@ namespace MeldaBex.Geometry
             return Plane.CreateByNormalAndOrigin(normal, origin);
         }
 
+        /// <summary>
+        /// Signed distance from the point to the plane along the plane's normal: positive behind the
+        /// plane (inside a box whose planes face outward), negative in front of it.
+        /// </summary>
         public static double GetDistanceToPlaneWithRegardOfPlaneNormal(this XYZ point, Plane plane)
         {
-            return (point - plane.Origin).DotProduct(plane.Normal);
+            return (plane.Origin - point).DotProduct(plane.Normal);
         }
 
         private static bool IsPointOnPlane(XYZ point, Plane plane, double tolerance = TRESHOLD)
@@ -46,7 +50,7 @@ namespace MeldaBex.Geometry
         /// <summary>The point lies on the side the normal points to; with <paramref name="checkOnPlane"/> a point on the plane counts too.</summary>
         public static bool IsPointInFrontOfPlaneByNormal(this XYZ point, Plane plane, bool checkOnPlane)
         {
-            double distance = GetDistanceToPlaneWithRegardOfPlaneNormal(point, plane);
+            double distance = -GetDistanceToPlaneWithRegardOfPlaneNormal(point, plane);
             return checkOnPlane ? distance.IsMoreOrEqual(0) : distance > DoubleUtilities.Tolerance;
         }
 

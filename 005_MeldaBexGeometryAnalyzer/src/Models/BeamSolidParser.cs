@@ -533,7 +533,7 @@ namespace MeldaBex.GeometryAnalyzer.Models
         {
             // Every side is tested in turn, so a later match overrides an earlier one. The
             // precedence is Back, then Front, Bottom, Top, Right, Left. The caller must pass
-            // position as CutPosition.Null, or a stale value may be used when nothing matches.
+            // position as CutPosition.None, or a stale value may be used when nothing matches.
             if (this.oBoundingFaces != null)
             {
                 if (this.oBoundingFaces.LeftFaces != null && this.oBoundingFaces.LeftFaces.Any(x => x.N.IsAlmostEqualTo(n)))
@@ -560,7 +560,7 @@ namespace MeldaBex.GeometryAnalyzer.Models
                 {
                     position = CutPosition.Back;
                 }
-                if (position != CutPosition.Null)
+                if (position != CutPosition.None)
                 {
                     return this.GetBoundingPlaneByPosition(position);
                 }

@@ -43,8 +43,8 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
 
         public static double DistanceFromStart(XYZ p, Plane startPlane)
         {    
-            // The sign follows the start plane's normal, so points behind the plane give negative
-            // distances.
+            // The sign follows the start plane's normal: points behind the plane, inside a beam
+            // whose planes face outward, give positive distances.
             return PlaneUtils.GetDistanceToPlaneWithRegardOfPlaneNormal(p, startPlane);
         }
         public static double DistanceFromStart(Curve curve, BoundingPlanes bp)
