@@ -116,6 +116,18 @@ namespace MeldaBex.ElementUtils
             return SetParameterValue(parameter, value) && !Equals(before, RawValue(parameter));
         }
 
+        /// <summary>Section width: the "b" parameter of the instance or its type, in internal units; 0 when there is none.</summary>
+        public static double GetB(this Element element)
+        {
+            return GetParameterValueAsDoubleNotNullable(GetParameter_InstanceOrType(element, "b"));
+        }
+
+        /// <summary>Section depth: the "d" parameter of the instance or its type, in internal units; 0 when there is none.</summary>
+        public static double GetBeamD(this Element element)
+        {
+            return GetParameterValueAsDoubleNotNullable(GetParameter_InstanceOrType(element, "d"));
+        }
+
         private static object RawValue(Parameter parameter)
         {
             switch (parameter.StorageType)

@@ -1,8 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using MeldaBex.Geometry;
 
-namespace MeldaBex.ElementUtils
+namespace MeldaBex.Geometry
 {
     public static class SolidUtilities
     {
@@ -28,6 +29,25 @@ namespace MeldaBex.ElementUtils
             return GetVisibleSolids(element, transform);
         }
 
+        /// <summary>The instance's solids hold less volume than its family's uncut geometry.</summary>
+        public static bool IsElementCutted(FamilyInstance familyInstance)
+        {
+            double visible = GetVisibleSolids(familyInstance, null).Sum(s => s.Volume);
+            double original = GetOriginalGeometryForFamilyInstance(familyInstance, null).Sum(s => s.Volume);
+            return original - visible > 1e-9;
+        }
+
+        /// <summary>A sphere: a half circle closed along its diameter, turned a full turn about that diameter.</summary>
+        public static Solid CreateSphereAt(XYZ center, double radius)
+        {
+            var frame = new Frame(center, XYZ.BasisX, XYZ.BasisY, XYZ.BasisZ);
+            XYZ top = center + XYZ.BasisZ * radius, bottom = center - XYZ.BasisZ * radius;
+            var profile = new CurveLoop();
+            profile.Append(Arc.Create(top, bottom, center + XYZ.BasisX * radius));
+            profile.Append(Line.CreateBound(bottom, top));
+            return GeometryCreationUtilities.CreateRevolvedGeometry(frame, new List<CurveLoop> { profile }, 0, 2 * System.Math.PI);
+        }
+
         private static List<Solid> Solids(GeometryElement geometry, bool onlyWithVolume)
         {
             if (geometry == null)
@@ -42,7 +62,10 @@ namespace MeldaBex.ElementUtils
             return transform == null ? solids : solids.Select(s => SolidUtils.CreateTransformed(s, transform)).ToList();
         }
     }
+}
 
+namespace MeldaBex.ElementUtils
+{
     public static class VolumeUtils
     {
         /// <summary>True when the element has a solid with volume (void-only elements have none).</summary>

@@ -76,3 +76,25 @@ namespace Autodesk.Revit.DB
     }
   }
 }
+
+namespace Autodesk.Revit.DB
+{
+  /// <summary>Passes elements with a solid that intersects the solid.</summary>
+  public class ElementIntersectsSolidFilter : ElementFilter
+  {
+    private readonly Solid solid;
+    public ElementIntersectsSolidFilter(Solid solid) { this.solid = solid; }
+    public override bool PassesFilter(Element element) { return element.solids.Any(s => s.Intersects(solid)); }
+  }
+
+  /// <summary>Passes other elements with a solid that intersects a solid of the element.</summary>
+  public class ElementIntersectsElementFilter : ElementFilter
+  {
+    private readonly Element element;
+    public ElementIntersectsElementFilter(Element element) { this.element = element; }
+    public override bool PassesFilter(Element other)
+    {
+      return other.Id != element.Id && other.solids.Any(s => element.solids.Any(s.Intersects));
+    }
+  }
+}

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using MeldaBex.Geometry;
 
 namespace MeldaBex.ElementUtils.GeometryUtils
 {
