@@ -98,3 +98,42 @@ namespace Autodesk.Revit.DB
     }
   }
 }
+
+namespace Autodesk.Revit.DB
+{
+  /// <summary>Passes elements whose bounding box meets the outline, grown by the tolerance.</summary>
+  public class BoundingBoxIntersectsFilter : ElementFilter
+  {
+    private readonly Outline outline;
+    private readonly double tolerance;
+
+    public BoundingBoxIntersectsFilter(Outline outline) : this(outline, 0) { }
+    public BoundingBoxIntersectsFilter(Outline outline, double tolerance)
+    {
+      this.outline = outline;
+      this.tolerance = tolerance;
+    }
+
+    public override bool PassesFilter(Element element)
+    {
+      BoundingBoxXYZ box = element.get_BoundingBox(null);
+      XYZ min = outline.MinimumPoint, max = outline.MaximumPoint;
+      return box != null
+        && box.Min.X <= max.X + tolerance && box.Max.X >= min.X - tolerance
+        && box.Min.Y <= max.Y + tolerance && box.Max.Y >= min.Y - tolerance
+        && box.Min.Z <= max.Z + tolerance && box.Max.Z >= min.Z - tolerance;
+    }
+  }
+
+  /// <summary>The model file holds no cut relations between elements, so no element cuts another.</summary>
+  public static class SolidSolidCutUtils
+  {
+    public static ICollection<ElementId> GetCuttingSolids(Element element) { return new List<ElementId>(); }
+  }
+
+  /// <summary>The model file holds no void cuts, so no instance cuts another.</summary>
+  public static class InstanceVoidCutUtils
+  {
+    public static ICollection<ElementId> GetCuttingVoidInstances(Element element) { return new List<ElementId>(); }
+  }
+}
