@@ -45,9 +45,8 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations
 					{	
 						// if connection on the start of the beam
 						var candidatesOnStart = FilteredElementCollectorUtils.GetFilteredElementCollectorByPointContains(parsedBeam.Beam.Document, lcStart, 0.01, GeneralUtils.ConvertToListOfIds(elementsInBBLM)).OfCategory(BuiltInCategory.OST_StructConnections).Cast<FamilyInstance>().ToList();
-						// The filtered list is not reassigned, so this call only has an effect if
-						// it changes the list in place.
-						candidatesOnStart.FileterOutNotDovtailMortise();
+						// Only dovetail connectors are kept.
+						candidatesOnStart = candidatesOnStart.FileterOutNotDovtailMortise();
 						// if one hit we consider it as a dovetail on current beam
 						if (!candidatesOnStart.IsNullOrEmptyIList())
 						{
@@ -64,7 +63,7 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations
 						}
 						// if connection on the end of the beam
 						var candidatesOnEnd = FilteredElementCollectorUtils.GetFilteredElementCollectorByPointContains(parsedBeam.Beam.Document, lcEnd, 0.01, GeneralUtils.ConvertToListOfIds(elementsInBBLM)).OfCategory(BuiltInCategory.OST_StructConnections).Cast<FamilyInstance>().ToList();
-						candidatesOnEnd.FileterOutNotDovtailMortise();
+						candidatesOnEnd = candidatesOnEnd.FileterOutNotDovtailMortise();
 						// if one hit we consider it as a dovetail on current beam
 						if (!candidatesOnEnd.IsNullOrEmptyIList())
 						{
