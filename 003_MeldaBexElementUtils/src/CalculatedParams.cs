@@ -21,8 +21,8 @@ namespace MeldaBex.ElementUtils
                         return (e.GetLevel());
 
                     case "Department":
-                        // If no room is found, GetRoom returns null and this call throws. The
-                        // catch below turns that into a null result.
+                        // If no room is found, GetRoom returns null and GetParameter answers a
+                        // null element with null.
                         return (e.GetRoom().GetParameter(BuiltInParameter.ROOM_DEPARTMENT));
 
                     case "Room Type":
