@@ -4,6 +4,7 @@ using Xunit;
 
 namespace MeldaBex.Tests.Host
 {
+  [Collection("AppDomain settings")]
   public class RevitHostTests
   {
     /// <summary>The README's start: the host loads the add-in from its manifest, starts it, opens and saves the model.</summary>
