@@ -37,5 +37,11 @@ namespace MeldaBex.Geometry
             }
             return GetLocationCurveCurve(element)?.Evaluate(0.5, true);
         }
+
+        /// <summary>The location point, or null when the element is not placed by a point.</summary>
+        public static XYZ GetLocationPointPoint(this Element element)
+        {
+            return (element.Location as LocationPoint)?.Point;
+        }
     }
 }

@@ -143,6 +143,18 @@ namespace Autodesk.Revit.DB
     public bool IsRectBoundary => rect != null;
     /// <summary>The two opposite corners of a rectangular opening.</summary>
     public IList<XYZ> BoundaryRect => rect;
+    internal IList<XYZ> boundary;
+    /// <summary>The closed polygon of a non-rectangular opening; null for a rectangular one.</summary>
+    public CurveArray BoundaryCurves
+    {
+      get
+      {
+        if (boundary == null) return null;
+        var curves = new CurveArray();
+        for (int i = 0; i < boundary.Count; i++) curves.Append(Line.CreateBound(boundary[i], boundary[(i + 1) % boundary.Count]));
+        return curves;
+      }
+    }
   }
 
   public class HostObject : Element

@@ -19,6 +19,13 @@ namespace Autodesk.Revit.DB
     /// <summary>The family's geometry before cuts: the stand-in's instances are never cut, so their solids.</summary>
     public GeometryElement GetOriginalGeometry(Options options) { return get_Geometry(options); }
 
+    /// <summary>Placed at the location point (else the origin), X along the hand, Y along the facing.</summary>
+    public Transform GetTransform()
+    {
+      XYZ x = HandOrientation ?? XYZ.BasisX, y = FacingOrientation ?? XYZ.BasisY;
+      return new Transform(Transform.Identity) { Origin = (Location as LocationPoint)?.Point ?? XYZ.Zero, BasisX = x, BasisY = y, BasisZ = x.CrossProduct(y) };
+    }
+
     public bool HasSpatialElementCalculationPoint => calculationPoint != null;
     public XYZ GetSpatialElementCalculationPoint() { return calculationPoint; }
     public bool HasSpatialElementFromToCalculationPoints => fromToPoints != null;

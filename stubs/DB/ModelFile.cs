@@ -59,7 +59,10 @@ namespace Autodesk.Revit.DB
       {
         case Level level: level.Elevation = Num(x, "elevation") ?? 0; break;
         case Wall wall: wall.Flipped = (bool?)x.Attribute("flipped") ?? false; break;
-        case Opening opening: opening.rect = x.Element("Rect") == null ? null : Points(x.Element("Rect")); break;
+        case Opening opening:
+          opening.rect = x.Element("Rect") == null ? null : Points(x.Element("Rect"));
+          opening.boundary = x.Element("Boundary") == null ? null : Points(x.Element("Boundary"));
+          break;
         case HostObjAttributes hostType when x.Element("Layer") != null:
           List<XElement> layers = x.Elements("Layer").ToList();
           List<int> core = layers.Select((l, i) => (bool?)l.Attribute("core") == true ? i : -1).Where(i => i >= 0).ToList();
@@ -141,7 +144,10 @@ namespace Autodesk.Revit.DB
       {
         case Level level: x.Add(new XAttribute("elevation", level.Elevation)); break;
         case Wall wall: x.Add(new XAttribute("flipped", wall.Flipped)); break;
-        case Opening opening when opening.rect != null: x.Add(new XElement("Rect", Text(opening.rect))); break;
+        case Opening opening:
+          if (opening.rect != null) x.Add(new XElement("Rect", Text(opening.rect)));
+          if (opening.boundary != null) x.Add(new XElement("Boundary", Text(opening.boundary)));
+          break;
         case HostObjAttributes hostType when hostType.structure != null:
           CompoundStructure cs = hostType.structure;
           x.Add(cs.GetLayers().Select((l, i) => new XElement("Layer", new XAttribute("width", l.Width), new XAttribute("function", l.Function),

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using MeldaBex.Geometry;
+using MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts.CutsRecognizer;
+using MeldaBex.GeometryAnalyzer.ValueObjects;
 using MeldaBex.Utilities;
 
 namespace MeldaBex.GeometryAnalyzer.Models
@@ -28,6 +30,13 @@ namespace MeldaBex.GeometryAnalyzer.Models
         public List<JoinedFacesInfo> JoinedFaces { get; set; } = new List<JoinedFacesInfo>();
         /// <summary>Transform the face's solid was brought into the model with.</summary>
         public Transform TLinked { get; set; }
+        /// <summary>
+        /// Identity of the face that outlives a reload of the model: the element's unique id and
+        /// the face's place among the element's faces. Null for faces not read from an element.
+        /// </summary>
+        public string StableReprezentationGuid { get; set; }
+        /// <summary>The face's frame, once a host face model has published one.</summary>
+        public FrameVectorBase FaceVectors { get; set; }
 
         public FaceInfo(Face face, Transform tLinked = null)
         {
@@ -59,6 +68,8 @@ namespace MeldaBex.GeometryAnalyzer.Models
                         .Select(o => new JoinedFacesInfo { JoinedFace = o }).ToList();
                 faces.AddRange(solidFaces);
             }
+            for (int i = 0; i < faces.Count; i++)
+                faces[i].StableReprezentationGuid = element.UniqueId + ":" + i;
             return faces;
         }
 
@@ -69,6 +80,12 @@ namespace MeldaBex.GeometryAnalyzer.Models
                 if (o is Solid s && s.Faces.Size > 0)
                     yield return s;
             }
+        }
+
+        /// <summary>The edge the two faces share, or null.</summary>
+        public static Edge GetConnectionEdge(FaceInfo f1, FaceInfo f2)
+        {
+            return GetConnectionEdges(f1, f2).FirstOrDefault();
         }
 
         private static IEnumerable<Edge> GetConnectionEdges(FaceInfo f1, FaceInfo f2)
@@ -100,6 +117,84 @@ namespace MeldaBex.GeometryAnalyzer.Models
                     return true;
             }
             return false;
+        }
+
+        public static bool IsClosedLoopOnMainFace(FaceInfo mainFace, List<FaceInfo> cutFaces)
+        {
+            List<Edge> loopEdges = null;
+            return IsClosedLoopOnMainFace(mainFace, cutFaces, ref loopEdges);
+        }
+
+        /// <summary>The edges of the cut faces that lie on the main face.</summary>
+        public static List<Edge> ExtractEagesOnFace(FaceInfo mainFace, List<FaceInfo> cutFaces)
+        {
+            return cutFaces.SelectMany(f => f.EdgesAll).Where(e => FaceUtils.IsOnFace(mainFace.F, e.AsCurve())).ToList();
+        }
+
+        /// <summary>This face's edges that lie on the plane.</summary>
+        public List<Edge> ExtractEagesOnPlane(Plane plane)
+        {
+            return EdgesAll.FindEdgesOnPlane(plane);
+        }
+
+        /// <summary>The faces whose normal is the direction.</summary>
+        public static List<FaceInfo> FindFacesByDirection(XYZ direction, Document doc, List<FaceInfo> faces)
+        {
+            return faces.FindAll(f => f.N.IsAlmostEqualTo(direction));
+        }
+
+        /// <summary>The faces sorted by how far their centres lie from the start along the direction.</summary>
+        public static List<FaceInfo> OrderFacesByDirectionByFaceCenterCorrect(Document doc, List<FaceInfo> faces, XYZ start, XYZ direction)
+        {
+            return faces.OrderBy(f => (f.C - start).DotProduct(direction)).ToList();
+        }
+
+        /// <summary>
+        /// For each of two faces sharing an edge, the unit vector in the face, square to the
+        /// shared edge, that points from the edge into the face; the tolerance is how far from
+        /// the edge the face is probed. Without a shared edge the vectors are left as they are.
+        /// </summary>
+        public static void GetVectorsOnConnectedFaces(FaceInfo f1, FaceInfo f2, ref XYZ v1, ref XYZ v2, double tolerance)
+        {
+            Edge edge = GetConnectionEdge(f1, f2);
+            if (edge == null)
+                return;
+            Curve c = edge.AsCurve();
+            XYZ mid = c.Evaluate(0.5, true);
+            XYZ dir = c.GetVectorOfCurve();
+            v1 = IntoFace(f1, mid, dir, tolerance);
+            v2 = IntoFace(f2, mid, dir, tolerance);
+        }
+
+        private static XYZ IntoFace(FaceInfo f, XYZ pointOnEdge, XYZ edgeDirection, double tolerance)
+        {
+            XYZ v = f.N.CrossProduct(edgeDirection).Normalize();
+            return f.F.Project(pointOnEdge + v * tolerance) != null ? v : v.Negate();
+        }
+
+        /// <summary>
+        /// The vectors of the two faces as GetVectorsOnConnectedFaces gives them, then faces and
+        /// vectors put in left and right order about the vector, seen along the normal.
+        /// </summary>
+        public static void GetAndDefineLeftRightFaceAndVector(XYZ vectorBy, XYZ angleOnNormal, ref FaceInfo fL, ref FaceInfo fR, ref XYZ vL, ref XYZ vR, double tolerance = 1.0 / 256)
+        {
+            GetVectorsOnConnectedFaces(fL, fR, ref vL, ref vR, tolerance);
+            CutsRecognizeUtils.GetAndDefineLeftRightSides(vectorBy, angleOnNormal, ref fL, ref fR, ref vL, ref vR);
+        }
+
+        /// <summary>
+        /// Slope is the steepest upward direction in the face, right the direction in the face
+        /// square to it, so that right, slope and the normal make a right-handed frame.
+        /// </summary>
+        public void DefineSlopeAndRightDirectionVectorsByFacePlaneAndBasisZ(out XYZ slope, out XYZ right)
+        {
+            slope = XYZ.BasisZ.GetVectorOnPlane(P).Normalize();
+            DefineRightDirectionVectorByFacePlaneAndSlopeDirection(slope, out right);
+        }
+
+        public void DefineRightDirectionVectorByFacePlaneAndSlopeDirection(XYZ slope, out XYZ right)
+        {
+            right = slope.CrossProduct(N).Normalize();
         }
 
         /// <summary>Every two faces of the list that share an edge are perpendicular.</summary>

@@ -171,6 +171,7 @@ namespace Autodesk.Revit.DB
 
     public XYZ MinimumPoint { get; set; }
     public XYZ MaximumPoint { get; set; }
+    public double GetDiagonalLength() => MinimumPoint.DistanceTo(MaximumPoint);
   }
 
   public partial class BoundingBoxXYZ

@@ -70,12 +70,12 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                         {
                             Plane leftSidePlane = null;
                             Plane rightSidePlane = null;
-                            beamM.BP.FindLeftRightSidePlanesForCutPossition(cutPositionPlane, out leftSidePlane, out rightSidePlane);
+                            beamM.BP.FindLeftRightSidePlanesForCutPossition(cutPositionPlane, ref leftSidePlane, ref rightSidePlane);
 
                             if (leftSidePlane != null && rightSidePlane != null && !edges.GetEdgesAsCurves().IsNullOrEmptyIList())
                             {
                                 CutPosition oppositePosition = CutPosition.None;
-                                Plane oppositePlane = CutParsingHelperUtils.GetOpositePlane(beamM, cut.Position, out oppositePosition);
+                                Plane oppositePlane = CutParsingHelperUtils.GetOpositePlane(beamM, cut.Position, ref oppositePosition);
                                 if (oppositePlane != null)
                                 {
                                     #region Get Points for opening calc
@@ -192,7 +192,7 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                                                     // Turning the length line a quarter turn about the
                                                     // plane normal at p0 gives the direction across the
                                                     // slot.
-                                                    Transform rotationTr = Transform.CreateRotationAtPoint(cutPositionPlane.Normal, Math.HALF_PI, p0);
+                                                    Transform rotationTr = Transform.CreateRotationAtPoint(cutPositionPlane.Normal, Constants.HALF_PI, p0);
                                                     XYZ vectorOfCurve = rotationTr.GetLineTransformed(mortise.LengthCurve.Clone() as Line).GetVectorOfCurve();
 
                                                     // Width curve is centred on p0 and spans one radius

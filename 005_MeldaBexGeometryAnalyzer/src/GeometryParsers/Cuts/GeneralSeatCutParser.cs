@@ -84,7 +84,7 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
 
                 Plane leftSidePlane = null;
                 Plane rightSidePlane = null;
-                beamM.BP.FindLeftRightSidePlanesForCutPossition(cutPositionCorigated, out leftSidePlane, out rightSidePlane);
+                beamM.BP.FindLeftRightSidePlanesForCutPossition(cutPositionCorigated, ref leftSidePlane, ref rightSidePlane);
 
 
                 var posL = beamM.BP.FindPositionByNormal(leftSidePlane.Normal);

@@ -44,7 +44,7 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                         if (otherFace != null && !otherFace.F.GetPointsOfFaceEadges().IsNullOrEmptyIList())
                         {
                             Plane omPlane = null;
-                            Plane reference_LeftRightSidePlane = CutParsingHelperUtils.GetPlaneForOpeningCenterDistanceFromSide(BeamData, cut.Position, out omPlane);
+                            Plane reference_LeftRightSidePlane = CutParsingHelperUtils.GetPlaneForOpeningCenterDistanceFromSide(BeamData, cut.Position, ref omPlane);
                             if (reference_LeftRightSidePlane != null)
                             {
                                 // Width is measured against the other non-side position the cut
@@ -58,14 +58,14 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                                 housing.Bevel = 0;
 
                                 XYZ p0 = null;
-                                // Only the returned distance is used; the point from the out
+                                // Only the returned distance is used; the point from the ref
                                 // parameter is discarded and reset before the next call.
-                                housing.Depth = CutParsingHelperUtils.CalculateDepth(cut.CutFaces, mainPlane, out p0);
+                                housing.Depth = CutParsingHelperUtils.CalculateDepth(cut.CutFaces, mainPlane, ref p0);
 
                                 housing.CutLenght = CutParsingHelperUtils.CalculateCutLenghtByLocationLine(BeamData, housing);
 
                                 p0 = null;
-                                housing.CutWidth = CutParsingHelperUtils.CalculateDepth(cut.CutFaces, otherPlane,out p0);
+                                housing.CutWidth = CutParsingHelperUtils.CalculateDepth(cut.CutFaces, otherPlane,ref p0);
 
                                 XYZ_ByDirectionComparer comparer = new XYZ_ByDirectionComparer(BeamData.LoctionLineDirection());
                                 // Sorting along the beam direction makes the first point the one

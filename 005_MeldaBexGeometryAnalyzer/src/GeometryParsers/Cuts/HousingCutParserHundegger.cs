@@ -44,14 +44,14 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                             housing.CutSidePosition = cutSide;
                             housing.Type = CutType.Housing;
                             // The angle is a right angle here, where the BTL parser writes zero.
-                            housing.Angle = Math.HALF_PI;
+                            housing.Angle = Constants.HALF_PI;
                             housing.Bevel = 0;
 
                             XYZ p0 = null;
                         
-                            housing.Depth = CutParsingHelperUtils.CalculateDepth(housing.CutFaces, mPlane , out p0);
+                            housing.Depth = CutParsingHelperUtils.CalculateDepth(housing.CutFaces, mPlane , ref p0);
                             housing.CutLenght = CutParsingHelperUtils.CalculateCutLenghtByLocationLine(BeamData, housing);
-                            housing.CrossMeas1 = CutParsingHelperUtils.CalculateDepth(housing.CutFaces, oPlane, out p0);
+                            housing.CrossMeas1 = CutParsingHelperUtils.CalculateDepth(housing.CutFaces, oPlane, ref p0);
                             // Width and cross measure are the same depth measured against the
                             // other plane.
                             housing.CutWidth = housing.CrossMeas1;

@@ -83,11 +83,10 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                             cut.Position = temp;
                     }
                 }
+                return op;
             }
             catch { }
 
-            // Also reached when the first pass produced operations, so those results are dropped
-            // and an empty list is returned.
             return new List<ICut>();
         }
     }

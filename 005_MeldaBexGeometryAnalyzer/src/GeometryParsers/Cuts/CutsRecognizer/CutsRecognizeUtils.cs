@@ -284,7 +284,7 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts.CutsRecognizer
 		public static bool IsPosibleRectangularOpening(IParsedBeam beam, CutInfo cut)
 		{
 			List<Edge> lstEdges = null;
-			bool b = FaceInfo.IsClosedLoopOnMainFace(cut.MainFace, cut.CutFaces, out lstEdges)
+			bool b = FaceInfo.IsClosedLoopOnMainFace(cut.MainFace, cut.CutFaces, ref lstEdges)
 			&& ((cut.CutFaces.Count == 4 && cut.CutFaces.All(x => x.F is PlanarFace)) || (cut.CutFaces.Count == 5 && cut.CutFaces.All(x => x.F is PlanarFace)));
 
 			// Fallback for three faces not taken as a housing: it counts as an opening only if it
@@ -300,9 +300,9 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts.CutsRecognizer
 				{
 					Plane p = beam.BP.GetBoundingPlaneByPosition(position);
 
-					Plane leftSidePlane;
-					Plane rightSidePlane;
-					beam.BP.FindLeftRightSidePlanesForCutPossition(p, out leftSidePlane, out rightSidePlane);
+					Plane leftSidePlane = null;
+					Plane rightSidePlane = null;
+					beam.BP.FindLeftRightSidePlanesForCutPossition(p, ref leftSidePlane, ref rightSidePlane);
 
 					CutPosition leftSidePosition = beam.BP.FindPositionByNormal(leftSidePlane.Normal);
 					CutPosition rightSidePosition = beam.BP.FindPositionByNormal(rightSidePlane.Normal);
@@ -320,7 +320,7 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts.CutsRecognizer
 		public static bool IsPosibleMortise(IParsedBeam beam, CutInfo cut)
 		{
 			List<Edge> lstEdges = null;
-			if (FaceInfo.IsClosedLoopOnMainFace(cut.MainFace, cut.CutFaces, out lstEdges))
+			if (FaceInfo.IsClosedLoopOnMainFace(cut.MainFace, cut.CutFaces, ref lstEdges))
 			{
 				// Accepted face mixes: 4 faces with 2 cylindrical and 2 planar, 5 with 2 and 3, 8
 				// with 4 and 4, or 8 all planar; any other count is rejected even with a closed
@@ -458,7 +458,7 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts.CutsRecognizer
 		public static bool IsPosibleProfileOpening(IParsedBeam beam, CutInfo cut)
 		{
 			List<Edge> lstEdges = null;
-			if (FaceInfo.IsClosedLoopOnMainFace(cut.MainFace, cut.CutFaces, out lstEdges))
+			if (FaceInfo.IsClosedLoopOnMainFace(cut.MainFace, cut.CutFaces, ref lstEdges))
 			{
 				if (cut.CutFaces.All(x => x.F is PlanarFace))
 				{
