@@ -45,7 +45,8 @@ namespace MeldaBex.GeometryAnalyzer.Models
 
         /// <summary>
         /// One cut per group of joined faces that lie on no bounding plane. Its position is the
-        /// sides it opens to; its main face is a face of the first of those sides that it joins.
+        /// first side it opens to whose opposite side it does not reach, the side it is sunk into
+        /// (else the first side it opens to); its main face is a face of that side that it joins.
         /// </summary>
         public void AnalyzeCuts()
         {
@@ -63,9 +64,12 @@ namespace MeldaBex.GeometryAnalyzer.Models
                     left.RemoveAll(joined.Contains);
                 }
                 List<CutPosition> positions = BF.FindCutPositions(group);
-                var cut = new CutInfo { CutFaces = group, Position = positions.Aggregate(CutPosition.None, (a, p) => a | p) };
-                if (positions.Count > 0)
-                    cut.MainFace = BF.GetFacesByPosition(positions[0]).Find(f => group.Any(c => c.JoinedFaces.Any(j => j.JoinedFace.GUID == f.GUID)));
+                CutPosition position = positions.Find(p => !positions.Contains(CutInfo.GetOpositePosition(p)));
+                if (position == CutPosition.None && positions.Count > 0)
+                    position = positions[0];
+                var cut = new CutInfo { CutFaces = group, Position = position };
+                if (position != CutPosition.None)
+                    cut.MainFace = BF.GetFacesByPosition(position).Find(f => group.Any(c => c.JoinedFaces.Any(j => j.JoinedFace.GUID == f.GUID)));
                 Cuts.Add(cut);
             }
         }
