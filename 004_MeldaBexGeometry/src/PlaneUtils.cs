@@ -47,11 +47,15 @@ namespace MeldaBex.Geometry
             return face.GetEdgesAsCurves().All(c => c.Tessellate().All(p => IsPointOnPlane(p, plane, tolerance)));
         }
 
-        /// <summary>The point lies on the side the normal points to; with <paramref name="checkOnPlane"/> a point on the plane counts too.</summary>
+        /// <summary>
+        /// The point lies on the side the normal points to. With <paramref name="checkOnPlane"/> a point
+        /// on the plane is told apart and is not in front (BoundingPlanes.IsPointInside then keeps the
+        /// crossing points FindIntersectingPlanes tests); without, it counts as in front.
+        /// </summary>
         public static bool IsPointInFrontOfPlaneByNormal(this XYZ point, Plane plane, bool checkOnPlane)
         {
             double distance = -GetDistanceToPlaneWithRegardOfPlaneNormal(point, plane);
-            return checkOnPlane ? distance.IsMoreOrEqual(0) : distance > DoubleUtilities.Tolerance;
+            return checkOnPlane ? distance > DoubleUtilities.Tolerance : distance.IsMoreOrEqual(0);
         }
 
         public static bool IsTheSamePlane(Plane p1, Plane p2)

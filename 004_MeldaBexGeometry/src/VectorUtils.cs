@@ -46,10 +46,14 @@ namespace MeldaBex.Geometry
             return v1.IsTwoPointsEqualByDoubleComparison(v2) || v1.IsTwoPointsEqualByDoubleComparison(v2.Negate());
         }
 
-        /// <summary>True when v lies to the left of (counterclockwise from) <paramref name="by"/> about the normal.</summary>
+        /// <summary>
+        /// True when v lies to the left of <paramref name="by"/> seen along the normal, that is
+        /// clockwise from it about the normal (CutsRecognizeUtils' left and right faces and the
+        /// birdsmouth bevel rest on this sense).
+        /// </summary>
         public static bool isOnTheLeftByPlane(XYZ v, XYZ by, XYZ normal)
         {
-            return by.CrossProduct(v).DotProduct(normal) > DoubleUtilities.Tolerance;
+            return by.CrossProduct(v).DotProduct(normal) < -DoubleUtilities.Tolerance;
         }
 
         /// <summary>Angle between the carrier lines of the vectors, in [0, PI/2].</summary>

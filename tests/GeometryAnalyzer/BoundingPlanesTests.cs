@@ -36,13 +36,13 @@ namespace MeldaBex.Tests.GeometryAnalyzer
 
     [Theory]
     [InlineData(5, 2, 10, true, true)]
-    [InlineData(0, 2, 10, true, false)]
-    [InlineData(0, 2, 10, false, true)]
+    [InlineData(0, 2, 10, true, true)]
+    [InlineData(0, 2, 10, false, false)]
     [InlineData(5, 2.2, 10, false, false)]
     [InlineData(-0.1, 2, 10, false, false)]
     public void PointInside(double x, double y, double z, bool checkOnPlane, bool inside)
     {
-      // With checkOnPlane a point on a plane counts as in front of it, so not inside.
+      // With checkOnPlane a point on a plane is told apart and is inside; without, it counts as in front.
       Assert.Equal(inside, parser.oBoundingPlanesByF.IsPointInside(new XYZ(x, y, z), checkOnPlane));
     }
 

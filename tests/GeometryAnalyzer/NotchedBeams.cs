@@ -17,7 +17,7 @@ namespace MeldaBex.Tests.GeometryAnalyzer
   /// </summary>
   internal static class NotchedBeams
   {
-    public const int Seat = 501, Housing = 502, VEnd = 503, VGroove = 504;
+    public const int Seat = 501, Housing = 502, VEnd = 503, VGroove = 504, HipValley = 505, Wall = 601, WallOpening = 602;
 
     public static Document Open()
     {
@@ -38,17 +38,17 @@ namespace MeldaBex.Tests.GeometryAnalyzer
     /// <summary>
     /// A plain box beam of rafters.xml with a pocket whose faces are given in code (a solid of the
     /// model file has one outer loop per face, so it cannot carry a pocket): the cut sits on the
-    /// beam's face on that side and its faces are joined to it.
+    /// beam's face on the first side and its faces are joined to the beam's faces on the sides.
     /// </summary>
-    public static CutInfo Pocket(Document rafters, CutPosition side, params Face[] faces)
+    public static CutInfo Pocket(Document rafters, CutPosition[] sides, params Face[] faces)
     {
       var parser = new BeamSolidParser(RaftersModel.Beam(rafters, 201));
       parser.ParseGeometry();
-      FaceInfo main = parser.oBoundingFaces.GetFacesByPosition(side).Single();
+      List<FaceInfo> sideFaces = sides.Select(s => parser.oBoundingFaces.GetFacesByPosition(s).Single()).ToList();
       List<FaceInfo> cutFaces = faces.Select(f => new FaceInfo(f)).ToList();
       foreach (FaceInfo f in cutFaces)
-        f.JoinedFaces = cutFaces.Where(o => o != f).Append(main).Select(o => new JoinedFacesInfo { JoinedFace = o }).ToList();
-      var cut = new CutInfo { MainFace = main, CutFaces = cutFaces, Position = side };
+        f.JoinedFaces = cutFaces.Where(o => o != f).Concat(sideFaces).Select(o => new JoinedFacesInfo { JoinedFace = o }).ToList();
+      var cut = new CutInfo { MainFace = sideFaces[0], CutFaces = cutFaces, Position = sides[0] };
       AsParsedBeam(parser, new List<CutInfo> { cut });
       return cut;
     }
@@ -59,6 +59,27 @@ namespace MeldaBex.Tests.GeometryAnalyzer
       BoundingPlanes.SetStartPlaneAsLeft(pb.BP);
       cuts.ForEach(c => c.HostSolidData = pb);
       return pb;
+    }
+
+    /// <summary>A slot along the beam in the top of rafter 201: ends of radius 0.05 at x = 4.8 and 5.2, 0.2 deep.</summary>
+    public static CutInfo Mortise(Document rafters)
+    {
+      return Pocket(rafters, new[] { CutPosition.Top },
+        new CylindricalFace(new XYZ(4.8, 2, 10.05), XYZ.BasisZ, XYZ.BasisX, 0.05, Math.PI / 2, 3 * Math.PI / 2, 0, 0.2),
+        new CylindricalFace(new XYZ(5.2, 2, 10.05), XYZ.BasisZ, XYZ.BasisX, 0.05, -Math.PI / 2, Math.PI / 2, 0, 0.2),
+        Quad(4.8, 2.05, 10.05, 4.8, 2.05, 10.25, 5.2, 2.05, 10.25, 5.2, 2.05, 10.05),
+        Quad(4.8, 1.95, 10.05, 5.2, 1.95, 10.05, 5.2, 1.95, 10.25, 4.8, 1.95, 10.25),
+        Quad(4.8, 1.95, 10.05, 4.8, 2.05, 10.05, 5.2, 2.05, 10.05, 5.2, 1.95, 10.05));
+    }
+
+    /// <summary>A 0.2 x 0.1 hole from the top to the bottom of rafter 201 at x = 4.9 to 5.1.</summary>
+    public static CutInfo Opening(Document rafters)
+    {
+      return Pocket(rafters, new[] { CutPosition.Top, CutPosition.Bottom },
+        Quad(4.9, 1.95, 9.75, 4.9, 2.05, 9.75, 4.9, 2.05, 10.25, 4.9, 1.95, 10.25),
+        Quad(5.1, 1.95, 9.75, 5.1, 1.95, 10.25, 5.1, 2.05, 10.25, 5.1, 2.05, 9.75),
+        Quad(4.9, 1.95, 9.75, 4.9, 1.95, 10.25, 5.1, 1.95, 10.25, 5.1, 1.95, 9.75),
+        Quad(4.9, 2.05, 9.75, 5.1, 2.05, 9.75, 5.1, 2.05, 10.25, 4.9, 2.05, 10.25));
     }
 
     /// <summary>A planar face through the corners, counterclockwise about its outward normal.</summary>
