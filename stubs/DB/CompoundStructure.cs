@@ -39,6 +39,12 @@ namespace Autodesk.Revit.DB
       lastCore = lastCoreLayer;
     }
 
+    /// <summary>A structure of one layer, which is its core.</summary>
+    public static CompoundStructure CreateSingleLayerCompoundStructure(MaterialFunctionAssignment layerFunction, double width, ElementId materialId)
+    {
+      return new CompoundStructure(new[] { new CompoundStructureLayer(width, layerFunction, materialId) }, 0, 0);
+    }
+
     internal CompoundStructure Copy() { return new CompoundStructure(layers.Select(l => l.Copy()), firstCore, lastCore); }
 
     public int LayerCount => layers.Count;

@@ -48,13 +48,21 @@ namespace Autodesk.Revit.DB
       return parameters.FirstOrDefault(p => ((InternalDefinition)p.Definition).BuiltInParameter == parameterId);
     }
 
-    /// <summary>The element's solids.</summary>
-    public GeometryElement get_Geometry(Options options) { return new GeometryElement(solids); }
+    /// <summary>The element's solids: those of the model file, or for a wall those its location, width and height give.</summary>
+    internal virtual List<Solid> Solids => solids;
+
+    public GeometryElement get_Geometry(Options options) { return new GeometryElement(Solids); }
+
+    /// <summary>The face of the element's current geometry the reference names; null when there is none.</summary>
+    public GeometryObject GetGeometryObjectFromReference(Reference reference)
+    {
+      return Solids.SelectMany(s => s.Faces.Cast<Face>()).FirstOrDefault(f => f.referenceKey != null && f.referenceKey == reference.key);
+    }
 
     /// <summary>The box around the element's solids; null when it has none.</summary>
     public BoundingBoxXYZ get_BoundingBox(View view)
     {
-      var points = solids.SelectMany(s => s.FaceLoops).SelectMany(l => l).ToList();
+      var points = Solids.SelectMany(s => s.FaceLoops).SelectMany(l => l).ToList();
       if (points.Count == 0) return null;
       return new BoundingBoxXYZ
       {
@@ -118,7 +126,26 @@ namespace Autodesk.Revit.DB
     public IEnumerator GetEnumerator() { return list.GetEnumerator(); }
   }
 
-  public class ElementType : Element { }
+  public class ElementType : Element
+  {
+    /// <summary>A copy of the type under a new name, with its parameters (and layers), added to the document.</summary>
+    public ElementType Duplicate(string name)
+    {
+      var copy = (ElementType)Activator.CreateInstance(GetType(), true);
+      copy.Id = new ElementId(Document.elements.Keys.Max() + 1);
+      copy.UniqueId = Guid.NewGuid().ToString();
+      copy.Document = Document;
+      copy.Category = Category;
+      copy.name = name;
+      foreach (var r in refs) copy.refs[r.Key] = r.Value;
+      foreach (Parameter p in parameters)
+        copy.parameters.Add(new Parameter(copy, (InternalDefinition)p.Definition, p.StorageType, p.IsReadOnly, p.IsShared, p.Id, p.value));
+      if (this is HostObjAttributes host) ((HostObjAttributes)copy).structure = host.structure?.Copy();
+      Document.Changed(() => Document.elements.Remove(copy.Id.IntegerValue));
+      Document.elements[copy.Id.IntegerValue] = copy;
+      return copy;
+    }
+  }
   public class Family : Element { }
   public class Material : Element { }
   public class Phase : Element { }
@@ -181,6 +208,10 @@ namespace Autodesk.Revit.DB
     public WallType WallType => Document.GetElement(GetTypeId()) as WallType;
     public double Width => WallType?.Width ?? 0;
     public bool Flipped { get; internal set; }
+    /// <summary>Whether the wall may join other walls at its start (0) and end (1).</summary>
+    internal readonly bool[] joinAllowed = { true, true };
+
+    internal override List<Solid> Solids => WallGeometry.Solids(this) ?? solids;
 
     /// <summary>Towards the wall's exterior: the right of its location line's direction, reversed when flipped.</summary>
     public XYZ Orientation

@@ -50,6 +50,29 @@ namespace Autodesk.Revit.DB
       }
     }
 
+    /// <summary>
+    /// The other walls joined at this wall's end (0 or 1): those the end point lies on (within half
+    /// their width of their location line), when this wall allows a join there, and, when the point
+    /// is at one of the other wall's ends, that wall allows a join at that end too.
+    /// </summary>
+    public ElementArray get_ElementsAtJoin(int end)
+    {
+      var joined = new System.Collections.Generic.List<Element>();
+      if (element is Wall wall && wall.joinAllowed[end])
+      {
+        XYZ p = curve.GetEndPoint(end);
+        foreach (Element e in element.Document.elements.Values)
+        {
+          if (!(e is Wall other) || other.Id == wall.Id || !(other.Location is LocationCurve olc)) continue;
+          XYZ foot = olc.Curve.Project(p).XYZPoint;
+          if (foot.DistanceTo(p) > other.Width / 2 + 1e-6) continue;
+          int otherEnd = foot.IsAlmostEqualTo(olc.Curve.GetEndPoint(0), 1e-6) ? 0 : foot.IsAlmostEqualTo(olc.Curve.GetEndPoint(1), 1e-6) ? 1 : -1;
+          if (otherEnd < 0 || other.joinAllowed[otherEnd]) joined.Add(other);
+        }
+      }
+      return new ElementArray(joined);
+    }
+
     /// <summary>Moves a straight location; other curves are not moved.</summary>
     public override bool Move(XYZ translation)
     {

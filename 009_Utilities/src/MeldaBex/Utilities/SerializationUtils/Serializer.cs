@@ -16,6 +16,31 @@ namespace MeldaBex.Utilities.SerializationUtils
       }
     }
 
+    public static void SerializeXMLToFile(object obj, string filePath, XmlSerializer serializer)
+    {
+      using (StreamWriter writer = new StreamWriter(filePath))
+      {
+        serializer.Serialize(writer, obj);
+      }
+    }
+
+    public static string SerializeXmlToString(object obj, XmlSerializer serializer)
+    {
+      using (StringWriter writer = new StringWriter())
+      {
+        serializer.Serialize(writer, obj);
+        return writer.ToString();
+      }
+    }
+
+    public static object DeserializeXml(string xml, Type type)
+    {
+      using (StringReader reader = new StringReader(xml))
+      {
+        return new XmlSerializer(type).Deserialize(reader);
+      }
+    }
+
     /// <summary>
     /// Null when the file is missing or does not hold the type, unless throwOnError is set.
     /// </summary>
@@ -54,6 +79,12 @@ namespace MeldaBex.Utilities.SerializationUtils
         }
         return null;
       }
+    }
+
+    /// <summary>The object as an XML string.</summary>
+    public static string SerializeXml(object obj)
+    {
+      return SerializeXmlToString(obj, new XmlSerializer(obj.GetType()));
     }
   }
 }
