@@ -630,12 +630,12 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
             {
                 try
                 {
-                    var pBaseOffset = fi.GetParameter(BuiltInParameter.WALL_BOTTOM_IS_ATTACHED);
+                    var pBaseOffset = fi.GetParameter(BuiltInParameter.WALL_BASE_OFFSET);
                     if (pBaseOffset != null && !pBaseOffset.IsReadOnly)
                     {
                         pBaseOffset.Set(profileZBaseOffset);
                     }
-                    var pTopOffset = fi.GetParameter(BuiltInParameter.WALL_TOP_IS_ATTACHED);
+                    var pTopOffset = fi.GetParameter(BuiltInParameter.WALL_TOP_OFFSET);
                     if (pTopOffset != null && !pTopOffset.IsReadOnly)
                     {
                         pTopOffset.Set(profileZTopOffset);

@@ -1,6 +1,5 @@
 using System;
 using Autodesk.Revit.DB;
-using MeldaBex.Utilities.DisposableIDisposable;
 using Autodesk.Revit.UI;
 using MeldaBex.Revit.Extentions.BID.WallJoins.Enums;
 using MeldaBex.Geometry;
