@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 
 namespace MeldaBex.ElementUtils
@@ -41,6 +43,22 @@ namespace MeldaBex.ElementUtils
         public static XYZ GetHostObjectStartToEndDirectionFraming(HostObject host)
         {
             return XYZ.BasisX;
+        }
+
+        /// <summary>
+        /// The cylindrical face of a solid made by extruding the arc and its chord along the arc's
+        /// normal, from 500 ft below the arc to 500 ft above it; null for no arc.
+        /// </summary>
+        public static CylindricalFace GetCylindricalFaceOnArc(Arc arc)
+        {
+            if (arc == null)
+            {
+                return null;
+            }
+            Curve lowered = arc.CreateTransformed(Transform.CreateTranslation(arc.Normal * -500));
+            CurveLoop loop = CurveLoop.Create(new List<Curve> { lowered, Line.CreateBound(lowered.GetEndPoint(1), lowered.GetEndPoint(0)) });
+            Solid solid = GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { loop }, arc.Normal, 1000);
+            return solid.Faces.OfType<CylindricalFace>().FirstOrDefault();
         }
 
         public static bool IsExteriorWallType(HostObjAttributes hostType)

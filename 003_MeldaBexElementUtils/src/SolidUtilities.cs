@@ -28,6 +28,12 @@ namespace MeldaBex.ElementUtils
             return GetVisibleSolids(element, transform);
         }
 
+        /// <summary>The instance's symbol geometry, in the family's coordinates.</summary>
+        public static GeometryElement GetSymbolGeometryElementFromGeometryInstance(this GeometryInstance geometryInstance)
+        {
+            return geometryInstance.GetSymbolGeometry();
+        }
+
         private static List<Solid> Solids(GeometryElement geometry, bool onlyWithVolume)
         {
             if (geometry == null)

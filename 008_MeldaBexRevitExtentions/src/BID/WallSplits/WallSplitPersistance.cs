@@ -4,7 +4,6 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using MeldaBex.ElementUtils.ExtensibleStorageUtils;
-using MeldaBex.GeometryAnalyzer;
 using MeldaBex.Repository;
 using Autodesk.Revit.UI;
 using MeldaBex.Revit.Extentions.BID.WallJoins;

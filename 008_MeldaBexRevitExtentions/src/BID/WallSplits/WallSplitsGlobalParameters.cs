@@ -1,7 +1,6 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using MeldaBex.ElementUtils.ExtensibleStorageUtils;
-using MeldaBex.GeometryAnalyzer;
 using MeldaBex.Repository;
 using Autodesk.Revit.UI;
 
