@@ -21,10 +21,11 @@ namespace Autodesk.Revit.DB
     public TransactionStatus GetStatus() { return status; }
     public bool HasStarted() { return status == TransactionStatus.Started; }
 
+    /// <summary>A committed or rolled-back transaction can be started again.</summary>
     public TransactionStatus Start()
     {
       if (document.transaction != null) throw new InvalidOperationException("Another transaction is open in the document.");
-      if (status != TransactionStatus.Uninitialized) throw new InvalidOperationException("The transaction has started already.");
+      if (status == TransactionStatus.Started) throw new InvalidOperationException("The transaction has started already.");
       document.transaction = this;
       return status = TransactionStatus.Started;
     }
