@@ -56,7 +56,9 @@ namespace MeldaBex.ElementUtils
                 return null;
             }
             Curve lowered = arc.CreateTransformed(Transform.CreateTranslation(arc.Normal * -500));
-            CurveLoop loop = CurveLoop.Create(new List<Curve> { lowered, Line.CreateBound(lowered.GetEndPoint(1), lowered.GetEndPoint(0)) });
+            CurveLoop loop = new CurveLoop();
+            loop.Append(lowered);
+            loop.Append(Line.CreateBound(lowered.GetEndPoint(1), lowered.GetEndPoint(0)));
             Solid solid = GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { loop }, arc.Normal, 1000);
             return solid.Faces.OfType<CylindricalFace>().FirstOrDefault();
         }
