@@ -71,23 +71,6 @@ namespace Autodesk.Revit.DB
     public static double ConvertToInternalUnits(double value, DisplayUnitType displayUnit) { return value / Factor(displayUnit); }
   }
 
-  public static class LabelUtils
-  {
-    /// <summary>The name a unit type is shown under.</summary>
-    public static string GetLabelFor(UnitType unitType)
-    {
-      switch (unitType)
-      {
-        case UnitType.UT_Length: return "Length";
-        case UnitType.UT_Area: return "Area";
-        case UnitType.UT_Volume: return "Volume";
-        case UnitType.UT_Angle: return "Angle";
-        case UnitType.UT_Number: return "Number";
-        default: throw new ArgumentException("Not a valid unit type: " + unitType);
-      }
-    }
-  }
-
   /// <summary>Values shown and typed in the document's display units, rounded to their accuracy, without unit symbols.</summary>
   public static class UnitFormatUtils
   {

@@ -1,4 +1,5 @@
 // Stand-in of the Revit API (walls' faces, joins and parts, parameter labels): only the members the parts call.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -75,6 +76,20 @@ namespace Autodesk.Revit.DB
     public static string GetLabelFor(BuiltInParameter builtInParameter)
     {
       return labels.TryGetValue(builtInParameter, out string label) ? label : builtInParameter.ToString();
+    }
+
+    /// <summary>The name a unit type is shown under.</summary>
+    public static string GetLabelFor(UnitType unitType)
+    {
+      switch (unitType)
+      {
+        case UnitType.UT_Length: return "Length";
+        case UnitType.UT_Area: return "Area";
+        case UnitType.UT_Volume: return "Volume";
+        case UnitType.UT_Angle: return "Angle";
+        case UnitType.UT_Number: return "Number";
+        default: throw new ArgumentException("Not a valid unit type: " + unitType);
+      }
     }
   }
 }
