@@ -29,6 +29,12 @@ namespace MeldaBex.Geometry
             return GetVisibleSolids(element, transform);
         }
 
+        /// <summary>The instance's symbol geometry, in the family's coordinates.</summary>
+        public static GeometryElement GetSymbolGeometryElementFromGeometryInstance(this GeometryInstance geometryInstance)
+        {
+            return geometryInstance.GetSymbolGeometry();
+        }
+
         /// <summary>The instance's solids hold less volume than its family's uncut geometry.</summary>
         public static bool IsElementCutted(FamilyInstance familyInstance)
         {

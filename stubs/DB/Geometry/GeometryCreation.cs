@@ -32,6 +32,40 @@ namespace Autodesk.Revit.DB
     private const int Steps = 16;
 
     /// <summary>
+    /// The side faces swept by the loops' curves along the direction: a plane for a line, a cylinder
+    /// for an arc swept along its normal. Only a loop of lines also gets its two caps.
+    /// </summary>
+    public static Solid CreateExtrusionGeometry(IList<CurveLoop> profileLoops, XYZ extrusionDir, double extrusionDist)
+    {
+      XYZ move = extrusionDir.Normalize() * extrusionDist;
+      var faces = new List<Face>();
+      foreach (CurveLoop loop in profileLoops)
+      {
+        foreach (Curve c in loop)
+        {
+          if (c is Line)
+            faces.Add(new PlanarFace(new List<XYZ> { c.GetEndPoint(0), c.GetEndPoint(1), c.GetEndPoint(1) + move, c.GetEndPoint(0) + move }));
+          else if (c is Arc arc && Math.Abs(Math.Abs(arc.Normal.DotProduct(extrusionDir.Normalize())) - 1) < 1e-9)
+          {
+            bool along = arc.Normal.DotProduct(extrusionDir) > 0;
+            double s = arc.GetEndParameter(0), e = arc.GetEndParameter(1);
+            faces.Add(along ? new CylindricalFace(arc.Center, arc.Normal, arc.XDirection, arc.Radius, s, e, 0, extrusionDist)
+              : new CylindricalFace(arc.Center, arc.Normal.Negate(), arc.XDirection, arc.Radius, -e, -s, 0, extrusionDist));
+          }
+          else
+            throw new NotSupportedException("Only lines and arcs swept along their normal are modelled.");
+        }
+        if (loop.All(c => c is Line))
+        {
+          List<XYZ> points = loop.Select(c => c.GetEndPoint(0)).ToList();
+          faces.Add(new PlanarFace(points));
+          faces.Add(new PlanarFace(points.Select(p => p + move).Reverse().ToList()));
+        }
+      }
+      return new Solid(faces);
+    }
+
+    /// <summary>
     /// The profile loops (in the frame's XZ half-plane) turned about the frame's Z axis from the
     /// start to the end angle, as planar faces between the tessellated profile's points at
     /// 16 steps a turn; a partial turn is closed by the profile at both ends. Faces face away

@@ -80,5 +80,11 @@ namespace MeldaBex.Utilities.SerializationUtils
         return null;
       }
     }
+
+    /// <summary>The object as an XML string.</summary>
+    public static string SerializeXml(object obj)
+    {
+      return SerializeXmlToString(obj, new XmlSerializer(obj.GetType()));
+    }
   }
 }
