@@ -15,9 +15,13 @@ namespace MeldaBex.Geometry
             return Plane.CreateByNormalAndOrigin(normal, origin);
         }
 
+        /// <summary>
+        /// Signed distance from the point to the plane along the plane's normal: positive behind the
+        /// plane (inside a box whose planes face outward), negative in front of it.
+        /// </summary>
         public static double GetDistanceToPlaneWithRegardOfPlaneNormal(this XYZ point, Plane plane)
         {
-            return (point - plane.Origin).DotProduct(plane.Normal);
+            return (plane.Origin - point).DotProduct(plane.Normal);
         }
 
         private static bool IsPointOnPlane(XYZ point, Plane plane, double tolerance = TRESHOLD)
@@ -43,11 +47,15 @@ namespace MeldaBex.Geometry
             return face.GetEdgesAsCurves().All(c => c.Tessellate().All(p => IsPointOnPlane(p, plane, tolerance)));
         }
 
-        /// <summary>The point lies on the side the normal points to; with <paramref name="checkOnPlane"/> a point on the plane counts too.</summary>
+        /// <summary>
+        /// The point lies on the side the normal points to. With <paramref name="checkOnPlane"/> a point
+        /// on the plane is told apart and is not in front (BoundingPlanes.IsPointInside then keeps the
+        /// crossing points FindIntersectingPlanes tests); without, it counts as in front.
+        /// </summary>
         public static bool IsPointInFrontOfPlaneByNormal(this XYZ point, Plane plane, bool checkOnPlane)
         {
-            double distance = GetDistanceToPlaneWithRegardOfPlaneNormal(point, plane);
-            return checkOnPlane ? distance.IsMoreOrEqual(0) : distance > DoubleUtilities.Tolerance;
+            double distance = -GetDistanceToPlaneWithRegardOfPlaneNormal(point, plane);
+            return checkOnPlane ? distance > DoubleUtilities.Tolerance : distance.IsMoreOrEqual(0);
         }
 
         public static bool IsTheSamePlane(Plane p1, Plane p2)
