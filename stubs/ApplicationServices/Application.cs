@@ -10,6 +10,15 @@ namespace Autodesk.Revit.ApplicationServices
 
     public Creation.Application Create { get; } = new Creation.Application();
 
+    /// <summary>The path of the shared parameter file.</summary>
+    public string SharedParametersFilename { get; set; } = "";
+
+    /// <summary>The shared parameter file named by SharedParametersFilename; null when it names no file.</summary>
+    public DefinitionFile OpenSharedParameterFile()
+    {
+      return System.IO.File.Exists(SharedParametersFilename) ? new DefinitionFile(SharedParametersFilename) : null;
+    }
+
     /// <summary>Reads the stand-in's model file (README.md, "Model file").</summary>
     public Document OpenDocumentFile(string fileName) { return ModelFile.Open(this, fileName); }
   }

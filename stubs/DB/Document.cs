@@ -26,6 +26,8 @@ namespace Autodesk.Revit.DB
     public string PathName { get; private set; }
     public string Title => Path.GetFileNameWithoutExtension(PathName);
     public Settings Settings { get; } = new Settings();
+    public BindingMap ParameterBindings => parameterBindings ?? (parameterBindings = new BindingMap(this));
+    private BindingMap parameterBindings;
     public bool IsModifiable => transaction != null;
 
     public Units GetUnits() { return units; }

@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using MeldaBex.DebugUtilities;
 using MeldaBex.Utilities.AppDomainUtils;
 
 namespace MeldaBex.Revit.Extentions.Utilities
@@ -11,6 +12,14 @@ namespace MeldaBex.Revit.Extentions.Utilities
         public static void ShowTextError(string text)
         {
             MessageBox.Show(text, ConfigAppDomain.GetComponentDisplayName(), MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        /// <summary>An OK box with the icon; titled with the add-in's name unless told not to, and written to the debug log when asked.</summary>
+        public static void ShowMessage1(string text, MessageBoxIcon icon, bool titled, bool log)
+        {
+            if (log)
+                DebugUtils.WriteLine(text);
+            MessageBox.Show(text, titled ? ConfigAppDomain.GetComponentDisplayName() : "", MessageBoxButtons.OK, icon);
         }
     }
 }

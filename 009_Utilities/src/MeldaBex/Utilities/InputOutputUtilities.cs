@@ -9,6 +9,20 @@ namespace MeldaBex.Utilities
       return !string.IsNullOrEmpty(path) && File.Exists(path);
     }
 
+    public static bool DirectoryExists(string path)
+    {
+      return !string.IsNullOrEmpty(path) && Directory.Exists(path);
+    }
+
+    /// <summary>
+    /// True when the name can be a file name: not blank and without characters a file name cannot hold.
+    /// </summary>
+    public static bool ValidateFileName(string name)
+    {
+      return !string.IsNullOrWhiteSpace(name) && name.IndexOfAny(Path.GetInvalidFileNameChars()) < 0
+        && name.IndexOfAny(new[] { '<', '>', ':', '"', '/', '\\', '|', '?', '*' }) < 0;
+    }
+
     /// <summary>
     /// Creates the folder and its parents unless it is there already.
     /// </summary>

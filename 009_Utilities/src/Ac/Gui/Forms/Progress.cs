@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Ac.Gui.Forms
@@ -14,6 +15,29 @@ namespace Ac.Gui.Forms
     public static void HideCancelButton()
     {
       CancelButtonVisible = false;
+    }
+
+    /// <summary>
+    /// Shows the window with the message, or puts the message into the window already shown.
+    /// </summary>
+    public static void Show(string message)
+    {
+      if (window == null)
+      {
+        window = new Form
+        {
+          FormBorderStyle = FormBorderStyle.FixedDialog,
+          ControlBox = false,
+          ShowInTaskbar = false,
+          StartPosition = FormStartPosition.CenterScreen,
+          ClientSize = new Size(360, 50),
+        };
+        window.Controls.Add(new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter });
+        window.Show();
+      }
+      window.Text = message;
+      window.Controls[0].Text = message;
+      window.Refresh();
     }
 
     public static void Hide()

@@ -1,10 +1,12 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Serialization;
 using Ac.Mui;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
+using MeldaBex.Revit.Extentions.Common.Controls.SortMark.Controls;
 
 namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Config
 {
@@ -154,6 +156,21 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Config
             var parameters = new SMParameters();
             parameters.AddRange(all.Where(x => x != PredefinedParameters.ParameterSortMark));
             return parameters;
+        }
+
+        /// <summary>
+        /// Shows the sort tolerance in the collector's tolerance field (when the collector has one)
+        /// and takes back into SortTolerance what the user types there, when it reads as a number.
+        /// </summary>
+        public void SetTolerationText(ref SMParameterCollector collector)
+        {
+            collector.TolerationVisible = collector.HaveToleration;
+            collector.TolerationText = SortTolerance.ToString(CultureInfo.CurrentCulture);
+            collector.TolerationChanged = text =>
+            {
+                if (double.TryParse(text, NumberStyles.Float, CultureInfo.CurrentCulture, out double tolerance) && tolerance >= 0)
+                    SortTolerance = tolerance;
+            };
         }
 
         /// <summary>True when enums are on and the parameter has a mark table.</summary>

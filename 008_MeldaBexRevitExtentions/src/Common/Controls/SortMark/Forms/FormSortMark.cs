@@ -1,12 +1,9 @@
 using MeldaBex.Revit.Extentions.Common;
 using MeldaBex.Revit.Extentions.Common.ConfigurationFiles;
 using MeldaBex.Revit.Extentions.Common.Controls.SortMark.Config;
-using MeldaBex.Revit.Extentions.ElementValueUtils;
-using MeldaBex.Revit.Extentions.Parameters;
 using MeldaBex.Revit.Extentions.Utilities;
 using MeldaBex.Utilities;
 using MeldaBex.Utilities.AppDomainUtils;
-using MeldaBex.Utilities.Files;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Microsoft.VisualBasic.CompilerServices;
