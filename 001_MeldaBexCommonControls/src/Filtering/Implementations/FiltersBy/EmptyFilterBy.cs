@@ -16,31 +16,24 @@ using Autodesk.Revit.DB;
 namespace MeldaBex.CommonControls.Filtering.Implementations.FiltersBy
 {
     /// <summary>
-    /// The "none" option. Every part is a no-op, so choosing it makes every element pass.
+    /// The "none" option. Every part is a no-op, so choosing it makes every element pass. It is an
+    /// ElementFilterBy so that a combo listing it first, then ElementFilterBy items, reads every
+    /// item's Name through the same property (Mono binds DisplayMember through the first item's class).
     /// </summary>
-    public class EmptyFilterBy : IFilterBy<Element, object>
+    public class EmptyFilterBy : ElementFilterBy
     {
-        /// <summary>
-        /// This fixed id identifies the "none" choice and must stay stable.
-        /// </summary>
-        public string Guid { get; set; } = "3B4F5008-E173-4FDD-9692-78D87FF0E2C5";
-
-        /// <summary>
-        /// The second argument is the text used when no localized string is found.
-        /// </summary>
-        public string Name { get; set; } = Localization.GetString("globalCaptionSearchNone", "none");
-
-        public IValueGeterAndSetter<Element, object> ValueProvider { get; set; } = new EmptyValueProvider();
-
-        /// <summary>
-        /// Its single comparer always returns true.
-        /// </summary>
-        public List<ICriteriaComparer<object>> Criterias { get; set; } = new List<ICriteriaComparer<object>>() { new EmptyCriteriaComparer() };
-
-        public IValueCheck<object> CriteriaValueChecker { get; set; } = new EmptyValueChecker();
-
-        public IValueConverter<object, object> CriteriaValueConverterToApi { get; set; } = new EmptyValueConverter();
-
-        public IValueConverter<object, object> CriteriaValueConverterFromApi { get; set; } = new EmptyValueConverter();
+        public EmptyFilterBy()
+        {
+            // This fixed id identifies the "none" choice and must stay stable.
+            Guid = "3B4F5008-E173-4FDD-9692-78D87FF0E2C5";
+            // The second argument is the text used when no localized string is found.
+            Name = Localization.GetString("globalCaptionSearchNone", "none");
+            ValueProvider = new EmptyValueProvider();
+            // Its single comparer always returns true.
+            Criterias = new List<ICriteriaComparer<object>>() { new EmptyCriteriaComparer() };
+            CriteriaValueChecker = new EmptyValueChecker();
+            CriteriaValueConverterToApi = new EmptyValueConverter();
+            CriteriaValueConverterFromApi = new EmptyValueConverter();
+        }
     }
 }
