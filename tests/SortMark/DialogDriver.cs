@@ -8,7 +8,7 @@ namespace MeldaBex.Tests.SortMark
   /// <summary>
   /// Drives modal dialogs from a WinForms timer on the test's thread, which ticks inside their
   /// modal loops: each step waits until a form it matches has been shown (seen on an earlier tick),
-  /// then acts on it. A step that fails closes every open form, so the test goes on and reports it.
+  /// then acts on it through the form's message queue. A step that fails closes every open form, so the test goes on and reports it.
   /// </summary>
   internal sealed class DialogDriver : IDisposable
   {
@@ -44,16 +44,21 @@ namespace MeldaBex.Tests.SortMark
       if (form == null) return;
       if (seen.Add(form)) return;
       Action<Form> act = steps.Dequeue().Value;
-      try
+      // Posted rather than run here: Mono's timer does not tick again while its handler runs, and
+      // an action may open the next dialog.
+      form.BeginInvoke((Action)(() =>
       {
-        act(form);
-      }
-      catch (Exception ex)
-      {
-        Error = ex;
-        steps.Clear();
-        foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToList()) f.Close();
-      }
+        try
+        {
+          act(form);
+        }
+        catch (Exception ex)
+        {
+          Error = ex;
+          steps.Clear();
+          foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToList()) f.Close();
+        }
+      }));
     }
 
     public void Dispose()

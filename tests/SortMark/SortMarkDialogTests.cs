@@ -12,6 +12,7 @@ using MeldaBex.Revit.Extentions.Common.Controls.SortMark.Config;
 using MeldaBex.Revit.Extentions.Common.Controls.SortMark.Controls;
 using MeldaBex.Revit.Extentions.Common.Controls.SortMark.HellperClasses;
 using MeldaBex.Revit.Extentions.Common.Controls.SortMark.Forms;
+using FormGetValue = MeldaBex.Revit.Extentions.Utilities.FormGetValue;
 using MeldaBex.Utilities.SerializationUtils;
 using Xunit;
 using SortMarkTool = MeldaBex.Revit.Extentions.Common.Controls.SortMark.SortMark;
@@ -136,6 +137,65 @@ namespace MeldaBex.Tests.SortMark
       Assert.Equal(new[] { 204, 205 }, elements.Select(x => x.Id.IntegerValue));
       Assert.Empty(sorted);
       Assert.All(new[] { 201, 202, 203, 204, 205 }, id => Assert.Null(Mark(id)));
+    }
+      private static void Name(FormGetValue form, string name)
+    {
+      form.textBoxValue.Text = name;
+      form.buttonOK.PerformClick();
+    }
+
+    [Fact]
+    public void ConfigurationsAreSavedAsRenamedSwitchedAndDeletedAndCancelWritesNothing()
+    {
+      List<Element> elements = null;
+      List<Element> sorted;
+      FormExitCodes code;
+      string switchedTo = null;
+      SMConfigurationControl row = null;
+      using (new DialogDriver()
+        .On<FormSortMark>(f =>
+        {
+          row = C<SMConfigurationControl>(f, "smConfigurationControl1");
+          C<RadioButton>(f, "radioButtonDescending").Checked = true;
+          row.buttonSaveAs.PerformClick();
+        })
+        .On<FormGetValue>(g => Name(g, "Beams 2"))
+        .On<FormSortMark>(f => row.buttonRename.PerformClick())
+        .On<FormGetValue>(g => Name(g, "Beams 3"))
+        .On<FormSortMark>(f =>
+        {
+          Choose(row.comboBoxConfigurations, "Beams");
+          switchedTo = f.config.ConfigurationName;
+          row.buttonDelete.PerformClick();
+          C<Button>(f, "ButtonCancel").PerformClick();
+        }))
+      {
+        code = Sort(framing, ref elements, out sorted);
+      }
+
+      Assert.Equal(FormExitCodes.CANCEL, code);
+      Assert.Equal("Beams", switchedTo);
+      Assert.Equal(new[] { "Beams 3.xml" }, Directory.GetFiles(Files, "Beams*.xml").Select(Path.GetFileName));
+      Assert.True(Saved("Beams 3").DescendingSort);
+      Assert.Equal(5, elements.Count);   // every beam, not trimmed by the filters
+      Assert.All(new[] { 201, 202, 203, 204, 205 }, id => Assert.Null(Mark(id)));
+    }
+
+    [Fact]
+    public void ACategoryWithoutElementsSaysSoAndCancels()
+    {
+      List<Element> elements = null;
+      List<Element> sorted;
+      FormExitCodes code;
+      string shown = null;
+      using (new DialogDriver().On(f => !(f is FormSortMark), f => { shown = f.Text + f.GetType().Name; f.Close(); }))
+      {
+        code = Sort(Doc.Settings.Categories[BuiltInCategory.OST_StructuralColumns], ref elements, out sorted);
+      }
+
+      Assert.Equal(FormExitCodes.CANCEL, code);
+      Assert.Contains("MessageBox", shown);
+      Assert.Empty(sorted);
     }
   }
 }
