@@ -36,8 +36,7 @@ namespace MeldaBex.Repository.Repositories.Implementations
         }
 
         /// <summary>
-        /// Deletes the path with ".xml" appended, while Save and Load use the path as given, so the
-        /// two refer to the same file only if the stored path lacks that extension.
+        /// Deletes the file at the path Save and Load use.
         /// </summary>
         public void Delete(T configuration)
         {
