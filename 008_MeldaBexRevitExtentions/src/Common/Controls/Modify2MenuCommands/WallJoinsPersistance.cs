@@ -16,7 +16,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.Modify2MenuCommands
     /// </summary>
     public static class WallJoinsPersistance
     {
-        public const string SchemaName = "tools4Revit_WallJoinsSchema";
+        public const string SchemaName = "MeldaBex_WallJoinsSchema";
         public static string SchemaGuid = "7C1E5A3D-2B4F-4E6A-9D8C-3F1B2A5E7D90";
 
         /// <summary>Null when the wall holds no record.</summary>
