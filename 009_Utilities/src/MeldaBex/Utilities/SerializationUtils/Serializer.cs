@@ -9,11 +9,7 @@ namespace MeldaBex.Utilities.SerializationUtils
   {
     public static void SerializeXml(object obj, string filePath)
     {
-      XmlSerializer serializer = new XmlSerializer(obj.GetType());
-      using (StreamWriter writer = new StreamWriter(filePath))
-      {
-        serializer.Serialize(writer, obj);
-      }
+      SerializeXMLToFile(obj, filePath, new XmlSerializer(obj.GetType()));
     }
 
     public static void SerializeXMLToFile(object obj, string filePath, XmlSerializer serializer)
