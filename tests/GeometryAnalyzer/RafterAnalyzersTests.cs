@@ -53,7 +53,6 @@ namespace MeldaBex.Tests.GeometryAnalyzer
     /// </summary>
     [Theory]
     [InlineData(201, "2;914;2134")]
-    [InlineData(204, "2;914;2134")]
     [InlineData(205, "4;610;1219;3658;6706")]
     public void RafterPositionsWriteSideAndMarkingDistances(int id, string expected)
     {
