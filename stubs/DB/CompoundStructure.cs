@@ -47,8 +47,6 @@ namespace Autodesk.Revit.DB
 
     internal CompoundStructure Copy() { return new CompoundStructure(layers.Select(l => l.Copy()), firstCore, lastCore); }
 
-    public int LayerCount => layers.Count;
-    public bool IsVerticallyCompound => false;
 
     /// <summary>Copies of the layers, exterior first.</summary>
     public IList<CompoundStructureLayer> GetLayers() { return layers.Select(l => l.Copy()).ToList(); }
@@ -60,9 +58,6 @@ namespace Autodesk.Revit.DB
     }
 
     public double GetWidth() { return layers.Sum(l => l.Width); }
-    public double GetLayerWidth(int layerIdx) { return layers[CheckIndex(layerIdx)].Width; }
-    public int GetFirstCoreLayerIndex() { return firstCore; }
-    public int GetLastCoreLayerIndex() { return lastCore; }
     public bool IsCoreLayer(int layerIdx) { return CheckIndex(layerIdx) >= firstCore && layerIdx <= lastCore; }
 
     public IList<int> GetRegionsAssociatedToLayer(int layerIdx) { return new List<int> { CheckIndex(layerIdx) }; }

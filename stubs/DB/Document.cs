@@ -31,12 +31,6 @@ namespace Autodesk.Revit.DB
     public bool IsModifiable => transaction != null;
 
     public Units GetUnits() { return units; }
-    public void SetUnits(Units units)
-    {
-      Units old = this.units;
-      Changed(() => this.units = old);
-      this.units = units;
-    }
 
     /// <summary>Null when there is no element with that id.</summary>
     public Element GetElement(ElementId id)

@@ -34,7 +34,6 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
     public AccessLevel ReadAccessLevel { get; internal set; }
     public AccessLevel WriteAccessLevel { get; internal set; }
 
-    public IList<Field> ListFields() { return fields.ToList(); }
     public Field GetField(string name) { return fields.FirstOrDefault(f => f.FieldName == name); }
 
     public static Schema Lookup(Guid guid) { return schemas.TryGetValue(guid, out Schema s) ? s : null; }
@@ -100,7 +99,6 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
     }
 
     public Schema Schema { get; }
-    public Guid SchemaGUID => Schema?.GUID ?? Guid.Empty;
     public bool IsValid() { return Schema != null; }
 
     public T Get<T>(string fieldName) { return values.TryGetValue(FieldOf<T>(fieldName).FieldName, out object v) ? (T)v : default(T); }

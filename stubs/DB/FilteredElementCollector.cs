@@ -25,15 +25,11 @@ namespace Autodesk.Revit.DB
     public FilteredElementCollector OfCategory(BuiltInCategory category) { return OfCategoryId(new ElementId(category)); }
     public FilteredElementCollector OfCategoryId(ElementId categoryId) { return Keep(e => e.Category?.Id == categoryId); }
     public FilteredElementCollector OfClass(Type type) { return Keep(type.IsInstanceOfType); }
-    public FilteredElementCollector WhereElementIsElementType() { return Keep(e => e is ElementType); }
     public FilteredElementCollector WhereElementIsNotElementType() { return Keep(e => !(e is ElementType)); }
     public FilteredElementCollector WherePasses(ElementFilter filter) { return Keep(filter.PassesFilter); }
 
     /// <summary>A new List&lt;Element&gt;.</summary>
     public IList<Element> ToElements() { return elements.ToList(); }
-    public ICollection<ElementId> ToElementIds() { return elements.Select(e => e.Id).ToList(); }
-    public Element FirstElement() { return elements.FirstOrDefault(); }
-    public int GetElementCount() { return elements.Count(); }
 
     public IEnumerator<Element> GetEnumerator() { return elements.GetEnumerator(); }
     IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }

@@ -51,10 +51,7 @@ namespace Autodesk.Revit.DB
 
 namespace Autodesk.Revit.DB.Architecture
 {
-  public class Room : SpatialElement
-  {
-    public bool IsPointInRoom(XYZ point) { return Contains(point); }
-  }
+  public class Room : SpatialElement { }
 }
 
 namespace Autodesk.Revit.DB.Mechanical
@@ -64,7 +61,6 @@ namespace Autodesk.Revit.DB.Mechanical
     public Zone Zone => RefElement("zone") as Zone;
     /// <summary>The room at the space's location point.</summary>
     public Architecture.Room Room => Location is LocationPoint lp ? Document.GetRoomAtPoint(lp.Point) : null;
-    public bool IsPointInSpace(XYZ point) { return Contains(point); }
   }
 
   public class Zone : Element { }

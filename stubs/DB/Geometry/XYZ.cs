@@ -31,9 +31,7 @@ namespace Autodesk.Revit.DB
     public static XYZ operator /(XYZ a, double d) => new XYZ(a.X / d, a.Y / d, a.Z / d);
 
     public XYZ Add(XYZ v) => this + v;
-    public XYZ Subtract(XYZ v) => this - v;
     public XYZ Multiply(double d) => this * d;
-    public XYZ Divide(double d) => this / d;
     public XYZ Negate() => -this;
     public double DotProduct(XYZ v) => X * v.X + Y * v.Y + Z * v.Z;
     public XYZ CrossProduct(XYZ v) => new XYZ(Y * v.Z - Z * v.Y, Z * v.X - X * v.Z, X * v.Y - Y * v.X);
@@ -119,20 +117,6 @@ namespace Autodesk.Revit.DB
     public XYZ OfVector(XYZ v) => BasisX * v.X + BasisY * v.Y + BasisZ * v.Z;
 
     public XYZ OfPoint(XYZ p) => Origin + OfVector(p);
-
-    public Transform Inverse
-    {
-      get
-      {
-        // Rows of the inverse of the 3x3 basis matrix (columns BasisX, BasisY, BasisZ).
-        XYZ r0 = BasisY.CrossProduct(BasisZ), r1 = BasisZ.CrossProduct(BasisX), r2 = BasisX.CrossProduct(BasisY);
-        double det = BasisX.DotProduct(r0);
-        r0 /= det; r1 /= det; r2 /= det;
-        var t = new Transform(XYZ.Zero, new XYZ(r0.X, r1.X, r2.X), new XYZ(r0.Y, r1.Y, r2.Y), new XYZ(r0.Z, r1.Z, r2.Z));
-        t.Origin = -t.OfVector(Origin);
-        return t;
-      }
-    }
   }
 
   public partial class Plane
@@ -154,11 +138,6 @@ namespace Autodesk.Revit.DB
         throw new ArgumentException("The normal is zero length.");
       XYZ helper = Math.Abs(n.Z) < 0.9 ? XYZ.BasisZ : XYZ.BasisX;
       return new Plane(n, origin, helper.CrossProduct(n).Normalize());
-    }
-
-    public static Plane CreateByOriginAndBasis(XYZ origin, XYZ basisX, XYZ basisY)
-    {
-      return new Plane(basisX.CrossProduct(basisY).Normalize(), origin, basisX.Normalize());
     }
   }
 
