@@ -40,6 +40,7 @@ namespace MeldaBex.Tests.ExcelReader
         ws.Row(3).Hidden = true;
         ws.Cells["A4"].Value = "one two three four five six seven";
         ws.Cells["A4"].Style.WrapText = true;
+        ws.Cells["A4"].Style.Font.Name = "Courier New";
         ws.Row(4).Height = 60;
         ws.Cells["B4"].Style.Fill.PatternType = ExcelFillStyle.Solid;
         ws.Cells["B4"].Style.Fill.BackgroundColor.SetColor(Color.FromArgb(0x12, 0x34, 0x56));
@@ -96,8 +97,9 @@ namespace MeldaBex.Tests.ExcelReader
       Assert.Equal("Thick", Cell("A2")["bstyleT"]);
       Assert.Equal(new object[] { "Merged", "Yes", "2", "1" }, new[] { "text", "mergedfirst", "mergedColumns", "mergedRows" }.Select(c => Cell("A2")[c]));
       string wrapped = (string)Cell("A4")["text"];
-      Assert.Equal("one two three four five six seven", wrapped.Replace("\n", " "));
-      Assert.True((int)Cell("A4")["lines"] > 1);
+      // Courier New (Liberation Mono here) advances 0.6 em a character: 6.6 pt at 11 pt, so a column
+      // 12 characters wide (12 x 7 px = 63 pt) holds 9 of them a line.
+      Assert.Equal(new[] { "one two", "three", "four five", "six seven" }, wrapped.Split('\n'));
       Assert.Equal(wrapped.Split('\n').Length, (int)Cell("A4")["lines"]);
       AssertColour("8EA9DB", (string)Cell("B4")["fillColor"]);
       Assert.Equal(new object[] { "True", "Yes", "A5" }, new[] { "centeredPerSelection", "centeredfirst", "centeredFirstAddress" }.Select(c => Cell("A5")[c]));

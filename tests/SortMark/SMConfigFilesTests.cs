@@ -56,7 +56,7 @@ namespace MeldaBex.Tests.SortMark
       walls.Save(Path.Combine(files, "w.xml"));           // another category: left out
 
       var repository = new SMConfigRepository(folder, Columns, "SortMark", false);
-      Assert.Equal(new[] { "globalCaptionPleaseSelectConfiguration", "a", "b", "d" }, repository.Configurations.Select(x => x.Item.ConfigurationName));
+      Assert.Equal(new[] { "<Please select a configuration>", "a", "b", "d" }, repository.Configurations.Select(x => x.Item.ConfigurationName));
       Assert.Equal("-1", repository.Configurations.First().Item.ConfigurationGUID);
       Assert.Equal(a.ConfigurationGUID, repository.GetDefaultConfig().Item.ConfigurationGUID);   // no default yet: the first
       Assert.Equal(3, repository.GetDefaultConfig().Item.ElementsFilter.Count);
@@ -73,7 +73,7 @@ namespace MeldaBex.Tests.SortMark
       repository.Save(repository.Configurations.First());     // the placeholder has no file: nothing written
 
       var reopened = new SMConfigRepository(folder, Columns, "SortMark", false);
-      Assert.Equal(new[] { "globalCaptionPleaseSelectConfiguration", "a", "e", "f" }, reopened.Configurations.Select(x => x.Item.ConfigurationName));
+      Assert.Equal(new[] { "<Please select a configuration>", "a", "e", "f" }, reopened.Configurations.Select(x => x.Item.ConfigurationName));
       Assert.Equal("f", reopened.GetDefaultConfig().Item.ConfigurationName);
       Assert.True(reopened.Configurations.Single(x => x.Item.ConfigurationName == "e").Item.DescendingSort);
       Assert.NotEqual(a.ConfigurationGUID, e.Item.ConfigurationGUID);

@@ -89,12 +89,16 @@ namespace MeldaBex.Tests.SortMark
       List<Element> elements = null;
       List<Element> sorted;
       FormExitCodes code;
+      string[] texts = null;
       using (new DialogDriver().On<FormSortMark>(f =>
       {
         Add(C<SMParameterCollector>(f, "SmParameterCollectorGroupBy"), ": Zone");
         Add(C<SMParameterCollector>(f, "SmParameterCollectorSortBy"), "Position Y");
         C<RadioButton>(f, "radioButtonDescending").Checked = true;
-        Filter(C<FilteringViewWithNextBooleanOperationSelection>(f, "simpleFilteringView1"), ": Mark", "is not equal", "B3");
+        var view = C<FilteringViewWithNextBooleanOperationSelection>(f, "simpleFilteringView1");
+        Filter(view, ": Mark", "is not equal", "B3");
+        // the criterion is read as the list draws it, through DisplayMember
+        texts = new[] { C<Label>(f, "LabelCategory").Text, C<Button>(f, "ButtonOK").Text, view.comboBoxFilterCriterias.GetItemText(view.comboBoxFilterCriterias.SelectedItem) };
         SMMarkConfigurator m = C<SMMarkConfigurator>(f, "SmMarkConfiguratorSortMark");
         m.comboBoxParameters.SelectedItem = m.comboBoxParameters.Items.Cast<MyListBoxItem>().Single(x => x.Text == "Instance: Zone *");
         Click(m.buttonAddParameter);
@@ -108,6 +112,7 @@ namespace MeldaBex.Tests.SortMark
       }
 
       Assert.Equal(FormExitCodes.OK, code);
+      Assert.Equal(new[] { "Category:", "OK", "is not equal" }, texts);
       Assert.Equal(new[] { 202, 201, 205, 204 }, sorted.Select(x => x.Id.IntegerValue));
       Assert.Equal(new[] { "A-2", "A-1", null, "B-2", "B-1" }, new[] { 201, 202, 203, 204, 205 }.Select(Mark));
       SMConfig saved = Saved("Beams");

@@ -11,7 +11,7 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
     /// Implements the <see cref="ICriteriaComparer{System.Object}" />
     /// </summary>
     /// <seealso cref="ICriteriaComparer{System.Object}" />
-    public class BooleanNo : ICriteriaComparer<object>
+    public class BooleanNo : NamedCriteriaComparer, ICriteriaComparer<object>
     {
         /// <summary>
         /// The boolean no unique identifier
@@ -25,10 +25,9 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
         public string Guid { get; set; } = BooleanNoGuid;
 
         /// <summary>
-        /// Gets or sets the name.
+        /// Sets the name, which NamedCriteriaComparer holds.
         /// </summary>
-        /// <value>The name.</value>
-        public string Name { get; set; } = Ac.Mui.Localization.GetString("globalCaptionNo", "No");
+        public BooleanNo() => Name = Ac.Mui.Localization.GetString("globalCaptionNo", "No");
 
         #region Implementation of ICriteriaComparer<object>
 

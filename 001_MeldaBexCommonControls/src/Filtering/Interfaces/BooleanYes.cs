@@ -11,7 +11,7 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
     /// Implements the <see cref="ICriteriaComparer{System.Object}" />
     /// </summary>
     /// <seealso cref="ICriteriaComparer{System.Object}" />
-    public class BooleanYes : ICriteriaComparer<object>
+    public class BooleanYes : NamedCriteriaComparer, ICriteriaComparer<object>
     {
 
         /// <summary>
@@ -25,10 +25,9 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
         public string Guid { get; set; } = BooleanYesGuid;
 
         /// <summary>
-        /// Gets or sets the name.
+        /// Sets the name, which NamedCriteriaComparer holds.
         /// </summary>
-        /// <value>The name.</value>
-        public string Name { get; set; } = Ac.Mui.Localization.GetString("globalCaptionYes", "Yes");
+        public BooleanYes() => Name = Ac.Mui.Localization.GetString("globalCaptionYes", "Yes");
 
         #region Implementation of ICriteriaComparer<object>
 

@@ -11,7 +11,7 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
     /// Implements the <see cref="ICriteriaComparer{System.Object}" />
     /// </summary>
     /// <seealso cref="ICriteriaComparer{System.Object}" />
-    public class IsDoubleEqual : ICriteriaComparer<object>
+    public class IsDoubleEqual : NamedCriteriaComparer, ICriteriaComparer<object>
     {
         /// <summary>
         /// Gets or sets the unique identifier.
@@ -20,10 +20,9 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
         public string Guid { get; set; } = "AA2F96BA-DD70-4A00-84F3-0C4CD0E9EE82";
 
         /// <summary>
-        /// Gets or sets the name.
+        /// Sets the name, which NamedCriteriaComparer holds.
         /// </summary>
-        /// <value>The name.</value>
-        public string Name { get; set; } = Ac.Mui.Localization.GetString("globalCaptionSearchEquals", "equals");
+        public IsDoubleEqual() => Name = Ac.Mui.Localization.GetString("globalCaptionSearchEquals", "equals");
 
         #region Implementation of ICriteriaComparer<object>
 

@@ -11,7 +11,7 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
     /// Implements the <see cref="ICriteriaComparer{System.Object}" />
     /// </summary>
     /// <seealso cref="ICriteriaComparer{System.Object}" />
-    public class IsDoubleGreater : ICriteriaComparer<object>
+    public class IsDoubleGreater : NamedCriteriaComparer, ICriteriaComparer<object>
     {
         /// <summary>
         /// Gets or sets the unique identifier.
@@ -20,10 +20,9 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
         public string Guid { get; set; } = "126A230F-9AB4-40D9-9DDE-4CE2D49833A3";
 
         /// <summary>
-        /// Gets or sets the name.
+        /// Sets the name, which NamedCriteriaComparer holds.
         /// </summary>
-        /// <value>The name.</value>
-        public string Name { get; set; } = Ac.Mui.Localization.GetString("globalCaptionSearchIsGreaterThan", "is greater than");
+        public IsDoubleGreater() => Name = Ac.Mui.Localization.GetString("globalCaptionSearchIsGreaterThan", "is greater than");
 
         #region Implementation of ICriteriaComparer<object>
 

@@ -11,7 +11,7 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
     /// Implements the <see cref="ICriteriaComparer{System.Object}" />
     /// </summary>
     /// <seealso cref="ICriteriaComparer{System.Object}" />
-    public class IsDoubleGreaterOrEqauls : ICriteriaComparer<object>
+    public class IsDoubleGreaterOrEqauls : NamedCriteriaComparer, ICriteriaComparer<object>
     {
 
         /// <summary>
@@ -21,10 +21,9 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
         public string Guid { get; set; } = "41886247-8392-4AE3-A467-1230A9F8ABBF";
 
         /// <summary>
-        /// Gets or sets the name.
+        /// Sets the name, which NamedCriteriaComparer holds.
         /// </summary>
-        /// <value>The name.</value>
-        public string Name { get; set; } = Ac.Mui.Localization.GetString("globalCaptionSearchIsGreaterThanOrEqualsTo", "is greater than or equals to");
+        public IsDoubleGreaterOrEqauls() => Name = Ac.Mui.Localization.GetString("globalCaptionSearchIsGreaterThanOrEqualsTo", "is greater than or equals to");
 
         #region Implementation of ICriteriaComparer<object>
 

@@ -11,7 +11,7 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
     /// Implements the <see cref="ICriteriaComparer{System.Object}" />
     /// </summary>
     /// <seealso cref="ICriteriaComparer{System.Object}" />
-    public class IsDoubleLess : ICriteriaComparer<object>
+    public class IsDoubleLess : NamedCriteriaComparer, ICriteriaComparer<object>
     {
         /// <summary>
         /// Gets or sets the unique identifier.
@@ -20,10 +20,9 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
         public string Guid { get; set; } = "18FF6F51-10F5-4441-A6BB-EED93A8C0BB8";
 
         /// <summary>
-        /// Gets or sets the name.
+        /// Sets the name, which NamedCriteriaComparer holds.
         /// </summary>
-        /// <value>The name.</value>
-        public string Name { get; set; } = Ac.Mui.Localization.GetString("globalCaptionIsLess", "is less");
+        public IsDoubleLess() => Name = Ac.Mui.Localization.GetString("globalCaptionIsLess", "is less");
 
         #region Implementation of ICriteriaComparer<object>
 

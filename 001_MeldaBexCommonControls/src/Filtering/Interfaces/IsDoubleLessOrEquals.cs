@@ -11,7 +11,7 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
     /// Implements the <see cref="ICriteriaComparer{System.Object}" />
     /// </summary>
     /// <seealso cref="ICriteriaComparer{System.Object}" />
-    public class IsDoubleLessOrEquals : ICriteriaComparer<object>
+    public class IsDoubleLessOrEquals : NamedCriteriaComparer, ICriteriaComparer<object>
     {
 
         /// <summary>
@@ -21,10 +21,9 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
         public string Guid { get; set; } = "7ABBC0EE-1E27-404E-A9D9-203ADE7380C7";
 
         /// <summary>
-        /// Gets or sets the name.
+        /// Sets the name, which NamedCriteriaComparer holds.
         /// </summary>
-        /// <value>The name.</value>
-        public string Name { get; set; } = Ac.Mui.Localization.GetString("globalCaptionSearchIsLessThanOrEqualsTo", "is less than or equals to");
+        public IsDoubleLessOrEquals() => Name = Ac.Mui.Localization.GetString("globalCaptionSearchIsLessThanOrEqualsTo", "is less than or equals to");
 
         #region Implementation of ICriteriaComparer<object>
 

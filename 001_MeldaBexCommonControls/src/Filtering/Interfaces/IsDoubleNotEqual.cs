@@ -11,7 +11,7 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
     /// Implements the <see cref="ICriteriaComparer{System.Object}" />
     /// </summary>
     /// <seealso cref="ICriteriaComparer{System.Object}" />
-    public class IsDoubleNotEqual : ICriteriaComparer<object>
+    public class IsDoubleNotEqual : NamedCriteriaComparer, ICriteriaComparer<object>
     {
         /// <summary>
         /// Gets or sets the unique identifier.
@@ -20,10 +20,9 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
         public string Guid { get; set; } = "{4393E78B-5F20-4334-9CDA-5B57A1ECCB11}";
 
         /// <summary>
-        /// Gets or sets the name.
+        /// Sets the name, which NamedCriteriaComparer holds.
         /// </summary>
-        /// <value>The name.</value>
-        public string Name { get; set; } = Ac.Mui.Localization.GetString("globalCaptionSearchDoesNotEqual", "is not equal");
+        public IsDoubleNotEqual() => Name = Ac.Mui.Localization.GetString("globalCaptionSearchDoesNotEqual", "is not equal");
 
         #region Implementation of ICriteriaComparer<object>
 

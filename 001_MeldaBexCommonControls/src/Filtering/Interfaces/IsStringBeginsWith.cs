@@ -12,7 +12,7 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
     /// Implements the <see cref="ICriteriaComparer{System.Object}" />
     /// </summary>
     /// <seealso cref="ICriteriaComparer{System.Object}" />
-    public class IsStringBeginsWith : ICriteriaComparer<object>
+    public class IsStringBeginsWith : NamedCriteriaComparer, ICriteriaComparer<object>
     {
         /// <summary>
         /// Gets or sets the unique identifier.
@@ -21,10 +21,9 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
         public string Guid { get; set; } = "3FB20F54-7618-4599-BF39-5E4B64699B71";
 
         /// <summary>
-        /// Gets or sets the name.
+        /// Sets the name, which NamedCriteriaComparer holds.
         /// </summary>
-        /// <value>The name.</value>
-        public string Name { get; set; } = Ac.Mui.Localization.GetString("globalCaptionSearchBeginsWith", "begins with");
+        public IsStringBeginsWith() => Name = Ac.Mui.Localization.GetString("globalCaptionSearchBeginsWith", "begins with");
 
         #region Implementation of ICriteriaComparer<object>
 

@@ -12,7 +12,7 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
     /// Implements the <see cref="ICriteriaComparer{System.Object}" />
     /// </summary>
     /// <seealso cref="ICriteriaComparer{System.Object}" />
-    public class IsStringContains : ICriteriaComparer<object>
+    public class IsStringContains : NamedCriteriaComparer, ICriteriaComparer<object>
     {
         /// <summary>
         /// Gets or sets the unique identifier.
@@ -21,10 +21,9 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
         public string Guid { get; set; } = "F933E54F-3F84-4624-8301-B05F993EABB4";
 
         /// <summary>
-        /// Gets or sets the name.
+        /// Sets the name, which NamedCriteriaComparer holds.
         /// </summary>
-        /// <value>The name.</value>
-        public string Name { get; set; } = Ac.Mui.Localization.GetString("globalCaptionSearchContains", "contains");
+        public IsStringContains() => Name = Ac.Mui.Localization.GetString("globalCaptionSearchContains", "contains");
 
         #region Implementation of ICriteriaComparer<object>
 

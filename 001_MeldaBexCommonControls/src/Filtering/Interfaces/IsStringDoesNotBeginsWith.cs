@@ -11,7 +11,7 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
     /// Implements the <see cref="ICriteriaComparer{System.Object}" />
     /// </summary>
     /// <seealso cref="ICriteriaComparer{System.Object}" />
-    public class IsStringDoesNotBeginsWith : ICriteriaComparer<object>
+    public class IsStringDoesNotBeginsWith : NamedCriteriaComparer, ICriteriaComparer<object>
     {
         /// <summary>
         /// Gets or sets the unique identifier.
@@ -20,10 +20,9 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
         public string Guid { get; set; } = "4BE465E8-E2AA-438E-A5CC-BAEA8C291C66";
 
         /// <summary>
-        /// Gets or sets the name.
+        /// Sets the name, which NamedCriteriaComparer holds.
         /// </summary>
-        /// <value>The name.</value>
-        public string Name { get; set; } = Ac.Mui.Localization.GetString("globalCaptionSearchDoesNotBeginWith", "does not begin with");
+        public IsStringDoesNotBeginsWith() => Name = Ac.Mui.Localization.GetString("globalCaptionSearchDoesNotBeginWith", "does not begin with");
 
         #region Implementation of ICriteriaComparer<object>
 

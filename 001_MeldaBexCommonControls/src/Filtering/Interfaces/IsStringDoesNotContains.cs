@@ -12,7 +12,7 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
     /// Implements the <see cref="ICriteriaComparer{System.Object}" />
     /// </summary>
     /// <seealso cref="ICriteriaComparer{System.Object}" />
-    public class IsStringDoesNotContains : ICriteriaComparer<object>
+    public class IsStringDoesNotContains : NamedCriteriaComparer, ICriteriaComparer<object>
     {
         /// <summary>
         /// Gets or sets the unique identifier.
@@ -21,10 +21,9 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
         public string Guid { get; set; } = "1BF6766B-EC0B-487A-AF74-14C3DC3069FC";
 
         /// <summary>
-        /// Gets or sets the name.
+        /// Sets the name, which NamedCriteriaComparer holds.
         /// </summary>
-        /// <value>The name.</value>
-        public string Name { get; set; } = Ac.Mui.Localization.GetString("globalCaptionSearchDoesNotContain", "does not contain");
+        public IsStringDoesNotContains() => Name = Ac.Mui.Localization.GetString("globalCaptionSearchDoesNotContain", "does not contain");
 
         #region Implementation of ICriteriaComparer<object>
 

@@ -11,7 +11,7 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
     /// Implements the <see cref="ICriteriaComparer{System.Object}" />
     /// </summary>
     /// <seealso cref="ICriteriaComparer{System.Object}" />
-    public class IsStringDoesNotEndsWith : ICriteriaComparer<object>
+    public class IsStringDoesNotEndsWith : NamedCriteriaComparer, ICriteriaComparer<object>
     {
         /// <summary>
         /// Gets or sets the unique identifier.
@@ -20,10 +20,9 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
         public string Guid { get; set; } = "AA3CF92E-ABF6-4B9C-B59D-9FF003B408F2";
 
         /// <summary>
-        /// Gets or sets the name.
+        /// Sets the name, which NamedCriteriaComparer holds.
         /// </summary>
-        /// <value>The name.</value>
-        public string Name { get; set; } = Ac.Mui.Localization.GetString("globalCaptionSearchDoesNotEndWith", "does not end with");
+        public IsStringDoesNotEndsWith() => Name = Ac.Mui.Localization.GetString("globalCaptionSearchDoesNotEndWith", "does not end with");
 
         #region Implementation of ICriteriaComparer<object>
 

@@ -11,7 +11,7 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
     /// Implements the <see cref="ICriteriaComparer{System.Object}" />
     /// </summary>
     /// <seealso cref="ICriteriaComparer{System.Object}" />
-    public class IsStringEndsWith : ICriteriaComparer<object>
+    public class IsStringEndsWith : NamedCriteriaComparer, ICriteriaComparer<object>
     {
         /// <summary>
         /// Gets or sets the unique identifier.
@@ -20,10 +20,9 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
         public string Guid { get; set; } = "E9F2E6E2-C757-48BE-87A7-53CC72D9B534";
 
         /// <summary>
-        /// Gets or sets the name.
+        /// Sets the name, which NamedCriteriaComparer holds.
         /// </summary>
-        /// <value>The name.</value>
-        public string Name { get; set; } = Ac.Mui.Localization.GetString("globalCaptionItemSearchEndsWith", "ends with");
+        public IsStringEndsWith() => Name = Ac.Mui.Localization.GetString("globalCaptionItemSearchEndsWith", "ends with");
 
         #region Implementation of ICriteriaComparer<object>
 

@@ -11,7 +11,7 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
     /// Implements the <see cref="ICriteriaComparer{System.Object}" />
     /// </summary>
     /// <seealso cref="ICriteriaComparer{System.Object}" />
-    public class IsStringEqual : ICriteriaComparer<object>
+    public class IsStringEqual : NamedCriteriaComparer, ICriteriaComparer<object>
     {
         /// <summary>
         /// Gets or sets the unique identifier.
@@ -20,10 +20,9 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
         public string Guid { get; set; } = "5857880D-44B1-4F4B-8421-EDEF4B720BE2";
 
         /// <summary>
-        /// Gets or sets the name.
+        /// Sets the name, which NamedCriteriaComparer holds.
         /// </summary>
-        /// <value>The name.</value>
-        public string Name { get; set; } = Ac.Mui.Localization.GetString("globalCaptionSearchEquals", "equals");
+        public IsStringEqual() => Name = Ac.Mui.Localization.GetString("globalCaptionSearchEquals", "equals");
 
         #region Implementation of ICriteriaComparer<object>
 

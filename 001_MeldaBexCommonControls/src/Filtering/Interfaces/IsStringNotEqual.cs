@@ -11,7 +11,7 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
     /// Implements the <see cref="ICriteriaComparer{System.Object}" />
     /// </summary>
     /// <seealso cref="ICriteriaComparer{System.Object}" />
-    public class IsStringNotEqual : ICriteriaComparer<object>
+    public class IsStringNotEqual : NamedCriteriaComparer, ICriteriaComparer<object>
     {
         /// <summary>
         /// Gets or sets the unique identifier.
@@ -20,10 +20,9 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
         public string Guid { get; set; } = "314AA3C6-BFBB-443F-9010-BD8F77BDC2FE";
 
         /// <summary>
-        /// Gets or sets the name.
+        /// Sets the name, which NamedCriteriaComparer holds.
         /// </summary>
-        /// <value>The name.</value>
-        public string Name { get; set; } = Ac.Mui.Localization.GetString("globalCaptionSearchDoesNotEqual", "is not equal");
+        public IsStringNotEqual() => Name = Ac.Mui.Localization.GetString("globalCaptionSearchDoesNotEqual", "is not equal");
 
         #region Implementation of ICriteriaComparer<object>
 

@@ -8,7 +8,7 @@ namespace MeldaBex.CommonControls.Filtering.Implementations.CriteriaComparers
     /// <summary>
     /// Matches when the element has the parameter, whatever its value; the criteria is ignored.
     /// </summary>
-    public class ParameterNotNullCriteriaComparer : ICriteriaComparer<object>
+    public class ParameterNotNullCriteriaComparer : NamedCriteriaComparer, ICriteriaComparer<object>
     {
         public bool MeetsCriteria(Element e, IValueGeterAndSetter<Element, object> valueProvider, object criteria)
         {
@@ -22,6 +22,6 @@ namespace MeldaBex.CommonControls.Filtering.Implementations.CriteriaComparers
         /// </summary>
         public static string ValueNotNullCriteriaComparerGUID = "A28BEE25-3A77-4C7C-B6B1-819668EA6A34";
 
-        public string Name { get; set; } = Localization.GetString("globalCaptionExist", "exist");
+        public ParameterNotNullCriteriaComparer() => Name = Localization.GetString("globalCaptionExist", "exist");
     }
 }

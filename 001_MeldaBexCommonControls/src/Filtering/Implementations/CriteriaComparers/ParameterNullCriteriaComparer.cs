@@ -8,7 +8,7 @@ namespace MeldaBex.CommonControls.Filtering.Implementations.CriteriaComparers
     /// <summary>
     /// Matches when the element does not have the parameter at all; the criteria is ignored.
     /// </summary>
-    public class ParameterNullCriteriaComparer : ICriteriaComparer<object>
+    public class ParameterNullCriteriaComparer : NamedCriteriaComparer, ICriteriaComparer<object>
     {
         public bool MeetsCriteria(Element e, IValueGeterAndSetter<Element, object> valueProvider, object criteria)
         {
@@ -26,6 +26,6 @@ namespace MeldaBex.CommonControls.Filtering.Implementations.CriteriaComparers
 
 
 
-        public string Name { get; set; } = Localization.GetString("globalCaptionDoesNotExist", "not exist");
+        public ParameterNullCriteriaComparer() => Name = Localization.GetString("globalCaptionDoesNotExist", "not exist");
     }
 }

@@ -9,16 +9,9 @@ namespace MeldaBex.Revit.ExcelReader.Servises.ExcelTextUtils
     /// </summary>
     public static class TextSizeUtils
     {
-        private static readonly Graphics graphics = CreateGraphics();
+        private static readonly Graphics graphics = Graphics.FromImage(new Bitmap(1, 1));
 
         private static readonly Dictionary<string, Font> fonts = new Dictionary<string, Font>();
-
-        private static Graphics CreateGraphics()
-        {
-            Graphics g = Graphics.FromImage(new Bitmap(1, 1));
-            g.PageUnit = GraphicsUnit.Point;
-            return g;
-        }
 
         /// <summary>
         /// Width in points of the widest line of the text in the given font and size (points).
@@ -31,7 +24,8 @@ namespace MeldaBex.Revit.ExcelReader.Servises.ExcelTextUtils
                 font = new Font(fontName, (float)fontSize, GraphicsUnit.Point);
                 fonts[key] = font;
             }
-            return graphics.MeasureString(text, font, PointF.Empty, StringFormat.GenericTypographic).Width;
+            // Measured in pixels and turned into points here: libgdiplus ignores PageUnit in MeasureString.
+            return graphics.MeasureString(text, font, PointF.Empty, StringFormat.GenericTypographic).Width * 72 / graphics.DpiX;
         }
     }
 }
