@@ -12,9 +12,9 @@ namespace RevitHost
 {
   /// <summary>
   /// Does Revit's part and no more:
-  ///   RevitHost &lt;manifest.addin&gt; &lt;model.xml&gt; [command [element id ...]]
+  ///   RevitHost [--pick=id,...] &lt;manifest.addin&gt; &lt;model.xml&gt; [command [element id ...]]
   /// loads the add-in the manifest names and starts it, opens the model file, selects the given
-  /// elements, runs the command (a Command entry of the manifest, by its full or short class name),
+  /// elements, queues the user's picks (--pick, in order), runs the command (a Command entry of the manifest, by its full or short class name),
   /// saves the model as &lt;model&gt;.out.xml beside the input, and shuts the add-in down.
   /// Exits with 0 when every step succeeded.
   /// </summary>
@@ -22,9 +22,11 @@ namespace RevitHost
   {
     public static int Main(string[] args)
     {
+      string[] picks = args.Where(a => a.StartsWith("--pick=")).SelectMany(a => a.Substring(7).Split(',')).ToArray();
+      args = args.Where(a => !a.StartsWith("--pick=")).ToArray();
       if (args.Length < 2)
       {
-        Console.WriteLine("usage: RevitHost <manifest.addin> <model.xml> [command [element id ...]]");
+        Console.WriteLine("usage: RevitHost [--pick=id,...] <manifest.addin> <model.xml> [command [element id ...]]");
         return 2;
       }
       string manifest = Path.GetFullPath(args[0]);
@@ -44,6 +46,8 @@ namespace RevitHost
       List<ElementId> ids = args.Skip(3).Select(a => new ElementId(int.Parse(a))).ToList();
       uiDoc.Selection.SetElementIds(ids);
       Console.WriteLine("Selected: " + string.Join(" ", ids));
+      foreach (string pick in picks)
+        uiDoc.Selection.Picks.Enqueue(new ElementId(int.Parse(pick)));
 
       if (args.Length > 2)
       {

@@ -21,10 +21,10 @@ namespace Autodesk.Revit.UI
 
   public class UIDocument
   {
-    public UIDocument(Document document) { Document = document; }
+    public UIDocument(Document document) { Document = document; Selection = new Selection.Selection(document); }
 
     public Document Document { get; }
-    public Selection.Selection Selection { get; } = new Selection.Selection();
+    public Selection.Selection Selection { get; }
   }
 
   public enum Result { Failed = -1, Succeeded = 0, Cancelled = 1 }
@@ -53,14 +53,26 @@ namespace Autodesk.Revit.UI.Selection
 {
   public class Selection
   {
+    private readonly Document document;
     private List<ElementId> ids = new List<ElementId>();
+
+    internal Selection(Document document) { this.document = document; }
+
+    /// <summary>The user's picks, queued by the host; each PickObject takes from the front.</summary>
+    public Queue<ElementId> Picks { get; } = new Queue<ElementId>();
 
     public ICollection<ElementId> GetElementIds() { return ids.ToList(); }
     public void SetElementIds(ICollection<ElementId> elementIds) { ids = elementIds.ToList(); }
 
-    /// <summary>There is no user to pick in the stand-in: every pick ends as if Esc was pressed.</summary>
+    /// <summary>The next queued pick the filter allows (those it refuses are passed over); Esc once the queue is empty.</summary>
     public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt)
     {
+      while (Picks.Count > 0)
+      {
+        ElementId id = Picks.Dequeue();
+        if (selectionFilter.AllowElement(document.GetElement(id)))
+          return new Reference(id, null);
+      }
       throw new Exceptions.OperationCanceledException();
     }
   }

@@ -27,7 +27,7 @@ namespace MeldaBex.Tests.SortMark
       Assert.Contains(config.PredefinedParameters.ParameterRoomNumber, parameters);
       Assert.Contains(config.PredefinedParameters.ParameterFromRoomName, parameters);
       Assert.Contains(config.PredefinedParameters.ParameterPositionX, parameters);
-      Assert.DoesNotContain(config.PredefinedParameters.ParameterByModelLines, parameters);
+      Assert.Contains(config.PredefinedParameters.ParameterByModelLines, parameters);   // Sort sorts by lines unless told otherwise
       Assert.All(parameters, x => Assert.True(x.Exists));
       Assert.True(config.PredefinedParameters.ParameterSortMark.Exists);
       Assert.Equal(SMParameter.ParameterStorageType.Double, parameters.Single(x => x.DisplayName == "Instance: Length").StorageType);

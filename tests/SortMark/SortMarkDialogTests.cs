@@ -117,6 +117,29 @@ namespace MeldaBex.Tests.SortMark
       Assert.Equal(3, saved.Mark.Count);
     }
 
+    /// <summary>Model lines 302, then 301, are picked at the prompt: the beams take their order by line, then along it.</summary>
+    [Fact]
+    public void OkSortsTheBeamsByThePickedModelLines()
+    {
+      List<Element> elements = null;
+      List<Element> sorted;
+      FormExitCodes code;
+      uiApp.ActiveUIDocument.Selection.Picks.Enqueue(new ElementId(302));
+      uiApp.ActiveUIDocument.Selection.Picks.Enqueue(new ElementId(301));
+      using (new DialogDriver().On<FormSortMark>(f =>
+      {
+        Add(C<SMParameterCollector>(f, "SmParameterCollectorSortBy"), "Model Lines");
+        C<Button>(f, "ButtonOK").PerformClick();
+      }))
+      {
+        code = Sort(framing, ref elements, out sorted);
+      }
+
+      Assert.Equal(FormExitCodes.OK, code);
+      Assert.Equal(new[] { 204, 205, 203, 202, 201 }, sorted.Select(x => x.Id.IntegerValue));
+      Assert.Equal(new[] { "5", "4", "3", "1", "2" }, new[] { 201, 202, 203, 204, 205 }.Select(Mark));
+    }
+
     [Fact]
     public void SelectByFilteringSelectsTheFilteredBeamsAndWritesNothing()
     {

@@ -191,6 +191,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
 
                     elements = new List<Autodesk.Revit.DB.Element>();
                     e = MeldaBex.ElementUtils.CollectorUtils.GetElement(doc, (int)dg.Rows[dg.SelectedCells[0].RowIndex].Cells["Id"].Value);                   
+                    elements.Add(e);
 
                     if (e.Category != null)
                     {

@@ -20,7 +20,8 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Config
         public const string ElementDataParameterName = "SortMarkElementData";
 
         private UIApplication _uiApp;
-        private bool _sortByLines;
+        // True until SetSortByLines says otherwise: Sort collects the parameters before it sets this.
+        private bool _sortByLines = true;
 
         public SMConfig()
         {
@@ -154,7 +155,8 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Config
         private SMParameters WithoutSortMark(SMParameters all)
         {
             var parameters = new SMParameters();
-            parameters.AddRange(all.Where(x => x != PredefinedParameters.ParameterSortMark));
+            parameters.AddRange(all.Where(x => x != PredefinedParameters.ParameterSortMark
+                && (_sortByLines || x != PredefinedParameters.ParameterByModelLines)));
             return parameters;
         }
 
