@@ -14,8 +14,9 @@ namespace RevitHost
   /// Does Revit's part and no more:
   ///   RevitHost [--pick=id,...] &lt;manifest.addin&gt; &lt;model.xml&gt; [command [element id ...]]
   /// loads the add-in the manifest names and starts it, opens the model file, selects the given
-  /// elements, queues the user's picks (--pick, in order), runs the command (a Command entry of the manifest, by its full or short class name),
-  /// saves the model as &lt;model&gt;.out.xml beside the input, and shuts the add-in down.
+  /// elements, queues the user's picks (--pick, in order), runs the command (a Command entry of the
+  /// manifest, by its full or short class name), saves the model as &lt;model&gt;.out.xml beside the
+  /// input, and shuts the add-in down.
   /// Exits with 0 when every step succeeded.
   /// </summary>
   public static class Program
