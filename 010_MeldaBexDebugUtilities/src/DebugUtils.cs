@@ -8,9 +8,12 @@ namespace MeldaBex.DebugUtilities
     {
         public static void WriteLine(string source)
         {
+            Trace.WriteLine(source);
         }
         public static void WriteLine(string source, Exception exception)
         {
+            Trace.WriteLine(source);
+            Trace.WriteLine(exception);
         }
 
         public static void WriteLine(string source, Exception exception, object sourceObject)
@@ -27,9 +30,11 @@ namespace MeldaBex.DebugUtilities
             catch
             {
             }
+            WriteLine(source, exception);
         }
         public static void WriteLine(Exception exception)
         {
+            Trace.WriteLine(exception);
         }
 
         #region Process

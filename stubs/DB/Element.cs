@@ -14,6 +14,8 @@ namespace Autodesk.Revit.DB
     internal readonly Dictionary<Guid, Entity> entities = new Dictionary<Guid, Entity>();
     /// <summary>Ids of related elements by role: type, host, level, family, zone, assembly, group.</summary>
     internal readonly Dictionary<string, ElementId> refs = new Dictionary<string, ElementId>();
+    /// <summary>Ids of the elements whose solids cut this one, and of the instances whose voids cut it.</summary>
+    internal readonly List<ElementId> cutBy = new List<ElementId>(), voidCutBy = new List<ElementId>();
 
     public ElementId Id { get; internal set; }
     public string UniqueId { get; internal set; }

@@ -9,6 +9,8 @@ namespace Autodesk.Revit.DB
   {
     internal XYZ calculationPoint;
     internal IList<XYZ> fromToPoints;
+    /// <summary>The solids before the instance's cuts; null when the model file gives none.</summary>
+    internal List<Solid> originalSolids;
 
     public FamilySymbol Symbol => Document.GetElement(GetTypeId()) as FamilySymbol;
     public Element Host => RefElement("host");
@@ -16,8 +18,8 @@ namespace Autodesk.Revit.DB
     public XYZ HandOrientation { get; internal set; }
     public StructuralMaterialType StructuralMaterialType { get; internal set; }
 
-    /// <summary>The family's geometry before cuts: the stand-in's instances are never cut, so their solids.</summary>
-    public GeometryElement GetOriginalGeometry(Options options) { return get_Geometry(options); }
+    /// <summary>The family's geometry before cuts: the model file's solids before cuts, else the current solids.</summary>
+    public GeometryElement GetOriginalGeometry(Options options) { return originalSolids == null ? get_Geometry(options) : new GeometryElement(originalSolids); }
 
     /// <summary>Placed at the location point (else the origin), X along the hand, Y along the facing.</summary>
     public Transform GetTransform()

@@ -121,15 +121,15 @@ namespace Autodesk.Revit.DB
     }
   }
 
-  /// <summary>The model file holds no cut relations between elements, so no element cuts another.</summary>
+  /// <summary>The elements the model file names as cutting the element with their solids.</summary>
   public static class SolidSolidCutUtils
   {
-    public static ICollection<ElementId> GetCuttingSolids(Element element) { return new List<ElementId>(); }
+    public static ICollection<ElementId> GetCuttingSolids(Element element) { return element.cutBy.ToList(); }
   }
 
-  /// <summary>The model file holds no void cuts, so no instance cuts another.</summary>
+  /// <summary>The instances the model file names as cutting the element with their voids.</summary>
   public static class InstanceVoidCutUtils
   {
-    public static ICollection<ElementId> GetCuttingVoidInstances(Element element) { return new List<ElementId>(); }
+    public static ICollection<ElementId> GetCuttingVoidInstances(Element element) { return element.voidCutBy.ToList(); }
   }
 }

@@ -51,7 +51,9 @@ namespace Autodesk.Revit.DB
         List<XYZ> ends = Points(x.Element("Curve"));
         e.Location = new LocationCurve(Line.CreateBound(ends[0], ends[1])) { element = e };
       }
-      foreach (XElement s in x.Elements("Solid")) e.solids.Add(new Solid(s.Elements("Face").Select(Points).ToList()));
+      e.solids.AddRange(x.Elements("Solid").Select(ReadSolid));
+      e.cutBy.AddRange(Ids(x, "cutBy"));
+      e.voidCutBy.AddRange(Ids(x, "voidCutBy"));
       foreach (XElement p in x.Elements("Parameter")) e.parameters.Add(ReadParameter(e, p));
       foreach (XElement en in x.Elements("Entity")) ReadEntity(e, en);
 
@@ -76,6 +78,7 @@ namespace Autodesk.Revit.DB
           if (x.Attribute("structuralMaterial") != null) fi.StructuralMaterialType = Enum<StructuralMaterialType>(x, "structuralMaterial");
           fi.calculationPoint = x.Element("CalculationPoint") == null ? null : Points(x.Element("CalculationPoint"))[0];
           fi.fromToPoints = x.Element("FromTo") == null ? null : Points(x.Element("FromTo"));
+          if (x.Element("OriginalSolid") != null) fi.originalSolids = x.Elements("OriginalSolid").Select(ReadSolid).ToList();
           break;
       }
       if (e is WallType wt && x.Attribute("kind") != null) wt.Kind = Enum<WallKind>(x, "kind");
@@ -140,6 +143,8 @@ namespace Autodesk.Revit.DB
         new XAttribute("uniqueId", e.UniqueId), new XAttribute("name", e.Name ?? ""));
       if (e.Category != null) x.Add(new XAttribute("category", (BuiltInCategory)e.Category.Id.IntegerValue));
       x.Add(e.refs.Select(r => new XAttribute(r.Key, r.Value.IntegerValue)));
+      if (e.cutBy.Count > 0) x.Add(new XAttribute("cutBy", string.Join(" ", e.cutBy.Select(i => i.IntegerValue))));
+      if (e.voidCutBy.Count > 0) x.Add(new XAttribute("voidCutBy", string.Join(" ", e.voidCutBy.Select(i => i.IntegerValue))));
       switch (e)
       {
         case Level level: x.Add(new XAttribute("elevation", level.Elevation)); break;
@@ -159,6 +164,7 @@ namespace Autodesk.Revit.DB
           x.Add(new XAttribute("structuralMaterial", fi.StructuralMaterialType));
           if (fi.calculationPoint != null) x.Add(new XElement("CalculationPoint", Text(new[] { fi.calculationPoint })));
           if (fi.fromToPoints != null) x.Add(new XElement("FromTo", Text(fi.fromToPoints)));
+          if (fi.originalSolids != null) x.Add(fi.originalSolids.Select(s => WriteSolid("OriginalSolid", s)));
           break;
       }
       if (e is WallType wt && wt.Kind != WallKind.Basic) x.Add(new XAttribute("kind", wt.Kind));
@@ -173,7 +179,7 @@ namespace Autodesk.Revit.DB
           new XAttribute("parameterType", d.ParameterType), new XAttribute("readOnly", p.IsReadOnly), new XAttribute("shared", p.IsShared),
           p.value == null ? null : Format(p.value)));
       }
-      x.Add(e.solids.Select(s => new XElement("Solid", s.FaceLoops.Select(l => new XElement("Face", Text(l))))));
+      x.Add(e.solids.Select(s => WriteSolid("Solid", s)));
       x.Add(e.entities.Values.Select(en => new XElement("Entity", new XAttribute("schema", en.Schema.GUID), new XAttribute("name", en.Schema.SchemaName ?? ""),
         new XAttribute("vendor", en.Schema.VendorId ?? ""), en.Schema.fields.Select(f => new XElement("Field", new XAttribute("name", f.FieldName),
           new XAttribute("type", f.ValueType.FullName), f.UnitType != UnitType.UT_Undefined ? new XAttribute("unitType", f.UnitType) : null,
@@ -194,6 +200,15 @@ namespace Autodesk.Revit.DB
     private static string Format(object value)
     {
       return value is ElementId id ? id.IntegerValue.ToString(Inv) : value is double d ? d.ToString("R", Inv) : Convert.ToString(value, Inv);
+    }
+
+    private static Solid ReadSolid(XElement x) { return new Solid(x.Elements("Face").Select(Points).ToList()); }
+    private static XElement WriteSolid(string name, Solid s) { return new XElement(name, s.FaceLoops.Select(l => new XElement("Face", Text(l)))); }
+
+    /// <summary>Ids separated by spaces.</summary>
+    private static IEnumerable<ElementId> Ids(XElement x, string attribute)
+    {
+      return ((string)x.Attribute(attribute) ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(i => new ElementId(int.Parse(i, Inv)));
     }
 
     /// <summary>Points as "x y z", separated by ";", in feet.</summary>

@@ -63,6 +63,13 @@ namespace MeldaBex.Tests.GeometryAnalyzer
       Assert.Equal(2, BeamSolidParser.GetRederenceSide(MeldaBex.GeometryAnalyzer.Enums.CutPosition.Bottom));
     }
 
+    /// <summary>The housing of notched beam 502 is cut by a void: its solid holds less than its solid before cuts.</summary>
+    [Fact]
+    public void LegacySolidParserSeesABeamIsCut()
+    {
+      Assert.True(new BeamSolidParser(RaftersModel.Beam(NotchedBeams.Open(), NotchedBeams.Housing)).IsElementCutted);
+    }
+
     [Fact]
     public void LocationLineBoundsTheEndPlanesOfTheLegacyParser()
     {

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using MeldaBex.GeometryAnalyzer.Enums;
@@ -18,9 +17,7 @@ namespace MeldaBex.Tests.GeometryAnalyzer
 
     private IParsedBeam Parse(int id)
     {
-      IParsedBeam pb = RaftersModel.PositionVectorsParser().Parse(RaftersModel.Beam(doc, id), Transform.Identity);
-      pb.Cuts = new List<CutInfo>();
-      return pb;
+      return RaftersModel.PositionVectorsParser().Parse(RaftersModel.Beam(doc, id), Transform.Identity);
     }
 
     [Fact]
@@ -34,6 +31,19 @@ namespace MeldaBex.Tests.GeometryAnalyzer
       CutInfo cut = Assert.Single(pb.Cuts);
       Assert.Equal(CutType.DovtailMortise, cut.Type);
       Assert.Equal(401, cut.CuttingElement.Id.IntegerValue);
+    }
+
+    /// <summary>Dovetail 701 of notches.xml is not hosted by beam 502 but cuts its housing with its void.</summary>
+    [Fact]
+    public void ADovetailCuttingTheBeamBecomesAMortiseCut()
+    {
+      IParsedBeam pb = RaftersModel.PositionVectorsParser().Parse(RaftersModel.Beam(NotchedBeams.Open(), NotchedBeams.Housing), Transform.Identity);
+
+      new StructuralConnectorsOnBeamCollector().SearchForStructuralConnectorsOnBeam(pb);
+
+      CutInfo cut = Assert.Single(pb.Cuts);
+      Assert.Equal(CutType.DovtailMortise, cut.Type);
+      Assert.Equal(701, cut.CuttingElement.Id.IntegerValue);
     }
 
     [Fact]

@@ -34,6 +34,7 @@ namespace MeldaBex.Tests.Walls
       Assert.NotNull(doc.GetElement(new ElementId(502)));
       Assert.Equal(0.5, n.GetParameter(BuiltInParameter.WALL_BASE_OFFSET).AsDouble(), 6);
       Assert.Equal(-1.0, n.GetParameter(BuiltInParameter.WALL_TOP_OFFSET).AsDouble(), 6);
+      Assert.Equal(8.5, n.GetParameter(BuiltInParameter.WALL_USER_HEIGHT_PARAM).AsDouble(), 6);
       Assert.Equal(312, n.GetParameter(BuiltInParameter.WALL_HEIGHT_TYPE).AsElementId().IntegerValue);
       Assert.Equal("A comment", n.LookupParameter("Comments").AsString());
       Assert.Equal("N", n.GetParameter(BuiltInParameter.ALL_MODEL_MARK).AsString());

@@ -643,7 +643,7 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
                     var pUnConnectedHeight = fi.GetParameter(BuiltInParameter.WALL_USER_HEIGHT_PARAM);
                     if (pUnConnectedHeight != null && !pUnConnectedHeight.IsReadOnly)
                     {
-                        pUnConnectedHeight.Set(profileZTopOffset+Math.Abs(profileZBaseOffset));
+                        pUnConnectedHeight.Set(unConnectedHeight);
                     }
                 }
                 catch { }

@@ -8,7 +8,7 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations
 {
     /// <summary>
     /// Lightest parser: needs only position vectors and builds bounding planes from the location
-    /// line, without reading solids or faces, so BF, Faces and Cuts stay unset.
+    /// line, without reading solids or faces, so BF and Faces stay unset and Cuts empty.
     /// </summary>
     public class BeamParserOnlyPositionVectors : IBeamParser
     {

@@ -16,7 +16,7 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations
         public BoundingPlanes BP { get; set; }
         public BoundingFaces BF { get; set; }
         public List<FaceInfo> Faces { get; set; }
-        public List<CutInfo> Cuts { get; set; }
+        public List<CutInfo> Cuts { get; set; } = new List<CutInfo>();
         public List<IParsedBeam> ConnectedBeams { get; set; }
         public Dictionary<string, object> AdditionalCachedProperties { get; set; } = new Dictionary<string, object>();
 

@@ -714,6 +714,11 @@ namespace MeldaBex.Utilities.AppDomainUtils
 
     public static void RemoveLibraryPath(UIControlledApplication application, string displayName, string libraryPath)
     {   
+      IDictionary<string, string> iDictionary = application.ControlledApplication.GetLibraryPaths();
+      if (iDictionary.Remove(new KeyValuePair<string, string>("T4B " + displayName, libraryPath)))
+      {
+        application.ControlledApplication.SetLibraryPaths(iDictionary);
+      }
     }
 
     /// <summary>
