@@ -87,27 +87,10 @@ namespace MeldaBex.Tests.SortMark
         Assert.True(found);
         Assert.Equal("Zone", parameterName);
         Assert.Equal(new[] { 201, 203 }, elements.Select(x => x.Id.IntegerValue));
-      }
-    }
 
-    [Fact]
-    public void AGridRowGivesItsElementAndTheCategorysTextParameter()
-    {
-      using (var form = new Form())
-      {
-        var grid = new DataGridView { Dock = DockStyle.Fill, SelectionMode = DataGridViewSelectionMode.CellSelect };
-        grid.Columns.Add("Id", "Id");
-        grid.Columns.Add("SortMark", "SortMark");
-        foreach (int id in new[] { 201, 202 }) grid.Rows.Add(id, "");
-        form.Controls.Add(grid);
-        form.Show();
-        Category category = null;
-        string parameterName = null;
-        List<Element> elements = null;
         grid.ClearSelection();
-        grid.Rows[1].Cells["Id"].Selected = true;                            // two cells of one row
+        grid.Rows[1].Cells["Id"].Selected = true;                            // two cells of one row: its element
         grid.Rows[1].Cells["SortMark"].Selected = true;
-        bool found;
         using (new DialogDriver().On<InstaceTextParametersGetter.FormTextParameter>(f => f.buttonOK.PerformClick()))   // "SortMark" is chosen at first
         {
           found = SortMarkCommon.SortMarkGetDataFromDataGrid(ref category, ref parameterName, ref elements, ref grid, Doc);
