@@ -7,8 +7,6 @@ namespace Autodesk.Revit.DB
 
     /// <summary>False when the location cannot be moved.</summary>
     public virtual bool Move(XYZ translation) { return false; }
-
-    internal static XYZ Add(XYZ a, XYZ b) { return new XYZ(a.X + b.X, a.Y + b.Y, a.Z + b.Z); }
   }
 
   public class LocationPoint : Location
@@ -29,7 +27,7 @@ namespace Autodesk.Revit.DB
 
     public override bool Move(XYZ translation)
     {
-      Point = Add(point, translation);
+      Point = point + translation;
       return true;
     }
   }
@@ -77,7 +75,7 @@ namespace Autodesk.Revit.DB
     public override bool Move(XYZ translation)
     {
       if (!(curve is Line)) return false;
-      Curve = Line.CreateBound(Add(curve.GetEndPoint(0), translation), Add(curve.GetEndPoint(1), translation));
+      Curve = Line.CreateBound(curve.GetEndPoint(0) + translation, curve.GetEndPoint(1) + translation);
       return true;
     }
   }

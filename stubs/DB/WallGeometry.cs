@@ -25,8 +25,9 @@ namespace Autodesk.Revit.DB
     {
       if (!(wall.Location is LocationCurve lc) || !(lc.Curve is Line line) || wall.Width <= 0) return null;
       XYZ a = line.GetEndPoint(0), b = line.GetEndPoint(1);
-      XYZ dir = new XYZ(b.X - a.X, b.Y - a.Y, 0).Normalize(), ext = wall.Orientation, up = XYZ.BasisZ;
-      double length = new XYZ(b.X - a.X, b.Y - a.Y, 0).GetLength(), half = wall.Width / 2;
+      XYZ run = new XYZ(b.X - a.X, b.Y - a.Y, 0);
+      XYZ dir = run.Normalize(), ext = wall.Orientation, up = XYZ.BasisZ;
+      double length = run.GetLength(), half = wall.Width / 2;
       double bottom = a.Z + Value(wall, BuiltInParameter.WALL_BASE_OFFSET);
       Level topLevel = wall.Document.GetElement(wall.get_Parameter(BuiltInParameter.WALL_HEIGHT_TYPE)?.AsElementId()) as Level;
       double top = topLevel != null ? topLevel.Elevation + Value(wall, BuiltInParameter.WALL_TOP_OFFSET)
