@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
 
 namespace MeldaBex.ElementExtentions.StorageClasses.CNC.DataClasses
 {
@@ -39,7 +40,7 @@ namespace MeldaBex.ElementExtentions.StorageClasses.CNC.DataClasses
         public CncCommand Command 
         {
             get => command;
-            set => command = value;
+            set { command = value; OnPropertyChanged(); }
         }
         /// <summary>
         /// The code of the command that will be performed
@@ -47,7 +48,7 @@ namespace MeldaBex.ElementExtentions.StorageClasses.CNC.DataClasses
         public string CommandCode
         {
             get => commandCode;
-            set => commandCode = value;
+            set { commandCode = value; OnPropertyChanged(); }
         }
         /// <summary>
         /// The distance along the duct length at which the command will be executed
@@ -55,7 +56,7 @@ namespace MeldaBex.ElementExtentions.StorageClasses.CNC.DataClasses
         public double DimensionFromStartEnd
         {
             get => dimensionFromStartEnd;
-            set => dimensionFromStartEnd = value;
+            set { dimensionFromStartEnd = value; OnPropertyChanged(); }
         }
         /// <summary>
         /// Allowed deviation for this command.
@@ -63,7 +64,7 @@ namespace MeldaBex.ElementExtentions.StorageClasses.CNC.DataClasses
         public double CommandTolerance
         {
             get => commandTolerance;
-            set => commandTolerance = value;
+            set { commandTolerance = value; OnPropertyChanged(); }
         }
         /// <summary>
         /// The length of the command (for commands like raceway)
@@ -71,11 +72,16 @@ namespace MeldaBex.ElementExtentions.StorageClasses.CNC.DataClasses
         public double CommandLength
         {
             get => commandLength;
-            set => commandLength = value;
+            set { commandLength = value; OnPropertyChanged(); }
         }
         /// <summary>
         /// Event updated when any property updated
         /// </summary>
         public event PropertyChangedEventHandler PropertyChanged;
+
+        void OnPropertyChanged([CallerMemberName] string propertyName = null)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
     }
 }
