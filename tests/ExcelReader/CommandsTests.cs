@@ -46,6 +46,7 @@ namespace MeldaBex.Tests.ExcelReader
         ws.Cells["B4"].Style.Fill.BackgroundColor.SetColor(Color.FromArgb(0x12, 0x34, 0x56));
         ws.Cells["A5"].Value = "Centred";
         ws.Cells["A5:B5"].Style.HorizontalAlignment = ExcelHorizontalAlignment.CenterContinuous;
+        package.Workbook.Worksheets.Add("Empty");
         // Mono's ZipArchive update leaves a package EPPlus cannot read, so a new one is written.
         using (ZipArchive source = new ZipArchive(new MemoryStream(package.GetAsByteArray())))
         using (ZipArchive zip = ZipFile.Open(path, ZipArchiveMode.Create))
@@ -107,9 +108,11 @@ namespace MeldaBex.Tests.ExcelReader
     }
 
     [Fact]
-    public void SheetThatDoesNotExistGivesAnEmptyTable()
+    public void SheetThatDoesNotExistOrHasNoCellsGivesAnEmptyTable()
     {
-      Assert.Equal(0, Commands.GetAllFromExcelSheet(Commands.OpenExcel(WriteWorkbook()), "Missing").Rows.Count);
+      EReaderPack pack = Commands.OpenExcel(WriteWorkbook());
+      Assert.Equal(0, Commands.GetAllFromExcelSheet(pack, "Missing").Rows.Count);
+      Assert.Equal(0, Commands.GetAllFromExcelSheet(pack, "Empty").Rows.Count);
     }
 
     // Excel's own swatches: theme 0 and 1 are lt1 and dk1 although the part lists dk1 first.

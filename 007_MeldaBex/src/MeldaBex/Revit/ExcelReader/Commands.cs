@@ -197,9 +197,9 @@ namespace MeldaBex.Revit.ExcelReader
         public static DataTable GetAllFromExcelSheet(EReaderPack ep, string sheet)
         {
             DataTable dataTable = new DataTable();
-            // If the sheet is missing, an empty table with no columns is returned.
+            // If the sheet is missing or has no cells, an empty table with no columns is returned.
             EReaderWsheet ws = ep.Workbook.Worksheets[sheet];
-            if (ws != null)
+            if (ws?.Dimension != null)
             {
                 int start_C = ws.Dimension.Start.Column;
                 int end_C = ws.Dimension.End.Column;
