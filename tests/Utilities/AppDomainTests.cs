@@ -43,6 +43,9 @@ namespace MeldaBex.Tests.Utilities
       string file = ApplicationData.GetFileName("cfg\\a.xml", false);
       Assert.Equal(Norm(Path.Combine(roaming, product, "Sub", "cfg", "a.xml")), Norm(file));
       Assert.True(Directory.Exists(Path.GetDirectoryName(Norm(file))));
+      string inFolder = Norm(ApplicationData.GetFileNameInFolder("a.xml", Path.Combine(roaming, product, "Own"), ApplicationData.FileExistsAction.None));
+      File.WriteAllText(inFolder, "x");
+      Assert.Equal(Path.Combine(roaming, product, "Own", "a.xml"), inFolder);
       Assert.Equal(Path.Combine(roaming, product, "Sub"), ApplicationData.GetApplicationDataAndToolFolder());
       Assert.Equal(Path.Combine(roaming, product, "Tool"), ApplicationData.GetApplicationDataAndToolFolder("Tool"));
 

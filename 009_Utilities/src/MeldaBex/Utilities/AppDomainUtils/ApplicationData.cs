@@ -198,8 +198,7 @@ namespace MeldaBex.Utilities.AppDomainUtils
     }
 
     /// <summary>
-    /// The levels created are Folder plus the parts of FileName, so a file name without a backslash
-    /// creates a folder that has that file name.
+    /// The levels created are Folder plus the folders named in FileName; its last part is the file.
     /// </summary>
     public static string GetFileNameInFolder(string FileName, string Folder, ApplicationData.FileExistsAction fileExistsAction)
     {
@@ -213,11 +212,11 @@ namespace MeldaBex.Utilities.AppDomainUtils
         string currentPath = Folder;
         for (int i = 0; i <= parts.Length - 1; i++)
         {
-          currentPath = currentPath + "\\" + parts[i];
           if (!Directory.Exists(currentPath))
           {
             Directory.CreateDirectory(currentPath);
           }
+          currentPath = currentPath + "\\" + parts[i];
         }
       }
       string filePath = folderPath + "\\" + FileName;
@@ -503,8 +502,7 @@ namespace MeldaBex.Utilities.AppDomainUtils
     public static bool CheckWritePermissionsInApplicationDataFolder()
     {
       string productFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-      string line = System.IO.Path.Combine(MeldaBex.Utilities.Properties.Resources.ApplicationData_Product3I, MeldaBex.Utilities.Properties.Resources.ApplicationData_SubProduct3I);
-      string folderPath = Path.Combine(productFolder, line);
+      string folderPath = GetApplicationDataAndToolFolder();
       string testFilePath = folderPath + "\\test_Permissions.txt";
       if (Directory.Exists(folderPath))
       {
