@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using MeldaBex.GeometryAnalyzer.Enums;
 using MeldaBex.GeometryAnalyzer.Models;
@@ -44,6 +45,15 @@ namespace MeldaBex.Tests.GeometryAnalyzer
     {
       // With checkOnPlane a point on a plane is told apart and is inside; without, it counts as in front.
       Assert.Equal(inside, parser.oBoundingPlanesByF.IsPointInside(new XYZ(x, y, z), checkOnPlane));
+    }
+
+    [Fact]
+    public void FirstPointInsideTheBox()
+    {
+      // Outside, on the left plane, inside, inside.
+      var points = new List<XYZ> { new XYZ(-1, 2, 10), new XYZ(0, 2, 10), new XYZ(5, 2, 10), new XYZ(6, 2, 10) };
+
+      Assert.Same(points[2], parser.oBoundingPlanesByF.FindPointInsideBoundary(points));
     }
 
     [Fact]

@@ -229,5 +229,21 @@ namespace MeldaBex.Tests.GeometryAnalyzer
       Assert.Equal(OpeningCategory.System, Assert.Single(host.Openings).Category);
       Assert.Null(HostOpening.CreateOpening(doc.GetElement(new ElementId(NotchedBeams.Wall))));
     }
+
+    /// <summary>A rectangular opening and a window in the wall along x, turned half a turn about z as by a link.</summary>
+    [Fact]
+    public void WallOpeningsFaceAcrossTheWallAndKeepTheirBoxWhenTurned()
+    {
+      HostOpening rect = HostOpening.CreateOpening(doc.GetElement(new ElementId(NotchedBeams.RectOpening)));
+      HostOpening window = HostOpening.CreateOpening(doc.GetElement(new ElementId(NotchedBeams.Window)));
+
+      Assert.True(rect.Orientation.IsAlmostEqualTo(XYZ.BasisY) || rect.Orientation.IsAlmostEqualTo(-XYZ.BasisY));
+      Assert.True(window.Orientation.IsAlmostEqualTo(-XYZ.BasisY));
+      Assert.Equal(OpeningCategory.Window, window.Category);
+      window.ApplyTransform(Transform.CreateRotationAtPoint(XYZ.BasisZ, Math.PI, XYZ.Zero));
+      Assert.True(window.OpeningOutline.MinimumPoint.IsAlmostEqualTo(new XYZ(-9, -0.1, 1)));
+      Assert.True(window.OpeningOutline.MaximumPoint.IsAlmostEqualTo(new XYZ(-8, 0.1, 2)));
+      Assert.True(window.Orientation.IsAlmostEqualTo(XYZ.BasisY));
+    }
   }
 }

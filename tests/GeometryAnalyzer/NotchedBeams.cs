@@ -17,7 +17,7 @@ namespace MeldaBex.Tests.GeometryAnalyzer
   /// </summary>
   internal static class NotchedBeams
   {
-    public const int Seat = 501, Housing = 502, VEnd = 503, VGroove = 504, HipValley = 505, Wall = 601, WallOpening = 602;
+    public const int Seat = 501, Housing = 502, VEnd = 503, VGroove = 504, HipValley = 505, Wall = 601, WallOpening = 602, RectOpening = 603, Window = 604;
 
     public static Document Open()
     {

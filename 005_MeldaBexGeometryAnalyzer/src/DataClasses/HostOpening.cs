@@ -81,21 +81,25 @@ namespace MeldaBex.GeometryAnalyzer.DataClasses
 		public HostOpening(Opening opening) : this((Element)opening)
 		{
 			// A rectangular boundary uses its two corner points as the outline min and max.
+			List<Curve> openingCurves;
 			if (opening.IsRectBoundary)
 			{
 				var curves = opening.BoundaryRect;
 				XYZ p0 = opening.BoundaryRect[0];
 				XYZ p1 = opening.BoundaryRect[1];
 				_openingOutline = new Outline(p0, p1);
+				// A rectangle has no boundary curves. It stands upright in its wall, so its other two
+				// corners lie plumb below p1 and above p0.
+				XYZ p2 = new XYZ(p1.X, p1.Y, p0.Z), p3 = new XYZ(p0.X, p0.Y, p1.Z);
+				openingCurves = new List<Curve> { Line.CreateBound(p0, p2), Line.CreateBound(p2, p1), Line.CreateBound(p1, p3), Line.CreateBound(p3, p0) };
 			}
 			else
 			{
 				_openingOutline = opening.BoundaryCurves.GeOutline();
+				openingCurves = opening.BoundaryCurves.ToList();
 			}
 			if (_openingOutline != null)
 			{
-				List<Curve> openingCurves = opening.BoundaryCurves.ToList();
-
 				Curve startCurve = null;
 				Curve endCurve = null;
 				// The opening normal is the cross product of two boundary curves that meet at a
@@ -161,8 +165,7 @@ namespace MeldaBex.GeometryAnalyzer.DataClasses
 			if (!(bb is null))
 			{
 				_openingOutline = new Outline(bb.Min, bb.Max);
-				// The instance's local Z axis is used as the facing direction.
-				Orientation = fi.GetTransform().BasisZ;
+				Orientation = fi.FacingOrientation;
 			}
 		}
 
@@ -265,9 +268,11 @@ namespace MeldaBex.GeometryAnalyzer.DataClasses
 			AppliedTransform = linkedTransfom;
 			if (_openingOutline is object)
 			{
-				// Only the two corners are transformed; under a rotation the new min and max may
-				// no longer be the axis-aligned extremes.
-				_openingOutline = new Outline(linkedTransfom.OfPoint(_openingOutline.MinimumPoint), linkedTransfom.OfPoint(_openingOutline.MaximumPoint));
+				// All eight corners are transformed and the new outline is the box around them, so
+				// under a rotation min and max stay the axis-aligned extremes.
+				XYZ min = _openingOutline.MinimumPoint, max = _openingOutline.MaximumPoint;
+				List<XYZ> corners = new[] { min.X, max.X }.SelectMany(x => new[] { min.Y, max.Y }.SelectMany(y => new[] { min.Z, max.Z }.Select(z => linkedTransfom.OfPoint(new XYZ(x, y, z))))).ToList();
+				_openingOutline = new Outline(new XYZ(corners.Min(p => p.X), corners.Min(p => p.Y), corners.Min(p => p.Z)), new XYZ(corners.Max(p => p.X), corners.Max(p => p.Y), corners.Max(p => p.Z)));
 			}
 			if (!(_orientation is null))
 			{

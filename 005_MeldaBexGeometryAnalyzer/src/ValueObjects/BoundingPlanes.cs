@@ -729,10 +729,10 @@ namespace MeldaBex.GeometryAnalyzer.ValueObjects
             {
                 if (!points.IsNullOrEmptyIList())
                 {
-                    // Returns the first point that lies in front of every plane by its normal.
-                    // Null is returned for a null or empty list, for no such point, or on an
-                    // exception.
-                    return points.Find(p => AllPlanes.All(plane => PlaneUtils.IsPointInFrontOfPlaneByNormal(p, plane, false)));
+                    // Returns the first point that lies in front of no plane by its normal, so
+                    // behind every outward plane; a point on a plane counts as in front. Null is
+                    // returned for a null or empty list, for no such point, or on an exception.
+                    return points.Find(p => AllPlanes.All(plane => !PlaneUtils.IsPointInFrontOfPlaneByNormal(p, plane, false)));
                 }
             }
             catch
@@ -958,7 +958,7 @@ namespace MeldaBex.GeometryAnalyzer.ValueObjects
                     {
                         if (Right.Normal.AngleOnPlaneTo(v, Right.Normal).IsLessOrEqual(angle))
                         {
-                            angle = Left.Normal.AngleOnPlaneTo(v, Right.Normal);
+                            angle = Right.Normal.AngleOnPlaneTo(v, Right.Normal);
                             p = Right;
                             position = CutPosition.Right;
                         }

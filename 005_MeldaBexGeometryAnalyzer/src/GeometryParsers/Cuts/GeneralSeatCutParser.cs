@@ -41,11 +41,16 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                     {
                         cut.Position = possition;
 
-                        cutResult = CalculateSeatCutForFaces(beam, cut);
-
-                        // The position is put back so the caller's cut info is left as it came in,
-                        // whatever the retry found.
-                        cut.Position = cutInitialPosition;
+                        try
+                        {
+                            cutResult = CalculateSeatCutForFaces(beam, cut);
+                        }
+                        finally
+                        {
+                            // The position is put back so the caller's cut info is left as it came
+                            // in, whatever the retry found or threw.
+                            cut.Position = cutInitialPosition;
+                        }
                     }
                 }
 

@@ -71,8 +71,8 @@ namespace MeldaBex.GeometryAnalyzer.Analyzers.PositionAnalyzers.RafterBeamsHostL
                     }
                 }
             }
-            catch { }
-            // True if at least one beam received a mark.
+            catch { result = false; }
+            // True if at least one beam received a mark and nothing failed.
             return result;
         }
 
