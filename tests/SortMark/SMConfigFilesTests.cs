@@ -79,5 +79,25 @@ namespace MeldaBex.Tests.SortMark
       Assert.NotEqual(a.ConfigurationGUID, e.Item.ConfigurationGUID);
       Assert.False(File.Exists(Path.Combine(files, "b.xml")));
     }
+
+    /// <summary>'/' cannot be in a file name: it is written as '_', and the renamed item then deletes its new file.</summary>
+    [Fact]
+    public void ANameAFileCannotHaveIsWrittenFixedAndTheRenamedItemDeletesItsNewFile()
+    {
+      string folder = NewFolder(), files = Path.Combine(folder, "OST_StructuralColumns");
+      Saved(files, "b", "SortMark");
+      var repository = new SMConfigRepository(folder, Columns, "SortMark", false);
+      var b = repository.Configurations.Single(x => x.Item.ConfigurationName == "b");
+
+      repository.Rename(b, "b 1/2");
+      var copy = repository.New(b, "c 1/2");
+      Assert.True(File.Exists(Path.Combine(files, "b 1_2.xml")));
+      Assert.Equal("c 1/2", copy.Item.ConfigurationName);
+      Assert.True(File.Exists(Path.Combine(files, "c 1_2.xml")));
+
+      repository.Delete(b);
+      Assert.False(File.Exists(Path.Combine(files, "b 1_2.xml")));
+      Assert.False(File.Exists(Path.Combine(files, "b.xml")));
+    }
   }
 }

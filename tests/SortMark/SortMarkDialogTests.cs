@@ -8,6 +8,7 @@ using Autodesk.Revit.UI;
 using MeldaBex.CommonControls.Filtering.Interfaces;
 using MeldaBex.CommonControls.UI.View;
 using MeldaBex.Global;
+using MeldaBex.Revit.Extentions.Common.ConfigurationFiles;
 using MeldaBex.Revit.Extentions.Common.Controls.SortMark.Config;
 using MeldaBex.Revit.Extentions.Common.Controls.SortMark.Controls;
 using MeldaBex.Revit.Extentions.Common.Controls.SortMark.HellperClasses;
@@ -207,6 +208,31 @@ namespace MeldaBex.Tests.SortMark
       Assert.True(Saved("Beams 3").DescendingSort);
       Assert.Equal(5, elements.Count);   // every beam, not trimmed by the filters
       Assert.All(new[] { 201, 202, 203, 204, 205 }, id => Assert.Null(Mark(id)));
+    }
+
+    /// <summary>A configuration read from its file, not the row's own object, is assigned: its row is selected and shown.</summary>
+    [Fact]
+    public void AssigningAConfigurationSelectsItsRow()
+    {
+      List<Element> elements = null;
+      List<Element> sorted;
+      string selected = null;
+      bool descending = false;
+      new SMConfig(framing, "SortMark") { ConfigurationName = "Beams 2", ConfigurationGUID = Guid.NewGuid().ToString(), DescendingSort = true }
+        .Save(Path.Combine(Files, "Beams 2.xml"));
+      using (new DialogDriver().On<FormSortMark>(f =>
+      {
+        f.SelectedConfiguration = SerializedTypeProvider.GetObjectAndFileInfoFromFullPath<SMConfig>(Path.Combine(Files, "Beams 2.xml"));
+        selected = f.SelectedConfiguration?.Item.ConfigurationName;
+        descending = C<RadioButton>(f, "radioButtonDescending").Checked;
+        C<Button>(f, "ButtonCancel").PerformClick();
+      }))
+      {
+        Sort(framing, ref elements, out sorted);
+      }
+
+      Assert.Equal("Beams 2", selected);
+      Assert.True(descending);
     }
 
     [Fact]

@@ -16,6 +16,6 @@ namespace MeldaBex.Revit.Extentions.Common.ConfigurationFiles
 
         public T Item { get; set; }
 
-        public FileInfo FileInformation { get; }
+        public FileInfo FileInformation { get; set; }
     }
 }

@@ -201,6 +201,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
                 // From here on the configuration picked in the dialog replaces the one built
                 // above.
                 smconfig = mainForm.SelectedConfiguration.Item;
+                mainForm.Dispose();
                 MeldaBex.Revit.Extentions.Utilities.ProgressUtilities.Show(Ac.Mui.Localization.GetString("messgeUpdatingProject"));
 
 
@@ -225,6 +226,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
             {
                 smconfig = mainForm.SelectedConfiguration.Item;
                 mainForm.Close();
+                mainForm.Dispose();
                 // SetData is applied again because the chosen configuration is a different object
                 // from the one prepared before the dialog.
                 smconfig.SetData(uiApp);
@@ -245,6 +247,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
             }
 
             // Any other dialog result leaves sortElements untouched.
+            mainForm.Dispose();
             return FormExitCodes.CANCEL;
         }
 

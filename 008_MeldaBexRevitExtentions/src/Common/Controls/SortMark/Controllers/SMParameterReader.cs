@@ -225,9 +225,9 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Controllers
                             else if (param == config.PredefinedParameters.ParameterPositionMinusZ)
                                 value = -point.Z;
 
-                            // The coordinate is returned as the visible string in project length
-                            // units, so it compares as text, not as a number.
-                            return MyUnit.ConvertFromApiToVisibleStringValue(value, element.Document, UnitType.UT_Length);
+                            // The coordinate is returned as a number in project length units,
+                            // rounded as the project shows it, so it compares by value.
+                            return MyUnit.ConvertFromApiWithRounding(value, element.Document.GetUnits().GetFormatOptions(UnitType.UT_Length).DisplayUnits, UnitType.UT_Length, element.Document);
                         }
                         if (param == config.PredefinedParameters.ParameterByModelLines)
                         {

@@ -91,7 +91,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Forms
             }
             set
             {
-                smConfigurationControl1.comboBoxConfigurations.SelectedItem = value;
+                SetConfiguration(value);
             }
         }
 
@@ -398,7 +398,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Forms
                     {
                         // Looks up the saved criterion for this slot by GUID. When none matches,
                         // the first criterion is selected.
-                        ICriteriaComparer<object> cr = ((config.ElementsFilter?.Count >= index)) ? filterBy?.Criterias?.Find(x => { return x.Guid == config.ElementsFilter?[index]?.FilterCriteriaGuid; }) : null;
+                        ICriteriaComparer<object> cr = ((config.ElementsFilter?.Count > index)) ? filterBy?.Criterias?.Find(x => { return x.Guid == config.ElementsFilter?[index]?.FilterCriteriaGuid; }) : null;
                         if (cr != null)
                         {
                             filterView.comboBoxFilterCriterias.SelectedItem = cr;

@@ -35,7 +35,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.MultiConfig
 
         public UIApplication _uiApp;
 
-        List<DeserializedObjectFromFile<SMConfig>> _configurations;
+        List<DeserializedObjectFromFile<SMConfig>> _configurations = new List<DeserializedObjectFromFile<SMConfig>>();
         public IEnumerable<DeserializedObjectFromFile<SMConfig>> Configurations
         {
             get
@@ -47,8 +47,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.MultiConfig
         DefaultConfigurationNameProvider _defaultConfigInfo;
 
         /// <summary>
-        /// Any failure here is swallowed, which can leave the configuration list null and later
-        /// calls on it failing.
+        /// Any failure here is swallowed, which can leave the configuration list empty.
         /// </summary>
         public SMConfigRepository(string path, Category category, string parameterName, bool fromConfigParam, bool loadAllOnlyByCategory = false)
         {
@@ -226,7 +225,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.MultiConfig
             {
                 if (itemFrom != null)
                 {
-                    string newFileName = GetFullPath(itemFrom.Item.GetConfigurationFileName(configurationName));
+                    string newFileName = GetFullPath(itemFrom.Item.GetConfigurationFileName(FileNameUtils.FixFileNameValid(configurationName)));
                     itemFrom.Item.Save(newFileName);
 
                     DeserializedObjectFromFile<SMConfig> newFIle = SerializedTypeProvider.GetObjectAndFileInfoFromFullPath<SMConfig>(newFileName);
@@ -295,8 +294,8 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.MultiConfig
             }
         }
         /// <summary>
-        /// The old file is deleted before the new one is written; if the save fails, the
-        /// configuration exists only in memory.
+        /// The old file is deleted before the new one is written, its name fixed as Save fixes new
+        /// ones; if the save fails, the configuration exists only in memory.
         /// </summary>
         public void Rename(DeserializedObjectFromFile<SMConfig> itemFrom, string newName)
         {
@@ -314,9 +313,10 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.MultiConfig
                     {
                     }
 
-                    var mnepath = GetFullPath(itemFrom.Item.GetConfigurationFileName());
+                    var mnepath = GetFullPath(itemFrom.Item.GetConfigurationFileName(FileNameUtils.FixFileNameValid(newName)));
                    
                     itemFrom.Item.Save(mnepath);
+                    itemFrom.FileInformation = new System.IO.FileInfo(mnepath);
                 }
 
             }
