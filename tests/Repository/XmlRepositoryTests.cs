@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Xml;
 using Ac.Revit.SmartBrowserDock.Common.Construction;
 using MeldaBex.Repository.Common;
 using MeldaBex.Repository.Data.Factory.Implemantations;
@@ -85,6 +86,11 @@ namespace MeldaBex.Tests.Repository
       var reader = new XmlFullReaderWithMaybe<Settings>(path);
       Assert.Single(reader.DeserializeItems(new[] { path, Path.Combine(folder, "broken.xml"), Path.Combine(folder, "none.xml") }));
 
+      string elsewhere = Path.Combine(folder, "other", "item.xml");
+      reader.SerializeItem(new Settings { Name = "elsewhere" }, elsewhere);
+      Assert.Equal("elsewhere", reader.DeserializeItem(elsewhere).Value.Name);
+      Assert.Throws<UnauthorizedAccessException>(() => new XmlFileRepositoryWithMaybe<Settings>(folder, reader).Save(new Settings()));
+
       repository.Delete(null);
       Assert.False(File.Exists(path));
 
@@ -115,7 +121,7 @@ namespace MeldaBex.Tests.Repository
     {
       Directory.CreateDirectory(folder);
       string path = Path.Combine(folder, "large.xml");
-      File.WriteAllText(path, "<?xml version=\"1.0\"?><Root><Other a=\"1\">keep</Other><Settings><Name>old</Name></Settings><Tail /></Root>");
+      File.WriteAllText(path, "<?xml version=\"1.0\"?><Root><Other a=\"1\">keep</Other><Settings><Name>old</Name></Settings><Tail /><Settings><Name>second</Name></Settings></Root>");
       var reader = new XmlPartialReader<Settings>("Settings");
 
       Assert.Equal("old", reader.DeserializeItem(path).Value.Name);
@@ -125,10 +131,15 @@ namespace MeldaBex.Tests.Repository
       Assert.Equal("new", reader.DeserializeItem(path).Value.Name);
       string text = File.ReadAllText(path);
       Assert.Contains("<Other a=\"1\">keep</Other>", text);
-      Assert.Contains("<Tail />", text);
+      Assert.Contains("<Tail /><Settings><Name>second</Name></Settings>", text);
       Assert.Single(Directory.GetFiles(folder));
       Assert.False(new XmlPartialReader<Settings>("Missing").DeserializeItem(path).HasValue);
       Assert.Equal(path + ".xml", reader.GetNonExistingFile(path));
+
+      File.WriteAllText(path, "<Root><Settings><Name>old</Name></Settings>");
+      Assert.Throws<XmlException>(() => reader.SerializeItem(new Settings { Name = "new" }, path));
+      Assert.Equal("<Root><Settings><Name>old</Name></Settings>", File.ReadAllText(path));
+      Assert.Single(Directory.GetFiles(folder));
     }
   }
 }

@@ -32,7 +32,7 @@ namespace MeldaBex.Repository.Data.Xml.Implemantations
             {
                 if (InputOutputUtilities.FileExists(XmlFilePath))
                 {
-                    using (FileStream fs = new FileStream(XmlFilePath, FileMode.Open))
+                    using (FileStream fs = new FileStream(XmlFilePath, FileMode.Open, FileAccess.Read))
                     using (XmlReader reader = XmlReader.Create(fs))
                     {
                         configuration = xmlSerializer.Deserialize(reader) as T;

@@ -46,7 +46,7 @@ namespace MeldaBex.Repository.Data.Xml.Implemantations
 
             try
             {
-                using (FileStream fs = new FileStream(path, FileMode.Open))
+                using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read))
                 using (XmlReader reader = XmlReader.Create(fs))
                 {
                     configuration = xmlSerializer.Deserialize(reader) as T;
@@ -65,19 +65,12 @@ namespace MeldaBex.Repository.Data.Xml.Implemantations
 
             var xmlSerializer = new XmlSerializer(typeof(T));
 
-            // Creates the directory of the reader's own path, not of the target path, so a target
-            // in another folder must already exist.
-            CreateDirectoryIfNotExist(RepositoryPath);
+            CreateDirectoryIfNotExist(path);
 
-            try
+            using (FileStream fs = new FileStream(path, FileMode.Create))
             {
-                using (FileStream fs = new FileStream(path, FileMode.Create))
-                {
-                    xmlSerializer.Serialize(fs, item);
-                }
+                xmlSerializer.Serialize(fs, item);
             }
-            catch
-            { }
         }
 
         private void CreateDirectoryIfNotExist(string fullPath)

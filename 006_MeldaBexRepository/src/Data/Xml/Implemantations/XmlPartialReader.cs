@@ -57,7 +57,7 @@ namespace MeldaBex.Repository.Data.Xml.Implemantations
         /// <summary>
         /// The original file is first moved to a free name, the new file is written from it, and
         /// the moved copy is removed; on any failure the partial output is deleted and the copy
-        /// moved back, so the original survives.
+        /// moved back, so the original survives, and the error is rethrown.
         /// </summary>
         public void SerializeItem(T item, string fullPath)
         {
@@ -77,6 +77,7 @@ namespace MeldaBex.Repository.Data.Xml.Implemantations
                     if (File.Exists(fullPath))
                         File.Delete(fullPath);
                     File.Move(tempFullPath, fullPath);
+                    throw;
                 }
             });
         }
@@ -106,13 +107,13 @@ namespace MeldaBex.Repository.Data.Xml.Implemantations
             xmlText.Append(GetStarting());
             xmlText.Append(GetStartingNode(elementName));
 
-            using (Stream fs = new FileStream(fullPath, FileMode.Open))
+            using (Stream fs = new FileStream(fullPath, FileMode.Open, FileAccess.Read))
             {
                 using (XmlReader reader = XmlReader.Create(fs))
                 {
                     // Advances until the first node whose local name matches; reaching the end of
                     // the file throws.
-                    while (reader.LocalName != _elementName)
+                    while (reader.LocalName != elementName)
                     {
                         if (!reader.Read())
                         {
@@ -121,7 +122,7 @@ namespace MeldaBex.Repository.Data.Xml.Implemantations
                     }
 
                     xmlText.Append(reader.ReadInnerXml());
-                    xmlText.Append(GetEndingNode(_elementName));
+                    xmlText.Append(GetEndingNode(elementName));
                 }
             }
 
@@ -177,7 +178,7 @@ namespace MeldaBex.Repository.Data.Xml.Implemantations
 
         /// <summary>
         /// Copies every node from one file to the other, substituting the given text for the
-        /// content of the named element.
+        /// content of the first element with the given name.
         /// </summary>
         private void TransformXml(string from, string to, string elementNameToSwap, string swapValue)
         {
@@ -191,14 +192,16 @@ namespace MeldaBex.Repository.Data.Xml.Implemantations
             using (Stream fsw = File.Create(to))
             using (XmlWriter writer = XmlWriter.Create(fsw, settings))
             {
+                bool swapped = false;
                 while (reader.Read())
                 {
-                    if (reader.Name == elementNameToSwap)
+                    if (!swapped && reader.Name == elementNameToSwap)
                     {
                         // Skips the old inner content; the writer then emits the replacement
                         // before WriteNode copies the node the reader now sits on.
                         reader.ReadInnerXml();
                         writer.WriteRaw(swapValue);
+                        swapped = true;
                     }
 
                     WriteNode(reader, writer);
