@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using MeldaBex.Revit.Extentions.Utilities;
+using MeldaBex.Tests.SortMark;
 using Xunit;
 
 namespace MeldaBex.Tests.Extentions
@@ -35,17 +39,27 @@ namespace MeldaBex.Tests.Extentions
     }
 
     /// <summary>
-    /// Only a failure to start the serializer's compiler (ExternalException) is recorded and shown; a type
-    /// the XmlSerializer refuses throws to the caller, and no file is written.
+    /// A type the XmlSerializer refuses is recorded and shown, like a failure to start its compiler: nothing
+    /// is thrown, no file is written and the string forms give an empty string.
     /// </summary>
     [Fact]
-    public void AnObjectThatCannotBeSerialisedThrowsAndWritesNoFile()
+    public void AnObjectThatCannotBeSerialisedIsReportedAndWritesNothing()
     {
       string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+      var shown = new List<string>();
+      string xml, xmlOfT;
+      Action<Form> close = f => { shown.Add(f.GetType().Name); f.Close(); };
+      using (new DialogDriver().On(f => true, close).On(f => true, close).On(f => true, close))
+      {
+        Serializer.SerializeXml(new NoParameterlessConstructor(1), file);
+        xml = Serializer.SerializeXml(new NoParameterlessConstructor(1));
+        xmlOfT = Serializer.SerializeXml<NoParameterlessConstructor>(new NoParameterlessConstructor(1));
+      }
 
-      Assert.Throws<InvalidOperationException>(() => Serializer.SerializeXml(new NoParameterlessConstructor(1), file));
-      Assert.Throws<InvalidOperationException>(() => Serializer.SerializeXml(new NoParameterlessConstructor(1)));
       Assert.False(File.Exists(file));
+      Assert.Equal("", xml);
+      Assert.Equal("", xmlOfT);
+      Assert.Equal(3, shown.Count(n => n.Contains("MessageBox")));
     }
   }
 }

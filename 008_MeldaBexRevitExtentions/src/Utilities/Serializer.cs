@@ -24,7 +24,7 @@ namespace MeldaBex.Revit.Extentions.Utilities
                 // its own members; a null object throws here, outside the catch.
                 oXmlSerializer = new XmlSerializer(oSerializationObject.GetType());
             }
-            catch (ExternalException eExternal)
+            catch (System.Exception eSerializer) when (eSerializer is ExternalException || eSerializer is System.InvalidOperationException)
             {
                 GlobalErrorHandler.SetLastSerializationError();
                 MessageBoxUtilities.ShowTextError(Localization.GetString("message055"));
@@ -41,7 +41,7 @@ namespace MeldaBex.Revit.Extentions.Utilities
             {
                 oXmlSerializer = new XmlSerializer(oSerializationObject.GetType());
             }
-            catch (ExternalException eExternal)
+            catch (System.Exception eSerializer) when (eSerializer is ExternalException || eSerializer is System.InvalidOperationException)
             {
                 GlobalErrorHandler.SetLastSerializationError();
                 MessageBoxUtilities.ShowTextError(Localization.GetString("message055"));
@@ -60,7 +60,7 @@ namespace MeldaBex.Revit.Extentions.Utilities
                 // the write fails.
                 oXmlSerializer = new XmlSerializer(typeof(T));
             }
-            catch (ExternalException eExternal)
+            catch (System.Exception eSerializer) when (eSerializer is ExternalException || eSerializer is System.InvalidOperationException)
             {
                 GlobalErrorHandler.SetLastSerializationError();
                 MessageBoxUtilities.ShowTextError(Localization.GetString("message055"));
