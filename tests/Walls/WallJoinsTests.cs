@@ -38,5 +38,33 @@ namespace MeldaBex.Tests.Walls
       Assert.True(WallUtils.IsWallJoinAllowedAtEnd(a, 1));
       Assert.Contains(b.Id, ((LocationCurve)a.Location).get_ElementsAtJoin(1).Cast<Element>().Select(e => e.Id));
     }
+
+    /// <summary>A's end is bent into a gentle arc (radius 1000) that meets B square, so its gaps come out as a straight wall's; once B is deleted the gap is left as it is.</summary>
+    [Fact]
+    public void GapOfACurvedEnd_IsChangedAndLeftWhenTheJoinedWallIsDeleted()
+    {
+      var uiApp = WallsModel.Open();
+      Document doc = uiApp.ActiveUIDocument.Document;
+      Wall a = uiApp.Wall(401);
+      uiApp.InTransaction(() =>
+      {
+        ((LocationCurve)a.Location).Curve = Arc.Create(new XYZ(20, -1000, 0), 1000, -0.02, 0, XYZ.BasisY, XYZ.BasisX);
+        new WallJoinsManager(uiApp).DisallowWallJoinsToOneEnd(a, 0.2, WallShorteningType.ShorthenOneEnd, WallEndType.End, false, true);
+      });
+      Assert.Equal(19.3, a.End(1).X, 3);
+      WallEnds ends = WallJoinsPersistance.GetWallJoinInformation(a);
+
+      uiApp.InTransaction(() => ends.ChangeGapDistanceBothEnds(0.5, uiApp));
+      Assert.Equal(19.0, a.End(1).X, 3);
+      Assert.Equal(0.5, ends.wallEnds[WallEndType.End].GapDistance, 6);
+
+      uiApp.InTransaction(() =>
+      {
+        doc.Delete(new ElementId(402));
+        ends.ChangeGapDistanceBothEnds(0.8, uiApp);
+      });
+      Assert.Equal(19.0, a.End(1).X, 3);
+      Assert.Equal(0.5, ends.wallEnds[WallEndType.End].GapDistance, 6);
+    }
   }
 }

@@ -318,8 +318,8 @@ namespace MeldaBex.Revit.Extentions.BID.WallJoins
 
         /// <summary>
         /// Returns -1 when no gap can be measured. This happens when the end point is missing, no
-        /// joined wall projects, or the joined wall does not lie along this wall's axis. Callers
-        /// treat -1 as "leave the end unchanged".
+        /// joined wall projects, or the joined wall does not lie along this wall's axis (the line
+        /// through its ends, for a curved wall too). Callers treat -1 as "leave the end unchanged".
         /// </summary>
         private double RecalculateGapDistance(Wall wall, WallEndType endType, UIApplication uiApp)
         {
@@ -332,13 +332,18 @@ namespace MeldaBex.Revit.Extentions.BID.WallJoins
                 foreach (var j in wallEnds[endType].JoinsTo)
                 {
                     var wj = j.GetWall(uiApp.ActiveUIDocument.Document);
+                    // A joined wall deleted since the record was stored is passed over.
+                    if (wj == null)
+                    {
+                        continue;
+                    }
                     LocationCurve locationCurveJoined = LocationUtils.GetLocationCurve(wj);
                     XYZ ptJoined = ProjectionUtils.GetPointProjected(WallUtilities.LengthenCurve(locationCurveJoined.Curve,
                                         uiApp.ActiveUIDocument.Document), pt);
                     if (ptJoined != null)
                     {
                         var v = VectorUtils.GetVector(pt, ptJoined);
-                        var d = (locationCurve.Curve as Line).Direction;
+                        var d = locationCurve.Curve.GetVectorOfCurve();
                         // The gap is measured only when the joined wall sits on this wall's axis,
                         // meaning the vector from the end to the projected point is parallel to
                         // the wall direction, facing either way.
@@ -360,7 +365,7 @@ namespace MeldaBex.Revit.Extentions.BID.WallJoins
                                     if (ptJoined != null)
                                     {
                                         v = VectorUtils.GetVector(pt, ptJoined);
-                                        d = (locationCurve.Curve as Line).Direction;
+                                        d = locationCurve.Curve.GetVectorOfCurve();
                                         if (v.IsAlmostEqualTo(d) || v.IsAlmostEqualTo(d.Negate()))
                                         {
                                             return GetGapDistanceBetweenWalls(wall, wj, endType, j.EndType, uiApp);
@@ -381,7 +386,8 @@ namespace MeldaBex.Revit.Extentions.BID.WallJoins
 
         /// <summary>
         /// Gap = distance from wall0's end to the nearer side face of wall1. Both face planes are
-        /// hit by wall0's unbounded axis, and the nearer hit is the face that looks toward the end.
+        /// hit by wall0's unbounded axis through its ends, and the nearer hit is the face that looks
+        /// toward the end.
         /// For example, with the end 0.3 ft from one face and 1.1 ft from the other, the result is
         /// 0.3.
         /// </summary>
@@ -393,7 +399,7 @@ namespace MeldaBex.Revit.Extentions.BID.WallJoins
             var locationCurveWall0 = LocationUtils.GetLocationCurve(wall0);
             Plane p0, p1;
             WallUtilities.GetWallSideFacesPlanes(wall1, out p0, out p1);
-            var crv = WallUtilities.MakeCurveUnbound(locationCurveWall0.Curve, uiApp.ActiveUIDocument.Document);
+            var crv = LineUtils.NewLineUnbound(CurveUtils.GetEndPoint(locationCurveWall0.Curve, 0), VectorUtils.GetVector(CurveUtils.GetEndPoint(locationCurveWall0.Curve, 0), CurveUtils.GetEndPoint(locationCurveWall0.Curve, 1)));
             XYZ ptc0 = crv.Evaluate(0, false);
             XYZ ptc1 = crv.Evaluate(1, false);
             XYZ pt00c = IntersectionUtils.LinePlaneIntersection(p0.Normal, p0.Origin, ptc0, ptc1);
