@@ -112,12 +112,9 @@ namespace MeldaBex.Revit.Extentions.BID.WallSplits
                 }
                 else
                 {
-                    // An end with no wall after the gap has nothing to move. Only the Start entry
-                    // records the new gap in that case.
-                    if(endType == WallEndType.Start)
-                    {
-                         this.WallEndsSplits[WallEndType.Start].GapDistance = newGapDistance;  
-                    }
+                    // An end with no wall after the gap has nothing to move. Its entry still
+                    // records the new gap, so the walls beside this one see it at both ends.
+                    this.WallEndsSplits[endType].GapDistance = newGapDistance;  
                 }
             } 
         }
@@ -138,7 +135,7 @@ namespace MeldaBex.Revit.Extentions.BID.WallSplits
                 if (pointProjectedOfWallAfterGap != null && pointProjectedOfWallAfterGap.IsAlmostEqualTo(pointWallToEval))
                 {
                     Autodesk.Revit.DB.XYZ vector = Geometry.VectorUtils.GetVector(pointWallToEval, pointProjectedOfWallAfterGap);
-                    Autodesk.Revit.DB.XYZ direction = (currentLocation.Curve as Autodesk.Revit.DB.Line).Direction;
+                    Autodesk.Revit.DB.XYZ direction = Geometry.VectorUtils.GetVectorOfCurve(currentLocation.Curve);
 
                     // The gap lies between this wall's end and the opposite end of the wall after
                     // it, so Start pairs with End and End pairs with Start.
