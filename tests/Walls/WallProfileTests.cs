@@ -23,7 +23,9 @@ namespace MeldaBex.Tests.Walls
 
       string rectangle = "(0,0.5)-(20,0.5) (0,9)-(0,0.5) (20,0.5)-(20,9) (20,9)-(0,9)";
       Assert.Equal(rectangle, Text(outline.Cast<Curve>()));
-      Assert.Equal(rectangle, Text(withOpenings.Cast<Curve>()));
+      // The window's hole is a loop of its own in the profile with openings.
+      string window = "(10,3)-(8,3) (10,6)-(10,3) (8,3)-(8,6) (8,6)-(10,6)";
+      Assert.Equal(string.Join(" ", (rectangle + " " + window).Split(' ').OrderBy(s => s)), Text(withOpenings.Cast<Curve>()));
       // The window deleted for the outline is back, and so is its hole in the side face.
       Assert.NotNull(doc.GetElement(new ElementId(502)));
       var face = (PlanarFace)a.GetGeometryObjectFromReference(HostObjectUtils.GetSideFaces(a, ShellLayerType.Exterior)[0]);

@@ -402,8 +402,8 @@ namespace MeldaBex.Revit.Extentions.Calculate.Profile
                         PlanarFace face = (geom as PlanarFace);
                         if (face.EdgeLoops != null && !face.EdgeLoops.IsEmpty)
                         {
-                            // Only the outer loop is kept here as well.
-                            foreach (Edge e in CurveArrayUtils.GetLongestEdgeLoop(face.EdgeLoops))
+                            // Every loop is kept: the outer boundary and the holes the openings cut.
+                            foreach (Edge e in face.EdgeLoops.Cast<EdgeArray>().SelectMany(loop => loop.Cast<Edge>()))
                             {
                                 returnValue.Append(e.AsCurve());
                                 profile.Append(e.AsCurve());
@@ -416,7 +416,7 @@ namespace MeldaBex.Revit.Extentions.Calculate.Profile
                         CylindricalFace face = (geom as CylindricalFace);
                         if (face.EdgeLoops != null && !face.EdgeLoops.IsEmpty)
                         {
-                            foreach (Edge e in CurveArrayUtils.GetLongestEdgeLoop(face.EdgeLoops))
+                            foreach (Edge e in face.EdgeLoops.Cast<EdgeArray>().SelectMany(loop => loop.Cast<Edge>()))
                             {
                                 returnValue.Append(e.AsCurve());
                                 profile.Append(e.AsCurve());
