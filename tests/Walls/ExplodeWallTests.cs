@@ -41,6 +41,16 @@ namespace MeldaBex.Tests.Walls
     }
 
     [Fact]
+    public void NewWallOfACurtainWall_WithoutSideFaces_HasAnEmptyProfile()
+    {
+      var uiApp = WallsModel.Open();
+      Wall curtain = uiApp.Wall(407);
+      NewWallInformation info = null;
+      uiApp.InTransaction(() => info = new NewWallInformation(curtain.WallType, new WallInformation(curtain), ((LocationCurve)curtain.Location).Curve, new CommandRunner(uiApp)));
+      Assert.Equal(0, info.Profile.Size);
+    }
+
+    [Fact]
     public void FacesWithReferences_AreTheElementsOwnMatchingFaces()
     {
       var uiApp = WallsModel.Open();

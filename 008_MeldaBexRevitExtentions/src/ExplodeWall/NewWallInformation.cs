@@ -172,6 +172,7 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
             // do not cut holes in the side face and the outline read from it is the bare wall.
             var cccc = originalWall.Wall.FindInserts(true, true, true, true);
             CurveArray crvs = new CurveArray();
+            profile = new CurveArray();
             // Deleting inserts and clearing sweeps happen inside a sub-transaction that is always
             // rolled back, so the document ends unchanged and only the outline read meanwhile is
             // kept. A SubTransaction can only start inside an already open Transaction.
@@ -204,8 +205,6 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
                 // and the catch rolls back and leaves the profile empty.
                 var insideFace = originalWall.Wall.GetGeometryObjectFromReference(inside[0]);
                 var outsideFace = originalWall.Wall.GetGeometryObjectFromReference(outside[0]);
-
-                profile = new CurveArray();
 
                 if (insideFace is PlanarFace pff)
                 {
