@@ -129,9 +129,9 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
                         {
                             var units = commandRunner.Document.GetUnits();
                             var formatOptions = units.GetFormatOptions(UnitType.UT_Length);
-                            // The type name is the material name, the converted layer width and
-                            // "mm", e.g. "Brick 115 mm".
-                            string newTypeName = material.Name + " " + MyUnit.CovertFromAPI(commandRunner.Document, UnitType.UT_Length, item.Width) + " mm";
+                            // The type name is the material name, the layer width in millimetres
+                            // and "mm", e.g. "Brick 115 mm".
+                            string newTypeName = material.Name + " " + MyUnit.CovertFromAPI(DisplayUnitType.DUT_MILLIMETERS, item.Width) + " mm";
                             bool areChanges = true;
                             var type = commandRunner.GetNewWallType(item, newTypeName, originalWall.WallType, out areChanges);
 

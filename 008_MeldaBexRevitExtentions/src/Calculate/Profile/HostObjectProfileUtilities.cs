@@ -181,6 +181,8 @@ namespace MeldaBex.Revit.Extentions.Calculate.Profile
 
                     var layers = wallCs.GetLayers();
                     double offset = 0;
+                    // Width of the layer whose band the running offset last moved past.
+                    double bandWidth = 0;
                     if (layers != null)
                     {
                         int index = 0;
@@ -214,10 +216,10 @@ namespace MeldaBex.Revit.Extentions.Calculate.Profile
                             // then gives -0.1 - 0.1 + 0.15 = -0.05.
                             double moveOffset = -layerThickness * 0.5 - offset + (wall.Width / 2.0);
                             // A layer that sits beside the previous one in a vertical split shares
-                            // its band, so the offset is taken back by its own width.
+                            // its band, so the offset is taken back by that band's width.
                             if (layerIsVerticalyCompoundToPrevious)
                             {
-                                moveOffset = -layerThickness * 0.5 - (offset - layerThickness) + (wall.Width / 2.0);
+                                moveOffset = -layerThickness * 0.5 - (offset - bandWidth) + (wall.Width / 2.0);
                             }
 
                             XYZ moveVec = wall.Orientation * moveOffset;
@@ -250,6 +252,7 @@ namespace MeldaBex.Revit.Extentions.Calculate.Profile
                             if (!layerIsVerticalyCompoundToPrevious)
                             {
                                 offset += layerThickness;
+                                bandWidth = layerThickness;
                             }
                         }
 
