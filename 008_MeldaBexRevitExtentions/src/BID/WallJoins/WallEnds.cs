@@ -399,7 +399,7 @@ namespace MeldaBex.Revit.Extentions.BID.WallJoins
             var locationCurveWall0 = LocationUtils.GetLocationCurve(wall0);
             Plane p0, p1;
             WallUtilities.GetWallSideFacesPlanes(wall1, out p0, out p1);
-            var crv = LineUtils.NewLineUnbound(CurveUtils.GetEndPoint(locationCurveWall0.Curve, 0), VectorUtils.GetVector(CurveUtils.GetEndPoint(locationCurveWall0.Curve, 0), CurveUtils.GetEndPoint(locationCurveWall0.Curve, 1)));
+            var crv = LineUtils.NewLine(CurveUtils.GetEndPoint(locationCurveWall0.Curve, 0), CurveUtils.GetEndPoint(locationCurveWall0.Curve, 1), false);
             XYZ ptc0 = crv.Evaluate(0, false);
             XYZ ptc1 = crv.Evaluate(1, false);
             XYZ pt00c = IntersectionUtils.LinePlaneIntersection(p0.Normal, p0.Origin, ptc0, ptc1);
