@@ -44,14 +44,14 @@ namespace MeldaBex.Utilities.AppDomainUtils
     /// </summary>
     public static string GetApplicationDataAndToolFolder()
     {
-      string productFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+      string appDataFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
       string defaultProductFolder = MeldaBex.Utilities.Properties.Resources.ApplicationData_Product3I;
       string defaultSubProductFolder = MeldaBex.Utilities.Properties.Resources.ApplicationData_SubProduct3I;
-      string line = ConfigAppDomain.GetValue("ApplicationData_Product3I", defaultProductFolder);
-      string line2 = ConfigAppDomain.GetValue("ApplicationData_SubProduct3I", defaultSubProductFolder);
-      line2 = ConfigAppDomain.GetValue("ApplicationData_SubProduct3I_HACK", line2);
-      string aaa = Path.Combine(line, line2);
-      return Path.Combine(productFolder, aaa);
+      string productFolder = ConfigAppDomain.GetValue("ApplicationData_Product3I", defaultProductFolder);
+      string subProductFolder = ConfigAppDomain.GetValue("ApplicationData_SubProduct3I", defaultSubProductFolder);
+      subProductFolder = ConfigAppDomain.GetValue("ApplicationData_SubProduct3I_HACK", subProductFolder);
+      string relativeFolder = Path.Combine(productFolder, subProductFolder);
+      return Path.Combine(appDataFolderPath, relativeFolder);
     }
 
     /// <summary>
@@ -60,23 +60,23 @@ namespace MeldaBex.Utilities.AppDomainUtils
     /// </summary>
     public static string GetApplicationDataAndToolFolder(string toolName)
     {
-      string productFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+      string appDataFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 
       string defaultProductFolder = MeldaBex.Utilities.Properties.Resources.ApplicationData_Product3I;
       string defaultSubProductFolder = MeldaBex.Utilities.Properties.Resources.ApplicationData_SubProduct3I;
 
-      string line = ConfigAppDomain.GetValue("ApplicationData_Product3I", defaultProductFolder);
-      string line2 = toolName;
-      string aaa = Path.Combine(line, line2);
-      return Path.Combine(productFolder, aaa);
+      string productFolder = ConfigAppDomain.GetValue("ApplicationData_Product3I", defaultProductFolder);
+      string subProductFolder = toolName;
+      string relativeFolder = Path.Combine(productFolder, subProductFolder);
+      return Path.Combine(appDataFolderPath, relativeFolder);
     }
 
     public static string GetApplicationData()
     {
-      string productFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+      string appDataFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
       string defaultProductFolder = MeldaBex.Utilities.Properties.Resources.ApplicationData_Product3I;
-      string line = ConfigAppDomain.GetValue("ApplicationData_Product3I", defaultProductFolder);
-      return Path.Combine(productFolder, line);
+      string productFolder = ConfigAppDomain.GetValue("ApplicationData_Product3I", defaultProductFolder);
+      return Path.Combine(appDataFolderPath, productFolder);
     }
 
     /// <summary>
@@ -86,28 +86,28 @@ namespace MeldaBex.Utilities.AppDomainUtils
     public static string GetFileName(string FileName, ApplicationData.FileExistsAction fileExistsAction)
     {
       FileName = StringUtils.PrepareFileName(FileName);
-      string productFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+      string appDataFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 
       string defaultProductFolder = MeldaBex.Utilities.Properties.Resources.ApplicationData_Product3I;
       string defaultSubProductFolder = MeldaBex.Utilities.Properties.Resources.ApplicationData_SubProduct3I;
 
-      string line = ConfigAppDomain.GetValue("ApplicationData_Product3I", defaultProductFolder);
-      string line2 = ConfigAppDomain.GetValue("ApplicationData_SubProduct3I", defaultSubProductFolder);
-      line2 = ConfigAppDomain.GetValue("ApplicationData_SubProduct3I_HACK", line2);
-      string aaa = Path.Combine(line, line2);
-      string combinedPath = Path.Combine(aaa, FileName);
+      string productFolder = ConfigAppDomain.GetValue("ApplicationData_Product3I", defaultProductFolder);
+      string subProductFolder = ConfigAppDomain.GetValue("ApplicationData_SubProduct3I", defaultSubProductFolder);
+      subProductFolder = ConfigAppDomain.GetValue("ApplicationData_SubProduct3I_HACK", subProductFolder);
+      string relativeFolder = Path.Combine(productFolder, subProductFolder);
+      string combinedPath = Path.Combine(relativeFolder, FileName);
       string fileName = Path.GetFileName(combinedPath);
-      aaa = Path.GetDirectoryName(combinedPath);
-      string folderPath = Path.Combine(productFolder, aaa);
+      relativeFolder = Path.GetDirectoryName(combinedPath);
+      string folderPath = Path.Combine(appDataFolderPath, relativeFolder);
       // Creates each level one at a time, splitting on backslash only, so separators in the names
       // must be backslashes.
       if (!Directory.Exists(folderPath))
       {
-        string[] parts = aaa.Split(new char[]
+        string[] parts = relativeFolder.Split(new char[]
         {
                     '\\'
         });
-        string currentPath = productFolder;
+        string currentPath = appDataFolderPath;
         for (int i = 0; i <= parts.Length - 1; i++)
         {
           currentPath = currentPath + "\\" + parts[i];
@@ -171,15 +171,15 @@ namespace MeldaBex.Utilities.AppDomainUtils
     /// </summary>
     public static string GetFileNameInUserLocal(string Folder, string FileName, ApplicationData.FileExistsAction fileExistsAction)
     {
-      string productFolder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-      string folderPath = Path.Combine(productFolder, Folder);
+      string localAppDataFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+      string folderPath = Path.Combine(localAppDataFolderPath, Folder);
       if (!Directory.Exists(folderPath))
       {
         string[] parts = Folder.Split(new char[]
         {
                     '\\'
         });
-        string currentPath = productFolder;
+        string currentPath = localAppDataFolderPath;
         for (int i = 0; i <= parts.Length - 1; i++)
         {
           currentPath = currentPath + "\\" + parts[i];
@@ -299,17 +299,17 @@ namespace MeldaBex.Utilities.AppDomainUtils
     /// </summary>
     public static string GetFileNameInToolsFolder(string FileName, ApplicationData.FileExistsAction fileExistsAction)
     {
-      string productFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+      string appDataFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
       string defaultProductFolder = MeldaBex.Utilities.Properties.Resources.ApplicationData_Product3I;
-      string line = ConfigAppDomain.GetValue("ApplicationData_Product3I", defaultProductFolder);
-      string folderPath = Path.Combine(productFolder, line);
+      string productFolder = ConfigAppDomain.GetValue("ApplicationData_Product3I", defaultProductFolder);
+      string folderPath = Path.Combine(appDataFolderPath, productFolder);
       if (!Directory.Exists(folderPath))
       {
-        string[] parts = line.Split(new char[]
+        string[] parts = productFolder.Split(new char[]
         {
                     '\\'
         });
-        string currentPath = productFolder;
+        string currentPath = appDataFolderPath;
         for (int i = 0; i <= parts.Length - 1; i++)
         {
           currentPath = currentPath + "\\" + parts[i];
@@ -379,15 +379,15 @@ namespace MeldaBex.Utilities.AppDomainUtils
     public static void SerializeXml(object oSerializationObject, string sFileName, string productFolder, string subProductFolder)
     {
       string subProductPath = Path.Combine(productFolder, subProductFolder);
-      string productFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-      string folderPath = Path.Combine(productFolderPath, subProductPath);
+      string appDataFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+      string folderPath = Path.Combine(appDataFolderPath, subProductPath);
       if (!Directory.Exists(folderPath))
       {
         string[] parts = subProductPath.Split(new char[]
         {
                     '\\'
         });
-        string currentPath = productFolderPath;
+        string currentPath = appDataFolderPath;
         for (int i = 0; i <= parts.Length - 1; i++)
         {
           currentPath = currentPath + "\\" + parts[i];
@@ -501,7 +501,7 @@ namespace MeldaBex.Utilities.AppDomainUtils
     /// </summary>
     public static bool CheckWritePermissionsInApplicationDataFolder()
     {
-      string productFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+      string appDataFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
       string folderPath = GetApplicationDataAndToolFolder();
       string testFilePath = folderPath + "\\test_Permissions.txt";
       if (Directory.Exists(folderPath))
@@ -528,7 +528,7 @@ namespace MeldaBex.Utilities.AppDomainUtils
       }
       else
       {
-        testFilePath = productFolder + "\\test_Permissions.txt";
+        testFilePath = appDataFolderPath + "\\test_Permissions.txt";
         try
         {
           using (FileStream fileStream = new FileStream(testFilePath, FileMode.Create))
