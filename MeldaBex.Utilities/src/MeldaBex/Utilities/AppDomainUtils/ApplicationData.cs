@@ -66,8 +66,7 @@ namespace MeldaBex.Utilities.AppDomainUtils
       string defaultSubProductFolder = MeldaBex.Utilities.Properties.Resources.ApplicationData_SubProduct3I;
 
       string productFolder = ConfigAppDomain.GetValue("ApplicationData_Product3I", defaultProductFolder);
-      string subProductFolder = toolName;
-      string relativeFolder = Path.Combine(productFolder, subProductFolder);
+      string relativeFolder = Path.Combine(productFolder, toolName);
       return Path.Combine(appDataFolderPath, relativeFolder);
     }
 
@@ -368,7 +367,7 @@ namespace MeldaBex.Utilities.AppDomainUtils
     /// </summary>
     public static void SerializeXml(object oSerializationObject, string sFileName)
     {
-      string filePath = ApplicationData.GetFileName(sFileName, true); ;
+      string filePath = ApplicationData.GetFileName(sFileName, true);
       Serializer.SerializeXml(oSerializationObject, filePath);
     }
 
@@ -444,8 +443,7 @@ namespace MeldaBex.Utilities.AppDomainUtils
       string subProductPath = Path.Combine(productFolder, subProductFolder);
       string appDataFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
       string folderPath = Path.Combine(appDataFolderPath, subProductPath);
-      string fullPath = GetFullPath(folderPath, sFileName, ApplicationData.FileExistsAction.None);
-      return fullPath;
+      return GetFullPath(folderPath, sFileName, ApplicationData.FileExistsAction.None);
     }
 
     /// <summary>
@@ -621,8 +619,7 @@ namespace MeldaBex.Utilities.AppDomainUtils
 
     public static string GetFilePath(string sFileName)
     {
-      string fullPath = ApplicationData.GetFileName(sFileName, false);
-      return fullPath;
+      return ApplicationData.GetFileName(sFileName, false);
     }
 
     /// <summary>
@@ -653,8 +650,7 @@ namespace MeldaBex.Utilities.AppDomainUtils
     {
       string subProductPath = Path.Combine(productFolder, subProductFolder);
       string appDataFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-      string folderPath = Path.Combine(appDataFolderPath, subProductPath);
-      return folderPath;
+      return Path.Combine(appDataFolderPath, subProductPath);
     }
 
     public static void DeleteFileByFullPath(string fullPath)
