@@ -687,31 +687,31 @@ namespace MeldaBex.Utilities.AppDomainUtils
     public static void SetLibraryPaths(UIControlledApplication application, string displayName, string libraryPath)
     {   
       ApplicationData.RemoveFromLibraryPath(application, displayName);
-      IDictionary<string, string> IDictionary = application.ControlledApplication.GetLibraryPaths();
+      IDictionary<string, string> libraryPaths = application.ControlledApplication.GetLibraryPaths();
       displayName = "T4B " + displayName;
-      foreach (KeyValuePair<string, string> current in IDictionary)
+      foreach (KeyValuePair<string, string> current in libraryPaths)
       {
         if (current.Key.Equals(displayName))
         {
           if (!current.Value.Equals(libraryPath))
           {
-            IDictionary.Remove(current);
-            IDictionary.Add(displayName, libraryPath);
-            application.ControlledApplication.SetLibraryPaths(IDictionary);
+            libraryPaths.Remove(current);
+            libraryPaths.Add(displayName, libraryPath);
+            application.ControlledApplication.SetLibraryPaths(libraryPaths);
           }
           return;
         }
       }
-      IDictionary.Add(displayName, libraryPath);
-      application.ControlledApplication.SetLibraryPaths(IDictionary);
+      libraryPaths.Add(displayName, libraryPath);
+      application.ControlledApplication.SetLibraryPaths(libraryPaths);
     }
 
     public static void RemoveLibraryPath(UIControlledApplication application, string displayName, string libraryPath)
     {   
-      IDictionary<string, string> iDictionary = application.ControlledApplication.GetLibraryPaths();
-      if (iDictionary.Remove(new KeyValuePair<string, string>("T4B " + displayName, libraryPath)))
+      IDictionary<string, string> libraryPaths = application.ControlledApplication.GetLibraryPaths();
+      if (libraryPaths.Remove(new KeyValuePair<string, string>("T4B " + displayName, libraryPath)))
       {
-        application.ControlledApplication.SetLibraryPaths(iDictionary);
+        application.ControlledApplication.SetLibraryPaths(libraryPaths);
       }
     }
 
@@ -723,28 +723,28 @@ namespace MeldaBex.Utilities.AppDomainUtils
     {     
       try
       {
-        IDictionary<string, string> iDictionary = application.ControlledApplication.GetLibraryPaths();
+        IDictionary<string, string> libraryPaths = application.ControlledApplication.GetLibraryPaths();
         string name = "T4B " + displayName;
         bool changed = false;
-        if (iDictionary.ContainsKey(displayName))
+        if (libraryPaths.ContainsKey(displayName))
         {
-          iDictionary.Remove(displayName);
+          libraryPaths.Remove(displayName);
           changed = true;
         }
-        if (iDictionary.ContainsKey(name))
+        if (libraryPaths.ContainsKey(name))
         {
-          iDictionary.Remove(name);
+          libraryPaths.Remove(name);
           changed = true;
         }
         name = "T4R " + displayName;
-        if (iDictionary.ContainsKey(name))
+        if (libraryPaths.ContainsKey(name))
         {
-          iDictionary.Remove(name);
+          libraryPaths.Remove(name);
           changed = true;
         }
         if (changed)
         {
-          application.ControlledApplication.SetLibraryPaths(iDictionary);
+          application.ControlledApplication.SetLibraryPaths(libraryPaths);
         }
       }
       catch { }
