@@ -32,7 +32,7 @@ namespace MeldaBex.Utilities.ColorUtilities
 
         public static implicit operator Color(ColorRGB rgb)
         {
-            return Color.FromArgb((int)rgb.A, (int)rgb.R, (int)rgb.G, (int)rgb.B);
+            return Color.FromArgb(rgb.A, rgb.R, rgb.G, rgb.B);
         }
 
         public static explicit operator ColorRGB(Color c)
@@ -69,7 +69,7 @@ namespace MeldaBex.Utilities.ColorUtilities
                 // which is sextant 1 with a fraction of 0.5.
                 double hue6 = H * 6.0;
                 int sextant = (int)hue6;
-                double fraction = hue6 - (double)sextant;
+                double fraction = hue6 - sextant;
                 double step = max * saturation * fraction;
                 double rising = min + step;
                 double falling = max - step;
@@ -113,10 +113,10 @@ namespace MeldaBex.Utilities.ColorUtilities
             }
             return new ColorRGB()
             {
-                R = Convert.ToByte(red * (double)byte.MaxValue),
-                G = Convert.ToByte(green * (double)byte.MaxValue),
-                B = Convert.ToByte(blue * (double)byte.MaxValue),
-                A = Convert.ToByte(A * (double)byte.MaxValue)
+                R = Convert.ToByte(red * byte.MaxValue),
+                G = Convert.ToByte(green * byte.MaxValue),
+                B = Convert.ToByte(blue * byte.MaxValue),
+                A = Convert.ToByte(A * byte.MaxValue)
             };
         }
 
@@ -128,7 +128,7 @@ namespace MeldaBex.Utilities.ColorUtilities
         {
             get
             {
-                return (float)((Color)this).GetHue() / 360f;
+                return ((Color)this).GetHue() / 360f;
             }
         }
 
