@@ -247,8 +247,7 @@ namespace MeldaBex.ElementUtils
                 if (famInst.HasSpatialElementFromToCalculationPoints)
                 {
                     XYZ maybeRoom = famInst.GetSpatialElementFromToCalculationPoints()[1];
-                    Autodesk.Revit.DB.Architecture.Room rm = e.Document.GetRoomAtPoint(maybeRoom);
-                    return rm;
+                    return e.Document.GetRoomAtPoint(maybeRoom);
                 }
             }
             return null;
@@ -265,8 +264,7 @@ namespace MeldaBex.ElementUtils
                 if (famInst.HasSpatialElementFromToCalculationPoints)
                 {
                     XYZ maybeRoom = famInst.GetSpatialElementFromToCalculationPoints()[0];
-                    Autodesk.Revit.DB.Architecture.Room rm = e.Document.GetRoomAtPoint(maybeRoom);
-                    return rm;
+                    return e.Document.GetRoomAtPoint(maybeRoom);
                 }
             }
             return null;
