@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using MeldaBex.Utilities;
 
 namespace MeldaBex.Geometry
 {
@@ -68,7 +69,7 @@ namespace MeldaBex.Geometry
 
         public static bool AreConnectedInEndPoint(Curve c1, Curve c2, XYZ point)
         {
-            return HasEndPoint(c1, point, 1e-6) && HasEndPoint(c2, point, 1e-6);
+            return HasEndPoint(c1, point, DoubleUtilities.Tolerance) && HasEndPoint(c2, point, DoubleUtilities.Tolerance);
         }
 
         private static bool HasEndPoint(Curve curve, XYZ point, double tolerance)
@@ -89,7 +90,7 @@ namespace MeldaBex.Geometry
             var result = new List<Curve>(curves);
             for (int i = 0; i < result.Count; i++)
                 for (int j = i + 1; j < result.Count; j++)
-                    if (result[i].AreParallel(result[j], 1e-6) && result[i].GetConnectionPoint(result[j], 1e-6) != null)
+                    if (result[i].AreParallel(result[j], DoubleUtilities.Tolerance) && result[i].GetConnectionPoint(result[j], DoubleUtilities.Tolerance) != null)
                     {
                         result[i] = result[i].ConnectCurves(result[j]);
                         result.RemoveAt(j);
@@ -151,7 +152,7 @@ namespace MeldaBex.Geometry
         {
             foreach (Curve c1 in curves)
                 foreach (Curve c2 in others)
-                    if (c1 != c2 && c1.GetConnectionPoint(c2, 1e-4) != null && !c1.AreParallel(c2, 1e-6))
+                    if (c1 != c2 && c1.GetConnectionPoint(c2, 1e-4) != null && !c1.AreParallel(c2, DoubleUtilities.Tolerance))
                     {
                         first = c1;
                         second = c2;

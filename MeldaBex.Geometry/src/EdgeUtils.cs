@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using MeldaBex.Utilities;
 
 namespace MeldaBex.Geometry
 {
@@ -29,7 +30,7 @@ namespace MeldaBex.Geometry
                 for (int i = 0; i < group.Count; i++)
                 {
                     Curve c = group[i].AsCurve();
-                    List<Edge> joined = left.FindAll(e => c.GetConnectionPoint(e.AsCurve(), 1e-6) != null);
+                    List<Edge> joined = left.FindAll(e => c.GetConnectionPoint(e.AsCurve(), DoubleUtilities.Tolerance) != null);
                     group.AddRange(joined);
                     left.RemoveAll(joined.Contains);
                 }
@@ -40,7 +41,7 @@ namespace MeldaBex.Geometry
 
         public static bool IsEqual(Edge e1, Edge e2)
         {
-            return CurveUtils.IsCurvesEqualAnyDirection(e1.AsCurve(), e2.AsCurve(), 1e-6);
+            return CurveUtils.IsCurvesEqualAnyDirection(e1.AsCurve(), e2.AsCurve(), DoubleUtilities.Tolerance);
         }
 
         public static List<Edge> FindEdgesOnPlane(this List<Edge> edges, Plane plane)
