@@ -26,12 +26,11 @@ namespace MeldaBex.CommonControls.ValueConverter.Implementations
 					if (MyUnit.IsValidUnitType(_ut))
 					{
 						var validState = false;
-						var display_string = MyUnit.ConvertToApiFromVisibleStringValue(val_string, _doc, _ut, ref validState);
+						var apiValue = MyUnit.ConvertToApiFromVisibleStringValue(val_string, _doc, _ut, ref validState);
 						if (validState)
 						{
-							// The result is the internal-unit value, though the variable is named
-							// as a display string.
-							return display_string;
+							// The result is the internal-unit value.
+							return apiValue;
 						}
 					}
 				}
