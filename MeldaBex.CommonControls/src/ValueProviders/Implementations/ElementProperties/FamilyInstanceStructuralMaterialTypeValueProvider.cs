@@ -25,10 +25,10 @@ namespace MeldaBex.CommonControls.ValueProviders.Implementations.ElementProperti
 			try
 			{
 				// The family-level parameter is preferred; the instance property is the fallback.
-				var strMatType = ParameterProvider.Provide(item);
-				if (strMatType != null)
+				var materialTypeParameter = ParameterProvider.Provide(item);
+				if (materialTypeParameter != null)
 				{
-					return ParameterUtils.GetParameterValueAsValueStringNotNullable(strMatType, "");
+					return ParameterUtils.GetParameterValueAsValueStringNotNullable(materialTypeParameter, "");
 				}
 				else if (item is FamilyInstance)
 				{
