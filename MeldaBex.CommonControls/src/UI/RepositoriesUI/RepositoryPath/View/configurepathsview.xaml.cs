@@ -27,7 +27,7 @@ namespace MeldaBex.CommonControls.UI.RepositoriesUI.RepositoryPath.View
             HelpURl = helpUrl;
             Closing += ViewClosing;
             // The view model's load work runs once, after the window is shown.
-            Loaded += OptionsMainView_Loaded;
+            Loaded += ConfigurePathsView_Loaded;
             viewModel.Close += CloseView;
             // The help command and the saved window state are attached after InitializeComponent,
             // once the window's parts exist.
@@ -38,11 +38,11 @@ namespace MeldaBex.CommonControls.UI.RepositoriesUI.RepositoryPath.View
             new WindowStateSettingsHelper(this, rep);
         }
 
-        void OptionsMainView_Loaded(object sender, RoutedEventArgs e)
+        void ConfigurePathsView_Loaded(object sender, RoutedEventArgs e)
         {
             ((ConfigurePathsViewModel)DataContext).ViewLoaded();
             // Unsubscribes so ViewLoaded is not called again if Loaded fires a second time.
-            Loaded -= OptionsMainView_Loaded;
+            Loaded -= ConfigurePathsView_Loaded;
         }
 
         private void ViewClosing(object sender, CancelEventArgs e)
@@ -62,10 +62,10 @@ namespace MeldaBex.CommonControls.UI.RepositoriesUI.RepositoryPath.View
             }
         }
 
-        private void CloseView(bool b)
+        private void CloseView(bool dialogResult)
         {
             // Sets DialogResult, which WPF only allows when the window was opened with ShowDialog.
-            DialogResult = b;
+            DialogResult = dialogResult;
             ((ConfigurePathsViewModel)DataContext).Close -= CloseView;
             Close();
         }
