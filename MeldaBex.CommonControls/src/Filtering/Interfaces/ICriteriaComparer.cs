@@ -12,6 +12,6 @@ namespace MeldaBex.CommonControls.Filtering.Interfaces
         /// The comparer reads the element's value through the given accessor and tests it against
         /// the criteria.
         /// </summary>
-        bool MeetsCriteria(Element e, IValueGeterAndSetter<Element, object> item, T criteria);
+        bool MeetsCriteria(Element e, IValueGeterAndSetter<Element, object> valueProvider, T criteria);
     }
 }

@@ -10,7 +10,7 @@ namespace MeldaBex.CommonControls.Filtering.Implementations.CriteriaComparers
 	/// </summary>
 	public class EmptyCriteriaComparer : ICriteriaComparer<object>
 	{
-        public bool MeetsCriteria(Element e, IValueGeterAndSetter<Element, object> item, object criteria)
+        public bool MeetsCriteria(Element e, IValueGeterAndSetter<Element, object> valueProvider, object criteria)
         {
             return true;
         }
