@@ -27,10 +27,10 @@ namespace MeldaBex.CommonControls.Grouping
         /// Unlike the other constructor, this one does not reject a null list; enumerating such a
         /// grouping throws a NullReferenceException.
         /// </summary>
-        public Grouping(TKey key, List<TElement> detailParts)
+        public Grouping(TKey key, List<TElement> values)
         {
             this.key = key;
-            this.values = detailParts;
+            this.values = values;
         }
 
         public TKey Key
