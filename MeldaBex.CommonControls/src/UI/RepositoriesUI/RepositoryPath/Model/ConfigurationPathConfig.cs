@@ -250,8 +250,7 @@ namespace MeldaBex.CommonControls.UI.RepositoriesUI.RepositoryPath.Model
         {			
             IXmlReader<ConfigurationPathConfig> reader = new XmlFullReader<ConfigurationPathConfig>(configPath);
             IFactory<ConfigurationPathConfig> factory = new DefaultSettingsFactory(personalPath);
-            IRepository<ConfigurationPathConfig> rep = new XmlFileRepository<ConfigurationPathConfig>(configPath, reader, factory);
-            return rep;
+            return new XmlFileRepository<ConfigurationPathConfig>(configPath, reader, factory);
         }
     }
 }
