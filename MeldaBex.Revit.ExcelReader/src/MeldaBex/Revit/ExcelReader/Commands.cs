@@ -198,7 +198,7 @@ namespace MeldaBex.Revit.ExcelReader
         {
             DataTable dataTable = new DataTable();
             // If the sheet is missing or has no cells, an empty table with no columns is returned.
-            EReaderWsheet ws = ep.Workbook.Worksheets[sheet];
+            ExcelWorksheet ws = ep.Workbook.Worksheets[sheet];
             if (ws?.Dimension != null)
             {
                 int start_C = ws.Dimension.Start.Column;
@@ -260,7 +260,7 @@ namespace MeldaBex.Revit.ExcelReader
                 int columnCount = end_C - start_C + 1;
                 for (int i = start_R; i <= end_R; i++)
                 {
-                    EReaderRow row = ws.Row(i);
+                    ExcelRow row = ws.Row(i);
 
                     double rowHeight = row.Height * CoefficientsConstants.ECellHeightCoef;
 
@@ -274,8 +274,8 @@ namespace MeldaBex.Revit.ExcelReader
                         int col = start_C;
                         while (col <= end_C)
                         {
-                            EReaderRange cell = ws.Cells[i, col];
-                            EReaderCol column = ws.Column(col);
+                            ExcelRange cell = ws.Cells[i, col];
+                            ExcelColumn column = ws.Column(col);
                             string address = cell.Address;
                             int textRotation = cell.Style.TextRotation;
                             string text = string.Empty;
@@ -361,7 +361,7 @@ namespace MeldaBex.Revit.ExcelReader
                                     {
                                         merFirst = cell.Address;
                                         mergeInfo = ExcekReaderConstants.Logic_Yes;
-                                        EReaderRange mergedRange = ws.Cells[mergedAddress];
+                                        ExcelRange mergedRange = ws.Cells[mergedAddress];
                                         mergedColumns = (mergedRange.End.Column - mergedRange.Start.Column + 1).ToString();
                                         mergedRows = (mergedRange.End.Row - mergedRange.Start.Row + 1).ToString();
                                         if (mergedRange.End.Column - mergedRange.Start.Column + 1 > 1)

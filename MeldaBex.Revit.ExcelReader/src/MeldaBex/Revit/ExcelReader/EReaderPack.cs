@@ -1,7 +1,3 @@
-global using EReaderWsheet = OfficeOpenXml.ExcelWorksheet;
-global using EReaderRow = OfficeOpenXml.ExcelRow;
-global using EReaderCol = OfficeOpenXml.ExcelColumn;
-global using EReaderRange = OfficeOpenXml.ExcelRange;
 using System;
 using System.Drawing;
 using System.Globalization;
