@@ -28,7 +28,7 @@ namespace MeldaBex.Revit.ExcelReader
         public static EReaderPack OpenExcel(string source)
         {
             EReaderPack result = null;
-            string text = PrepareFileName(source);
+            string copyPath = PrepareFileName(source);
             Application application = null;
             Workbook workbook = null;
             try
@@ -65,7 +65,7 @@ namespace MeldaBex.Revit.ExcelReader
                                     // Saving as a macro-enabled workbook gives an Open XML package
                                     // that the EPPlus-style reader below can load, whatever the
                                     // format of the source.
-                                    workbook.SaveAs(text, XlFileFormat.xlOpenXMLWorkbookMacroEnabled, Type.Missing, Type.Missing, false, false, XlSaveAsAccessMode.xlNoChange, XlSaveConflictResolution.xlUserResolution, true, Type.Missing, Type.Missing, Type.Missing);
+                                    workbook.SaveAs(copyPath, XlFileFormat.xlOpenXMLWorkbookMacroEnabled, Type.Missing, Type.Missing, false, false, XlSaveAsAccessMode.xlNoChange, XlSaveConflictResolution.xlUserResolution, true, Type.Missing, Type.Missing, Type.Missing);
                                 }
                                 catch (Exception ex)
                                 {
@@ -111,11 +111,11 @@ namespace MeldaBex.Revit.ExcelReader
 
             try
             {
-                if (!string.IsNullOrWhiteSpace(text) && File.Exists(text))
+                if (!string.IsNullOrWhiteSpace(copyPath) && File.Exists(copyPath))
                 {
                     // The stream is disposed right after construction, so EReaderPack has to load
                     // everything it needs inside this block.
-                    using (FileStream fileStream = new FileStream(text, FileMode.Open, FileAccess.Read))
+                    using (FileStream fileStream = new FileStream(copyPath, FileMode.Open, FileAccess.Read))
                     {
                         result = new EReaderPack(fileStream);
                     }
@@ -129,9 +129,9 @@ namespace MeldaBex.Revit.ExcelReader
             // ignored.
             try
             {
-                if (File.Exists(text))
+                if (File.Exists(copyPath))
                 {
-                    File.Delete(text);
+                    File.Delete(copyPath);
                 }
             }
             catch{}
@@ -145,7 +145,7 @@ namespace MeldaBex.Revit.ExcelReader
         /// </summary>
         private static string PrepareFileName(string source)
         {
-            string text = string.Empty;
+            string copyPath = string.Empty;
             string fileName = Path.GetFileName(source);
             string folderPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
             string product3I = Resources.ApplicationData_Product3I;
@@ -156,28 +156,28 @@ namespace MeldaBex.Revit.ExcelReader
             // ends up with "m" appended after the full name.
             if (Path.GetExtension(source) == ".xlsm")
             {
-                text = Path.Combine(path, fileName);
+                copyPath = Path.Combine(path, fileName);
             }
             else if (Path.GetExtension(source) == ".xlsx")
             {
                 fileName = fileName.Remove(fileName.Length - 1, 1);
-                text = Path.Combine(path, fileName + "m");
+                copyPath = Path.Combine(path, fileName + "m");
             }
             else
             {
-                text = Path.Combine(path, fileName + "m");
+                copyPath = Path.Combine(path, fileName + "m");
             }
             try
             {
-                if (File.Exists(text))
+                if (File.Exists(copyPath))
                 {
-                    File.Delete(text);
+                    File.Delete(copyPath);
                 }
             }
             catch
             {
             }
-            return text;
+            return copyPath;
         }
 
         private static string GetUserFileName(string source)
