@@ -366,9 +366,9 @@ namespace MeldaBex.Revit.ExcelReader
                                         mergedRows = (mergedRange.End.Row - mergedRange.Start.Row + 1).ToString();
                                         if (mergedRange.End.Column - mergedRange.Start.Column + 1 > 1)
                                         {
-                                            for (int i2 = mergedRange.Start.Column + 1; i2 <= mergedRange.End.Column; i2++)
+                                            for (int mergedCol = mergedRange.Start.Column + 1; mergedCol <= mergedRange.End.Column; mergedCol++)
                                             {
-                                                widthMerge += (double)ws.Column(i2).Width;
+                                                widthMerge += (double)ws.Column(mergedCol).Width;
                                             }
                                         }
                                         if (mergedRange.End.Row - mergedRange.Start.Row + 1 > 1)
@@ -468,29 +468,29 @@ namespace MeldaBex.Revit.ExcelReader
                                 }
                                 if (needWrap)
                                 {
-                                    List<string> list = null;
+                                    List<string> wrappedLines = null;
 
                                     if (IsVertical(textRotation))
                                     {
-                                        list = ExcelTextUtilities.WrapText(cell.Text.Trim(), height, cell.Style.Font.Name, cell.Style.Font.Size);
+                                        wrappedLines = ExcelTextUtilities.WrapText(cell.Text.Trim(), height, cell.Style.Font.Name, cell.Style.Font.Size);
                                     }
                                     else
                                     {
-                                        list = ExcelTextUtilities.WrapText(cell.Text, cellWidth, cell.Style.Font.Name, cell.Style.Font.Size);
+                                        wrappedLines = ExcelTextUtilities.WrapText(cell.Text, cellWidth, cell.Style.Font.Name, cell.Style.Font.Size);
                                     }
-                                    if (list != null && list.Count > 1)
+                                    if (wrappedLines != null && wrappedLines.Count > 1)
                                     {
                                         text = string.Empty;
-                                        lines = list.Count;
-                                        for (int l = 0; l < list.Count; l++)
+                                        lines = wrappedLines.Count;
+                                        for (int l = 0; l < wrappedLines.Count; l++)
                                         {
                                             // Lines from the wrapper are stripped of leading and
                                             // trailing spaces before being joined again with "\n".
-                                            while (list[l].StartsWith(" ") || list[l].EndsWith(" "))
+                                            while (wrappedLines[l].StartsWith(" ") || wrappedLines[l].EndsWith(" "))
                                             {
-                                                list[l] = list[l].Trim();
+                                                wrappedLines[l] = wrappedLines[l].Trim();
                                             }
-                                            text = text + list[l] + ((l != list.Count - 1) ? "\n" : "");
+                                            text = text + wrappedLines[l] + ((l != wrappedLines.Count - 1) ? "\n" : "");
                                         }
                                     }
                                 }
