@@ -281,7 +281,7 @@ namespace MeldaBex.Revit.ExcelReader
                             string text = string.Empty;
                             // Columns 0.5 or narrower are treated as collapsed and their text is
                             // left empty.
-                            if ((double)column.Width > 0.5)
+                            if (column.Width > 0.5)
                             {
                                 // Rotated text is trimmed because padding spaces would add to the
                                 // measured length along the height.
@@ -368,14 +368,14 @@ namespace MeldaBex.Revit.ExcelReader
                                         {
                                             for (int mergedCol = mergedRange.Start.Column + 1; mergedCol <= mergedRange.End.Column; mergedCol++)
                                             {
-                                                widthMerge += (double)ws.Column(mergedCol).Width;
+                                                widthMerge += ws.Column(mergedCol).Width;
                                             }
                                         }
                                         if (mergedRange.End.Row - mergedRange.Start.Row + 1 > 1)
                                         {
                                             for (int k = mergedRange.Start.Row + 1; k <= mergedRange.End.Row; k++)
                                             {
-                                                heigtMerge += (double)ws.Row(k).Height;
+                                                heigtMerge += ws.Row(k).Height;
                                             }
                                         }
                                     }
@@ -412,7 +412,7 @@ namespace MeldaBex.Revit.ExcelReader
                             {
                                 double textLengthByFormattedText = TextSizeUtils.GetTextWidthByFormattedText(cell.Style.Font.Name, cell.Style.Font.Size, IsVertical(textRotation) ? cell.Text.Trim() : cell.Text);
 
-                                double cellWidth = ((double)column.Width);
+                                double cellWidth = column.Width;
                                 double height = cell.Worksheet.Row(cell.Row).Height;
                                 if (mergeInfo == ExcekReaderConstants.Logic_Yes)
                                 {
@@ -427,7 +427,7 @@ namespace MeldaBex.Revit.ExcelReader
                                 // For vertical text the available length is the row height.
                                 // Wrapping is skipped when the text fits, has no breaks, and the
                                 // width is under two font sizes.
-                                if ((double)textRotation == 255.0 || (double)textRotation == 180.0 || (double)textRotation == 90.0)
+                                if (textRotation == 255 || textRotation == 180 || textRotation == 90)
                                 {
                                     if (textLengthByFormattedText < height
                                         && !cell.Text.Contains("\n")
