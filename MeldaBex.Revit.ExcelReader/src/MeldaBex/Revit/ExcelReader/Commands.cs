@@ -397,8 +397,7 @@ namespace MeldaBex.Revit.ExcelReader
                             catch
                             {
                             }
-                            int lines;
-                            lines = 1;
+                            int lines = 1;
 
                             // Explicit line breaks set the minimum line count: "a\nb\nc" gives 3.
                             int textLines = 1;
