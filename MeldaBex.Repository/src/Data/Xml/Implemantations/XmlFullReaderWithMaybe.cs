@@ -34,9 +34,7 @@ namespace MeldaBex.Repository.Data.Xml.Implemantations
         /// </summary>
         public Maybe<T> DeserializeItem(string fullPath)
         {
-            string path = fullPath;
-
-            if (!File.Exists(path))
+            if (!File.Exists(fullPath))
             {
                 return Maybe<T>.None();
             }
@@ -46,7 +44,7 @@ namespace MeldaBex.Repository.Data.Xml.Implemantations
 
             try
             {
-                using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read))
+                using (FileStream fs = new FileStream(fullPath, FileMode.Open, FileAccess.Read))
                 using (XmlReader reader = XmlReader.Create(fs))
                 {
                     configuration = xmlSerializer.Deserialize(reader) as T;
@@ -61,13 +59,11 @@ namespace MeldaBex.Repository.Data.Xml.Implemantations
 
         public void SerializeItem(T item, string fullPath)
         {
-            string path = fullPath;
-
             var xmlSerializer = new XmlSerializer(typeof(T));
 
-            CreateDirectoryIfNotExist(path);
+            CreateDirectoryIfNotExist(fullPath);
 
-            using (FileStream fs = new FileStream(path, FileMode.Create))
+            using (FileStream fs = new FileStream(fullPath, FileMode.Create))
             {
                 xmlSerializer.Serialize(fs, item);
             }
