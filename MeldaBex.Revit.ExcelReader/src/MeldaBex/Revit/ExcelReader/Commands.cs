@@ -28,7 +28,7 @@ namespace MeldaBex.Revit.ExcelReader
         public static EReaderPack OpenExcel(string source)
         {
             EReaderPack result = null;
-            string text = PrepareFileName(source);
+            string copyPath = PrepareFileName(source);
             Application application = null;
             Workbook workbook = null;
             try
@@ -65,7 +65,7 @@ namespace MeldaBex.Revit.ExcelReader
                                     // Saving as a macro-enabled workbook gives an Open XML package
                                     // that the EPPlus-style reader below can load, whatever the
                                     // format of the source.
-                                    workbook.SaveAs(text, XlFileFormat.xlOpenXMLWorkbookMacroEnabled, Type.Missing, Type.Missing, false, false, XlSaveAsAccessMode.xlNoChange, XlSaveConflictResolution.xlUserResolution, true, Type.Missing, Type.Missing, Type.Missing);
+                                    workbook.SaveAs(copyPath, XlFileFormat.xlOpenXMLWorkbookMacroEnabled, Type.Missing, Type.Missing, false, false, XlSaveAsAccessMode.xlNoChange, XlSaveConflictResolution.xlUserResolution, true, Type.Missing, Type.Missing, Type.Missing);
                                 }
                                 catch (Exception ex)
                                 {
@@ -111,11 +111,11 @@ namespace MeldaBex.Revit.ExcelReader
 
             try
             {
-                if (!string.IsNullOrWhiteSpace(text) && File.Exists(text))
+                if (!string.IsNullOrWhiteSpace(copyPath) && File.Exists(copyPath))
                 {
                     // The stream is disposed right after construction, so EReaderPack has to load
                     // everything it needs inside this block.
-                    using (FileStream fileStream = new FileStream(text, FileMode.Open, FileAccess.Read))
+                    using (FileStream fileStream = new FileStream(copyPath, FileMode.Open, FileAccess.Read))
                     {
                         result = new EReaderPack(fileStream);
                     }
@@ -129,9 +129,9 @@ namespace MeldaBex.Revit.ExcelReader
             // ignored.
             try
             {
-                if (File.Exists(text))
+                if (File.Exists(copyPath))
                 {
-                    File.Delete(text);
+                    File.Delete(copyPath);
                 }
             }
             catch{}
@@ -145,7 +145,7 @@ namespace MeldaBex.Revit.ExcelReader
         /// </summary>
         private static string PrepareFileName(string source)
         {
-            string text = string.Empty;
+            string copyPath = string.Empty;
             string fileName = Path.GetFileName(source);
             string folderPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
             string product3I = Resources.ApplicationData_Product3I;
@@ -156,28 +156,28 @@ namespace MeldaBex.Revit.ExcelReader
             // ends up with "m" appended after the full name.
             if (Path.GetExtension(source) == ".xlsm")
             {
-                text = Path.Combine(path, fileName);
+                copyPath = Path.Combine(path, fileName);
             }
             else if (Path.GetExtension(source) == ".xlsx")
             {
                 fileName = fileName.Remove(fileName.Length - 1, 1);
-                text = Path.Combine(path, fileName + "m");
+                copyPath = Path.Combine(path, fileName + "m");
             }
             else
             {
-                text = Path.Combine(path, fileName + "m");
+                copyPath = Path.Combine(path, fileName + "m");
             }
             try
             {
-                if (File.Exists(text))
+                if (File.Exists(copyPath))
                 {
-                    File.Delete(text);
+                    File.Delete(copyPath);
                 }
             }
             catch
             {
             }
-            return text;
+            return copyPath;
         }
 
         private static string GetUserFileName(string source)
@@ -198,7 +198,7 @@ namespace MeldaBex.Revit.ExcelReader
         {
             DataTable dataTable = new DataTable();
             // If the sheet is missing or has no cells, an empty table with no columns is returned.
-            EReaderWsheet ws = ep.Workbook.Worksheets[sheet];
+            ExcelWorksheet ws = ep.Workbook.Worksheets[sheet];
             if (ws?.Dimension != null)
             {
                 int start_C = ws.Dimension.Start.Column;
@@ -260,7 +260,7 @@ namespace MeldaBex.Revit.ExcelReader
                 int columnCount = end_C - start_C + 1;
                 for (int i = start_R; i <= end_R; i++)
                 {
-                    EReaderRow row = ws.Row(i);
+                    ExcelRow row = ws.Row(i);
 
                     double rowHeight = row.Height * CoefficientsConstants.ECellHeightCoef;
 
@@ -274,14 +274,14 @@ namespace MeldaBex.Revit.ExcelReader
                         int col = start_C;
                         while (col <= end_C)
                         {
-                            EReaderRange cell = ws.Cells[i, col];
-                            EReaderCol column = ws.Column(col);
+                            ExcelRange cell = ws.Cells[i, col];
+                            ExcelColumn column = ws.Column(col);
                             string address = cell.Address;
                             int textRotation = cell.Style.TextRotation;
                             string text = string.Empty;
                             // Columns 0.5 or narrower are treated as collapsed and their text is
                             // left empty.
-                            if ((double)column.Width > 0.5)
+                            if (column.Width > 0.5)
                             {
                                 // Rotated text is trimmed because padding spaces would add to the
                                 // measured length along the height.
@@ -361,21 +361,21 @@ namespace MeldaBex.Revit.ExcelReader
                                     {
                                         merFirst = cell.Address;
                                         mergeInfo = ExcekReaderConstants.Logic_Yes;
-                                        EReaderRange mergedRange = ws.Cells[mergedAddress];
+                                        ExcelRange mergedRange = ws.Cells[mergedAddress];
                                         mergedColumns = (mergedRange.End.Column - mergedRange.Start.Column + 1).ToString();
                                         mergedRows = (mergedRange.End.Row - mergedRange.Start.Row + 1).ToString();
                                         if (mergedRange.End.Column - mergedRange.Start.Column + 1 > 1)
                                         {
-                                            for (int i2 = mergedRange.Start.Column + 1; i2 <= mergedRange.End.Column; i2++)
+                                            for (int mergedCol = mergedRange.Start.Column + 1; mergedCol <= mergedRange.End.Column; mergedCol++)
                                             {
-                                                widthMerge += (double)ws.Column(i2).Width;
+                                                widthMerge += ws.Column(mergedCol).Width;
                                             }
                                         }
                                         if (mergedRange.End.Row - mergedRange.Start.Row + 1 > 1)
                                         {
                                             for (int k = mergedRange.Start.Row + 1; k <= mergedRange.End.Row; k++)
                                             {
-                                                heigtMerge += (double)ws.Row(k).Height;
+                                                heigtMerge += ws.Row(k).Height;
                                             }
                                         }
                                     }
@@ -397,8 +397,7 @@ namespace MeldaBex.Revit.ExcelReader
                             catch
                             {
                             }
-                            int lines;
-                            lines = 1;
+                            int lines = 1;
 
                             // Explicit line breaks set the minimum line count: "a\nb\nc" gives 3.
                             int textLines = 1;
@@ -412,7 +411,7 @@ namespace MeldaBex.Revit.ExcelReader
                             {
                                 double textLengthByFormattedText = TextSizeUtils.GetTextWidthByFormattedText(cell.Style.Font.Name, cell.Style.Font.Size, IsVertical(textRotation) ? cell.Text.Trim() : cell.Text);
 
-                                double cellWidth = ((double)column.Width);
+                                double cellWidth = column.Width;
                                 double height = cell.Worksheet.Row(cell.Row).Height;
                                 if (mergeInfo == ExcekReaderConstants.Logic_Yes)
                                 {
@@ -427,7 +426,7 @@ namespace MeldaBex.Revit.ExcelReader
                                 // For vertical text the available length is the row height.
                                 // Wrapping is skipped when the text fits, has no breaks, and the
                                 // width is under two font sizes.
-                                if ((double)textRotation == 255.0 || (double)textRotation == 180.0 || (double)textRotation == 90.0)
+                                if (textRotation == 255 || textRotation == 180 || textRotation == 90)
                                 {
                                     if (textLengthByFormattedText < height
                                         && !cell.Text.Contains("\n")
@@ -468,29 +467,29 @@ namespace MeldaBex.Revit.ExcelReader
                                 }
                                 if (needWrap)
                                 {
-                                    List<string> list = null;
+                                    List<string> wrappedLines = null;
 
                                     if (IsVertical(textRotation))
                                     {
-                                        list = ExcelTextUtilities.WrapText(cell.Text.Trim(), height, cell.Style.Font.Name, cell.Style.Font.Size);
+                                        wrappedLines = ExcelTextUtilities.WrapText(cell.Text.Trim(), height, cell.Style.Font.Name, cell.Style.Font.Size);
                                     }
                                     else
                                     {
-                                        list = ExcelTextUtilities.WrapText(cell.Text, cellWidth, cell.Style.Font.Name, cell.Style.Font.Size);
+                                        wrappedLines = ExcelTextUtilities.WrapText(cell.Text, cellWidth, cell.Style.Font.Name, cell.Style.Font.Size);
                                     }
-                                    if (list != null && list.Count > 1)
+                                    if (wrappedLines != null && wrappedLines.Count > 1)
                                     {
                                         text = string.Empty;
-                                        lines = list.Count;
-                                        for (int l = 0; l < list.Count; l++)
+                                        lines = wrappedLines.Count;
+                                        for (int l = 0; l < wrappedLines.Count; l++)
                                         {
                                             // Lines from the wrapper are stripped of leading and
                                             // trailing spaces before being joined again with "\n".
-                                            while (list[l].StartsWith(" ") || list[l].EndsWith(" "))
+                                            while (wrappedLines[l].StartsWith(" ") || wrappedLines[l].EndsWith(" "))
                                             {
-                                                list[l] = list[l].Trim();
+                                                wrappedLines[l] = wrappedLines[l].Trim();
                                             }
-                                            text = text + list[l] + ((l != list.Count - 1) ? "\n" : "");
+                                            text = text + wrappedLines[l] + ((l != wrappedLines.Count - 1) ? "\n" : "");
                                         }
                                     }
                                 }
