@@ -44,19 +44,19 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.MultiConfig
         /// </summary>
         public SMConfigFilesPreloader(string sourceDirectory, string destinationDirectory)
         {
-            string sB1 = Path.Combine(sourceDirectory, "Configurations");
-            string dB1 = Path.Combine(destinationDirectory, "Configurations");
-            string regin = RegionUtils.GetRegionName("Common");
-            string srcB1PathWithReg = Path.Combine(sB1,regin);
-            if (Directory.Exists(srcB1PathWithReg))
+            string sourceConfigurationsDirectory = Path.Combine(sourceDirectory, "Configurations");
+            string destinationConfigurationsDirectory = Path.Combine(destinationDirectory, "Configurations");
+            string regionName = RegionUtils.GetRegionName("Common");
+            string sourceRegionDirectory = Path.Combine(sourceConfigurationsDirectory,regionName);
+            if (Directory.Exists(sourceRegionDirectory))
             {
-                _sourceDirectory = srcB1PathWithReg;
-                _destinationDirectory = Path.Combine(dB1, regin);
+                _sourceDirectory = sourceRegionDirectory;
+                _destinationDirectory = Path.Combine(destinationConfigurationsDirectory, regionName);
             }
             else
             {
-                _sourceDirectory = Path.Combine(sB1, "Common");
-                _destinationDirectory = Path.Combine(dB1, "Common");
+                _sourceDirectory = Path.Combine(sourceConfigurationsDirectory, "Common");
+                _destinationDirectory = Path.Combine(destinationConfigurationsDirectory, "Common");
             }
         }
         /// <summary>
@@ -80,39 +80,39 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.MultiConfig
                     {
                         InputOutputUtilities.CreateDirectory(destinationDirectoryPath);
                         //Copy only configurations not yet present in the destination directory.
-                        ExistingConfigurationsInDir dcformDir = ExistingConfigurationsInDir.GetFromDirectory(destinationDirectoryPath);
+                        ExistingConfigurationsInDir existingConfigurations = ExistingConfigurationsInDir.GetFromDirectory(destinationDirectoryPath);
 
                         // Deserializes every configuration in the category's source folder along
                         // with its file info.
-                        SerializedTypeProvider serTyps = new SerializedTypeProvider(sourceDirectoryPath);
+                        SerializedTypeProvider typeProvider = new SerializedTypeProvider(sourceDirectoryPath);
                         List<DeserializedObjectFromFile<SMConfig>> files =
-                            serTyps.GetObjectsAndFileInfoFromPath<SMConfig>(false);
+                            typeProvider.GetObjectsAndFileInfoFromPath<SMConfig>(false);
 
                         if (files != null)
                         {
-                            foreach (DeserializedObjectFromFile<SMConfig> configD in files)
+                            foreach (DeserializedObjectFromFile<SMConfig> configuration in files)
                             {
                                 try
                                 {
                                     // The GUID check keeps a configuration that the user renamed
                                     // or deleted from being copied back under its old file name.
-                                    if (!dcformDir.ConfigurationsGUIDS.Any(x => x == configD.Item.ConfigurationGUID))
+                                    if (!existingConfigurations.ConfigurationsGUIDS.Any(x => x == configuration.Item.ConfigurationGUID))
                                     {
                                         string newPath = Path.Combine(
                                             destinationDirectoryPath,
-                                            configD.FileInformation.Name);
+                                            configuration.FileInformation.Name);
 
                                         // Even a new GUID is skipped when a file with the same
                                         // name exists, so a user's file is never overwritten.
                                         if (!File.Exists(newPath))
                                         {
-                                            FileInfo filef = configD.FileInformation.CopyTo(newPath, false);
-                                            if (filef != null) {
+                                            FileInfo copiedFile = configuration.FileInformation.CopyTo(newPath, false);
+                                            if (copiedFile != null) {
 
                                                 // Recording the GUID here lets the persisted list
                                                 // block the same configuration on later runs, even
                                                 // after the user deletes the copy.
-                                                dcformDir.ConfigurationsGUIDS.Add(configD.Item.ConfigurationGUID);
+                                                existingConfigurations.ConfigurationsGUIDS.Add(configuration.Item.ConfigurationGUID);
                                             };
                                         }
 
@@ -123,8 +123,8 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.MultiConfig
                                 }
                             }
 
-                            //save dcformdir
-                            dcformDir.Pesist(destinationDirectoryPath);
+                            //save existingConfigurations
+                            existingConfigurations.Pesist(destinationDirectoryPath);
                         }
                     }
                 }
