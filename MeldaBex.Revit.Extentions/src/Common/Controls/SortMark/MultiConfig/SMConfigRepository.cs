@@ -78,8 +78,8 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.MultiConfig
         /// </summary>
         public void ReLoad()
         {
-            SerializedTypeProvider serTyps = new SerializedTypeProvider(_path);
-            _configurations = serTyps.GetObjectsAndFileInfoFromPath<SMConfig>(true);
+            SerializedTypeProvider typeProvider = new SerializedTypeProvider(_path);
+            _configurations = typeProvider.GetObjectsAndFileInfoFromPath<SMConfig>(true);
             
 
             //Assign a GUID to each configuration that lacks one.
@@ -118,12 +118,12 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.MultiConfig
 
             // With no explicit parameter, the default configuration's parameter is used;
             // GetDefaultConfig reads the list filtered just above.
-            string parameterT = !string.IsNullOrWhiteSpace(_parameterName) ? _parameterName : GetDefaultConfig()?.Item.ConfigurationParameter?.InternalName ?? "";
+            string activeParameterName = !string.IsNullOrWhiteSpace(_parameterName) ? _parameterName : GetDefaultConfig()?.Item.ConfigurationParameter?.InternalName ?? "";
 
             //Add the placeholder item at the top of the list
-            if (!string.IsNullOrWhiteSpace(parameterT))
+            if (!string.IsNullOrWhiteSpace(activeParameterName))
             {
-                SMConfig config = new SMConfig(_category, parameterT);
+                SMConfig config = new SMConfig(_category, activeParameterName);
                 config.ConfigurationName = Localization.GetString("globalCaptionPleaseSelectConfiguration");
                 // "-1" marks the placeholder; GetDefaultConfig and the GUID checks rely on this
                 // value, and it has no file behind it.
@@ -136,10 +136,10 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.MultiConfig
                 
                 // Configurations without their own parameter, and the placeholder, take the active
                 // parameter so the sort-mark target is always set.
-                if ((item.Item.ConfigurationParameter == null && !string.IsNullOrWhiteSpace(parameterT)) || item.Item.ConfigurationGUID == "-1")
+                if ((item.Item.ConfigurationParameter == null && !string.IsNullOrWhiteSpace(activeParameterName)) || item.Item.ConfigurationGUID == "-1")
                 {
                     item.Item.ConfigurationParameter = item.Item.PredefinedParameters.ParameterSortMark;
-                    item.Item.PredefinedParameters.ParameterSortMark.InternalName = parameterT;
+                    item.Item.PredefinedParameters.ParameterSortMark.InternalName = activeParameterName;
                 }
                 else if(item.Item.ConfigurationParameter != null && !string.IsNullOrWhiteSpace(item.Item.ConfigurationParameter.InternalName))
                 {
@@ -228,19 +228,19 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.MultiConfig
                     string newFileName = GetFullPath(itemFrom.Item.GetConfigurationFileName(FileNameUtils.FixFileNameValid(configurationName)));
                     itemFrom.Item.Save(newFileName);
 
-                    DeserializedObjectFromFile<SMConfig> newFIle = SerializedTypeProvider.GetObjectAndFileInfoFromFullPath<SMConfig>(newFileName);
-                    if (newFIle != null)
+                    DeserializedObjectFromFile<SMConfig> newItem = SerializedTypeProvider.GetObjectAndFileInfoFromFullPath<SMConfig>(newFileName);
+                    if (newItem != null)
                     {
-                        newFIle.Item.ConfigurationName = configurationName;
+                        newItem.Item.ConfigurationName = configurationName;
 
-                        newFIle.Item.PredefinedParameters.ParameterSortMark.InternalName = itemFrom.Item.PredefinedParameters.ParameterSortMark.InternalName;
+                        newItem.Item.PredefinedParameters.ParameterSortMark.InternalName = itemFrom.Item.PredefinedParameters.ParameterSortMark.InternalName;
 
-                        newFIle.Item.ConfigurationGUID = System.Guid.NewGuid().ToString();
+                        newItem.Item.ConfigurationGUID = System.Guid.NewGuid().ToString();
 
                         // A second save is needed because the name, parameter and GUID changes
                         // come after the first write.
-                        newFIle.Item.Save(newFileName);
-                        return newFIle;
+                        newItem.Item.Save(newFileName);
+                        return newItem;
                     }
                 }
             }
@@ -263,11 +263,11 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.MultiConfig
         {
             try
             {
-                object cd = Configurations.FirstOrDefault(x => x.Item.ConfigurationName == _defaultConfigInfo.ConfigurationName);
+                var defaultConfig = Configurations.FirstOrDefault(x => x.Item.ConfigurationName == _defaultConfigInfo.ConfigurationName);
 
-                if (cd != null)
+                if (defaultConfig != null)
                 {
-                    return (DeserializedObjectFromFile<SMConfig>)cd;
+                    return defaultConfig;
                 }
             }
             catch
@@ -313,10 +313,10 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.MultiConfig
                     {
                     }
 
-                    var mnepath = GetFullPath(itemFrom.Item.GetConfigurationFileName(FileNameUtils.FixFileNameValid(newName)));
+                    var newPath = GetFullPath(itemFrom.Item.GetConfigurationFileName(FileNameUtils.FixFileNameValid(newName)));
                    
-                    itemFrom.Item.Save(mnepath);
-                    itemFrom.FileInformation = new System.IO.FileInfo(mnepath);
+                    itemFrom.Item.Save(newPath);
+                    itemFrom.FileInformation = new System.IO.FileInfo(newPath);
                 }
 
             }
