@@ -73,16 +73,16 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.MultiConfig
                     itemName = Localization.GetString("globalCaptionNewName");
                 }
 
-                string Name = GetName(itemName, Localization.GetString("globalCaptionSaveConfiguration"));
-                if (!String.IsNullOrWhiteSpace(Name))
+                string name = GetName(itemName, Localization.GetString("globalCaptionSaveConfiguration"));
+                if (!String.IsNullOrWhiteSpace(name))
                 {
                     // The placeholder caption is rejected as a name because it would clash with
                     // the "-1" entry when matching by name.
-                    if (InputOutputUtilities.ValidateFileName(Name) 
-                        && Name!= Localization.GetString("globalCaptionPleaseSelectConfiguration"))
+                    if (InputOutputUtilities.ValidateFileName(name) 
+                        && name!= Localization.GetString("globalCaptionPleaseSelectConfiguration"))
                     {
                         DeserializedObjectFromFile<SMConfig> item =
-                        _repository.New(_view.SelectedConfiguration, Name);
+                        _repository.New(_view.SelectedConfiguration, name);
 
                         // The current filter from the form is written into the copy and saved over
                         // the file New just created.
