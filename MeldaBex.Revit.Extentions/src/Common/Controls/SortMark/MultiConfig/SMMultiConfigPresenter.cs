@@ -86,7 +86,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.MultiConfig
 
                         // The current filter from the form is written into the copy and saved over
                         // the file New just created.
-                        item.Item.ElementsFilter = (_view as Forms.FormSortMark)?.GetCurrentFilterConfigFromUI() ?? null;
+                        item.Item.ElementsFilter = (_view as Forms.FormSortMark)?.GetCurrentFilterConfigFromUI();
 
                         _repository.Save(item);
 
@@ -117,7 +117,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.MultiConfig
             if (_view.SelectedConfiguration != null)
             {
                 _view.SelectedConfiguration.Item
-                     .ElementsFilter = (_view as Forms.FormSortMark)?.GetCurrentFilterConfigFromUI() ?? null;
+                     .ElementsFilter = (_view as Forms.FormSortMark)?.GetCurrentFilterConfigFromUI();
 
                 _repository.Save(_view.SelectedConfiguration);
             }
@@ -169,7 +169,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.MultiConfig
                     {
                         // The filter shown in the form is stored so that Rename saves it along
                         // with the new name.
-                        _view.SelectedConfiguration.Item.ElementsFilter = (_view as Forms.FormSortMark)?.GetCurrentFilterConfigFromUI() ?? null;
+                        _view.SelectedConfiguration.Item.ElementsFilter = (_view as Forms.FormSortMark)?.GetCurrentFilterConfigFromUI();
 
                         _repository.Rename(_view.SelectedConfiguration, name);
 
