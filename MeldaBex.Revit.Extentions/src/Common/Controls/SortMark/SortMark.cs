@@ -187,7 +187,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
 
 
             // Wires the form to the repository before ShowDialog. The variable is not used again.
-            SMMultiConfigPresenter governor = new SMMultiConfigPresenter(mainForm, configRepo);
+            SMMultiConfigPresenter presenter = new SMMultiConfigPresenter(mainForm, configRepo);
 
 
             mainForm.ShowDialog();
@@ -256,7 +256,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
         // composite filter by custom elements parameters
         private static ICompositionFilter<Element> ConstructCompositionFilter(List<SMFilter> elementsFilter, bool excludeVoidElements)
         {
-            IFactory<ICompositionFilter<Element>, FilterBooleanOperation> filterfact
+            IFactory<ICompositionFilter<Element>, FilterBooleanOperation> filterFactory
                 = new CompositionElementFilterFactory();
             // Returned unchanged when there is no volume exclusion and no usable filter row.
             ICompositionFilter<Element> compFilter = new CompositeElementEmptyFilter();
@@ -267,7 +267,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
                 {
                     // With excludeVoidElements the root becomes an And composite holding the
                     // non-zero volume filter.
-                    compFilter = filterfact.Construct(FilterBooleanOperation.And);
+                    compFilter = filterFactory.Construct(FilterBooleanOperation.And);
                     var volFilter = new IsNonZeroVolumeFilter();
                     compFilter.Filters.Add(volFilter);
                 }
@@ -279,25 +279,25 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
 
                 // Builds row0 op0 (row1 op1 row2). Each row's NextFilterJoinOperation joins it to
                 // the next. At least three rows are needed; an index error falls to the catch.
-                ICompositionFilter<Element> cfilter1 = filterfact.
+                ICompositionFilter<Element> outerFilter = filterFactory.
                     Construct(elementsFilter[0].NextFilterJoinOperation);
 
-                cfilter1.Filters.Add(CreateFilterFromSMFilter(elementsFilter[0]));
+                outerFilter.Filters.Add(CreateFilterFromSMFilter(elementsFilter[0]));
 
-                ICompositionFilter<Element> cfilter2 = filterfact
+                ICompositionFilter<Element> innerFilter = filterFactory
                     .Construct(elementsFilter[1].NextFilterJoinOperation);
 
-                cfilter2.Filters.Add(CreateFilterFromSMFilter(elementsFilter[1]));
-                cfilter2.Filters.Add(CreateFilterFromSMFilter(elementsFilter[2]));
+                innerFilter.Filters.Add(CreateFilterFromSMFilter(elementsFilter[1]));
+                innerFilter.Filters.Add(CreateFilterFromSMFilter(elementsFilter[2]));
 
-                cfilter1.Filters.Add(cfilter2);
+                outerFilter.Filters.Add(innerFilter);
 
                 // Without the volume filter the row tree is the root. With it, the tree is added
                 // under the And root.
                 if (compFilter is CompositeElementEmptyFilter)
-                    compFilter = cfilter1;
+                    compFilter = outerFilter;
                 else
-                    compFilter.Filters.Add(cfilter1);
+                    compFilter.Filters.Add(outerFilter);
             }
 
             catch
