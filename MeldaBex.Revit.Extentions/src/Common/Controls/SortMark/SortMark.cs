@@ -315,16 +315,13 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
         /// </summary>
         private static IFilter<Element> CreateFilterFromSMFilter(SMFilter smFilter)
         {
-            ParameterValueFilter pvParameterFilter = new ParameterValueFilter()
+            return new ParameterValueFilter()
             {
                 Criteria = smFilter.CriteriaApi,
                 CriteriaValueConverterToApi = new EmptyValueConverter(),
                 CriteriaComparer = smFilter.CriteriaComparer ?? new EmptyCriteriaComparer(),
                 ValueProvider = smFilter.ValueProvider ?? new EmptyValueProvider()
             };
-
-
-            return pvParameterFilter;
         }
 
         
