@@ -73,18 +73,18 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
         public static void CreateSharedParameters(SMConfig config, UIApplication app)
         {
             Categories categories = app.ActiveUIDocument.Document.Settings.Categories;
-            CategorySet cs = new CategorySet();
+            CategorySet categorySet = new CategorySet();
             // Walks every BuiltInCategory value. Lookups that throw or return null are skipped, so
             // only the document's real categories are collected.
-            foreach (BuiltInCategory bcat in Enum.GetValues(typeof(BuiltInCategory)))
+            foreach (BuiltInCategory builtInCategory in Enum.GetValues(typeof(BuiltInCategory)))
             {
                 try
                 {
-                    Category category = categories[bcat];
+                    Category category = categories[builtInCategory];
 
                     if (category != null && category.AllowsBoundParameters)
                     {
-                        cs.Insert(category);
+                        categorySet.Insert(category);
                     }
                 }
                 catch
@@ -93,13 +93,13 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
             }
 
 
-            Dictionary<string, MeldaBex.Revit.Extentions.Utilities.SharedParameters.Definition> dd = new Dictionary<string, Revit.Extentions.Utilities.SharedParameters.Definition>();
-            dd[SMConfig.ElementDataParameterName] = new MeldaBex.Revit.Extentions.Utilities.SharedParameters.Definition(SMConfig.ElementDataParameterName, ParameterType.Text, cs, BuiltInParameterGroup.INVALID, false, false);
+            Dictionary<string, MeldaBex.Revit.Extentions.Utilities.SharedParameters.Definition> definitions = new Dictionary<string, Revit.Extentions.Utilities.SharedParameters.Definition>();
+            definitions[SMConfig.ElementDataParameterName] = new MeldaBex.Revit.Extentions.Utilities.SharedParameters.Definition(SMConfig.ElementDataParameterName, ParameterType.Text, categorySet, BuiltInParameterGroup.INVALID, false, false);
 
 
 
             SharedParameters.CreateSharedParametersNew(app.ActiveUIDocument.Document, "T4R_SharedParameters.txt", SortMarkGlobalParameters.SortMarkSharedParameterGroup
-                , dd, false, true, false, false, false, false);
+                , definitions, false, true, false, false, false, false);
                 
         }
 
