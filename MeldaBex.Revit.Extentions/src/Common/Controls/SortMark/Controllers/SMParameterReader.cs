@@ -107,18 +107,18 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Controllers
                             case SMParameter.ParameterType.BuildInParameter:
                                 // InternalName must be an exact BuiltInParameter member name,
                                 // otherwise Enum.Parse throws.
-                                var buildInPar = (BuiltInParameter)Enum.Parse(typeof(BuiltInParameter), param.InternalName);
-                                parameter = ParameterUtils.GetParameter(elementToReadFrom, buildInPar);
+                                var builtInParameter = (BuiltInParameter)Enum.Parse(typeof(BuiltInParameter), param.InternalName);
+                                parameter = ParameterUtils.GetParameter(elementToReadFrom, builtInParameter);
                                 break;
                         }
 
                         if (parameter == null) return null;
 
-                        int parValue = 0;
+                        int integerValue = 0;
                         switch (param.StorageType)
                         {
                             case SMParameter.ParameterStorageType.Integer:
-                                parValue = parameter.AsInteger();
+                                integerValue = parameter.AsInteger();
                                 break;
                             default:
                                 return null;
@@ -126,7 +126,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Controllers
 
                         // The integer value is used as a key into the enum's Marks; a value with
                         // no entry throws rather than returning null.
-                        var val = config.Enums[param.ID()].Marks[Convert.ToInt32(parValue)];
+                        var val = config.Enums[param.ID()].Marks[Convert.ToInt32(integerValue)];
                         return val;
                 }
             }
@@ -148,8 +148,8 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Controllers
                                 parameter = ParameterUtils.GetParameterProjectOrShared(elementToReadFrom, param.InternalName, isShared);
                                 break;
                             case SMParameter.ParameterType.BuildInParameter:
-                                var buildInPar = (BuiltInParameter)Enum.Parse(typeof(BuiltInParameter), param.InternalName);
-                                parameter = ParameterUtils.GetParameter(elementToReadFrom, buildInPar);
+                                var builtInParameter = (BuiltInParameter)Enum.Parse(typeof(BuiltInParameter), param.InternalName);
+                                parameter = ParameterUtils.GetParameter(elementToReadFrom, builtInParameter);
                                 break;
                         }
 
@@ -191,8 +191,8 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Controllers
                                     case SMParameter.ParameterStorageType.Integer:
                                         return parameter.AsElementId().IntegerValue;
                                     case SMParameter.ParameterStorageType.String:
-                                        var elem = CollectorUtils.GetElement(element.Document, parameter.AsElementId());
-                                        if (elem != null) return elem.Name;
+                                        var referencedElement = CollectorUtils.GetElement(element.Document, parameter.AsElementId());
+                                        if (referencedElement != null) return referencedElement.Name;
                                         return "";
                                 }
                                 break;
@@ -281,9 +281,9 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Controllers
                                         else if (containsNumber)
                                             break;
                                     }
-                                    int val = 0;
-                                    if (Int32.TryParse(number, out val))
-                                        return val;
+                                    int levelNumber = 0;
+                                    if (Int32.TryParse(number, out levelNumber))
+                                        return levelNumber;
                                     else return null;
                                 }
                             }catch(Exception)
