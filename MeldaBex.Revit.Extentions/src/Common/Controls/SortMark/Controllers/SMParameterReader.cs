@@ -126,8 +126,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Controllers
 
                         // The integer value is used as a key into the enum's Marks; a value with
                         // no entry throws rather than returning null.
-                        var val = config.Enums[param.ID()].Marks[Convert.ToInt32(integerValue)];
-                        return val;
+                        return config.Enums[param.ID()].Marks[integerValue];
                 }
             }
             #endregion
@@ -211,7 +210,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Controllers
                             // changes its position value.
                             var point = GetElementLocationPoint(element);
                             if (point == null) return null;
-                            double value = 0f;
+                            double value = 0;
                             if (param == config.PredefinedParameters.ParameterPositionX)
                                 value = point.X;
                             else if (param == config.PredefinedParameters.ParameterPositionMinusX)
