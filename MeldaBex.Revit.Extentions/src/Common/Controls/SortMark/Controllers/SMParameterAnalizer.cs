@@ -196,83 +196,83 @@ using System.Linq;
         if( filterCondition.Value ) {
           
           // создания параметра
-          SMParameter spm = new SMParameter();
-          spm.Type = SMParameter.ParameterType.Parameter;
+          SMParameter smParameter = new SMParameter();
+          smParameter.Type = SMParameter.ParameterType.Parameter;
           
           // внутреннее свойство параметра
-          spm.InternalName = p.Definition.Name;
+          smParameter.InternalName = p.Definition.Name;
 
           // Any exception while reading the unit type leaves ParameterUnitType at its previous
           // value, and the parameter is still collected.
           try {
-            spm.ParameterUnitType = p.Definition.UnitType;
+            smParameter.ParameterUnitType = p.Definition.UnitType;
           }
           catch { }
 
           // источник параметра
-          spm.Source = source;
+          smParameter.Source = source;
 
           // префикс параметра
           {
-            switch( spm.Source ) {
+            switch( smParameter.Source ) {
               case SMParameter.ParameterSource.Instance:
 
                 // Shared parameters switch Source to the shared variant as well as the prefix, so
                 // later code sees InstanceShared or TypeShared rather than Instance or Type.
                 if( p.IsShared ) {
-                  spm.DisplayName = string.Concat( prefixInstanceShared, ": ", p.Definition.Name );
-                  spm.Source = SMParameter.ParameterSource.InstanceShared;
+                  smParameter.DisplayName = string.Concat( prefixInstanceShared, ": ", p.Definition.Name );
+                  smParameter.Source = SMParameter.ParameterSource.InstanceShared;
                 }
                 else {
-                  spm.DisplayName = string.Concat( prefixInstance, ": ", p.Definition.Name );
+                  smParameter.DisplayName = string.Concat( prefixInstance, ": ", p.Definition.Name );
                 }
                 break;
 
               case SMParameter.ParameterSource.Type:
 
                 if( p.IsShared ) {
-                  spm.DisplayName = string.Concat( prefixTypeShared, ": ", p.Definition.Name );
-                  spm.Source = SMParameter.ParameterSource.TypeShared;
+                  smParameter.DisplayName = string.Concat( prefixTypeShared, ": ", p.Definition.Name );
+                  smParameter.Source = SMParameter.ParameterSource.TypeShared;
                 }
                 else {
-                  spm.DisplayName = string.Concat( prefixType, ": ", p.Definition.Name );
+                  smParameter.DisplayName = string.Concat( prefixType, ": ", p.Definition.Name );
                 }
                 
                 break;
               case SMParameter.ParameterSource.Family:
-                spm.DisplayName = string.Concat( prefixFamily, ": ", p.Definition.Name );
+                smParameter.DisplayName = string.Concat( prefixFamily, ": ", p.Definition.Name );
                 break;
               case SMParameter.ParameterSource.Host:
                 // Host and host-type parameters share the same label, so both sources read
                 // "Instance: Host - name".
-                spm.DisplayName = string.Concat( prefixInstance, ": ", prefixHost, " - ", p.Definition.Name );
+                smParameter.DisplayName = string.Concat( prefixInstance, ": ", prefixHost, " - ", p.Definition.Name );
                 break;
               case SMParameter.ParameterSource.HostType:
-                spm.DisplayName = string.Concat( prefixInstance, ": ", prefixHost, " - ", p.Definition.Name );
+                smParameter.DisplayName = string.Concat( prefixInstance, ": ", prefixHost, " - ", p.Definition.Name );
                 break;
               case SMParameter.ParameterSource.Space:
-                spm.DisplayName = string.Concat( prefixInstance, ": ", prefixSpace, " - ", p.Definition.Name );
+                smParameter.DisplayName = string.Concat( prefixInstance, ": ", prefixSpace, " - ", p.Definition.Name );
                 break;
             }
           }
 
           // тип хранения
-          spm.StorageType = (SMParameter.ParameterStorageType)(int)p.StorageType;
+          smParameter.StorageType = (SMParameter.ParameterStorageType)(int)p.StorageType;
           // Any exception while reading the definition type leaves DefinitionParameterType unset
           // without skipping the parameter.
           try {
-            spm.DefinitionParameterType = p.Definition.ParameterType;
+            smParameter.DefinitionParameterType = p.Definition.ParameterType;
           }
           catch { }
 
           // тип отображаемого параметра
-          spm.DisplayType = p.StorageType == StorageType.ElementId ? SMParameter.ParameterStorageType.Element : (SMParameter.ParameterStorageType)(int)p.StorageType;
+          smParameter.DisplayType = p.StorageType == StorageType.ElementId ? SMParameter.ParameterStorageType.Element : (SMParameter.ParameterStorageType)(int)p.StorageType;
 
           
           // Фильтр по требуемым параметрам
           if( !string.IsNullOrEmpty( config.FilterString ) ) {
 
-            string displayParameterName = spm.DisplayName;
+            string displayParameterName = smParameter.DisplayName;
 
             // Every distinct character of the filter must appear somewhere in the display name, in
             // any order and case-sensitively. For example, with filter "aab" and name "Type: Bar",
@@ -286,8 +286,8 @@ using System.Linq;
           }
 
           // значение по умолчанию
-          spm.Exists = true;
-          parameters.Add( spm );
+          smParameter.Exists = true;
+          parameters.Add( smParameter );
         }
       }
 
