@@ -190,10 +190,10 @@ using System.Linq;
 
         // Each filter returns null when its setting is null, meaning no filtering by it, so a
         // parameter is kept when no set filter rejects it.
-        bool? filterCondition = new bool?( filterNumberCondition != false && filterInternalCondition != false && filterReadonlyCondition != false );
+        bool filterCondition = filterNumberCondition != false && filterInternalCondition != false && filterReadonlyCondition != false;
 
         // если параметр прошел фильтрацию
-        if( filterCondition.Value ) {
+        if( filterCondition ) {
           
           // создания параметра
           SMParameter smParameter = new SMParameter();
@@ -257,7 +257,7 @@ using System.Linq;
           }
 
           // тип хранения
-          smParameter.StorageType = (SMParameter.ParameterStorageType)(int)p.StorageType;
+          smParameter.StorageType = (SMParameter.ParameterStorageType)p.StorageType;
           // Any exception while reading the definition type leaves DefinitionParameterType unset
           // without skipping the parameter.
           try {
@@ -266,7 +266,7 @@ using System.Linq;
           catch { }
 
           // тип отображаемого параметра
-          smParameter.DisplayType = p.StorageType == StorageType.ElementId ? SMParameter.ParameterStorageType.Element : (SMParameter.ParameterStorageType)(int)p.StorageType;
+          smParameter.DisplayType = p.StorageType == StorageType.ElementId ? SMParameter.ParameterStorageType.Element : (SMParameter.ParameterStorageType)p.StorageType;
 
           
           // Фильтр по требуемым параметрам
