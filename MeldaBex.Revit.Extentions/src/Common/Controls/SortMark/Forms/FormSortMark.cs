@@ -398,10 +398,10 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Forms
                     {
                         // Looks up the saved criterion for this slot by GUID. When none matches,
                         // the first criterion is selected.
-                        ICriteriaComparer<object> cr = ((config.ElementsFilter?.Count > index)) ? filterBy?.Criterias?.Find(x => { return x.Guid == config.ElementsFilter?[index]?.FilterCriteriaGuid; }) : null;
-                        if (cr != null)
+                        ICriteriaComparer<object> savedCriteria = ((config.ElementsFilter?.Count > index)) ? filterBy?.Criterias?.Find(x => { return x.Guid == config.ElementsFilter?[index]?.FilterCriteriaGuid; }) : null;
+                        if (savedCriteria != null)
                         {
-                            filterView.comboBoxFilterCriterias.SelectedItem = cr;
+                            filterView.comboBoxFilterCriterias.SelectedItem = savedCriteria;
                         }
                         else
                         {
@@ -527,11 +527,11 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Forms
 
         private void FillAvailableFilters()
         {
-            var unitTypeValueChecker = new EmptyValueChecker();
+            var emptyValueChecker = new EmptyValueChecker();
             var doubleValueChecker = new DoubleValueChecker();
             var intValueChecker = new IntegerValueChecker();
 
-            IValueGeterAndSetter<Element, object> paramGetter = new EmptyValueProvider();
+            IValueGeterAndSetter<Element, object> emptyValueProvider = new EmptyValueProvider();
 
             List<ICriteriaComparer<object>> defaultCriteria = new List<ICriteriaComparer<object>>() { new EmptyCriteriaComparer() };
             List<ICriteriaComparer<object>> defaultCriteriaString = CriteriaProvider.GetAllStringCriteriaComparers();
@@ -554,10 +554,10 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Forms
                     if (param.StorageType == SMParameter.ParameterStorageType.Double || param.StorageType == SMParameter.ParameterStorageType.String || (param.StorageType == SMParameter.ParameterStorageType.Integer && param.DefinitionParameterType == ParameterType.YesNo))
                     {
                         //Create filter
-                        var valueChecker = unitTypeValueChecker as IValueCheck<object>;
+                        var valueChecker = emptyValueChecker as IValueCheck<object>;
                         IValueConverter<object, object> localToApiConverter = converterTo;
                         IValueConverter<object, object> localFromApiConverter = converterFrom;
-                        var valueProvider = paramGetter;
+                        var valueProvider = emptyValueProvider;
                         var criterias = defaultCriteria;
                         var bip = BuiltInParameter.INVALID;
                         if (param.Type == SMParameter.ParameterType.BuildInParameter)
@@ -635,23 +635,23 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Forms
                     Guid = catFamilyParam.FullGuid,
                     Criterias = defaultCriteriaString,
                     ValueProvider = new StringAsValueProviders(new ParameterByFamilyBuiltInProvider(BuiltInParameter.ELEM_CATEGORY_PARAM)),
-                    CriteriaValueChecker = unitTypeValueChecker,
+                    CriteriaValueChecker = emptyValueChecker,
                     CriteriaValueConverterToApi = converterTo,
                     CriteriaValueConverterFromApi = converterFrom
                 });
             }
             else if (InstanceElements)
             {
-                var fairParam = PredefinedParameters.ParameterStructuralMaterialType;
-                if (fairParam != null)
+                var materialTypeParam = PredefinedParameters.ParameterStructuralMaterialType;
+                if (materialTypeParam != null)
                 {
                     AvailableFilters.Add(new ElementFilterBy
                     {
                         Name = Mui.Localization.GetString("SortMark_ParameterPrefix_Family", "Family") + ": " + LabelUtils.GetLabelFor(BuiltInParameter.ELEM_CATEGORY_PARAM),
-                        Guid = fairParam.FullGuid,
+                        Guid = materialTypeParam.FullGuid,
                         Criterias = defaultCriteriaString,
                         ValueProvider = new FamilyInstanceStructuralMaterialTypeValueProvider(),
-                        CriteriaValueChecker = unitTypeValueChecker,
+                        CriteriaValueChecker = emptyValueChecker,
                         CriteriaValueConverterToApi = converterTo,
                         CriteriaValueConverterFromApi = converterFrom
 
@@ -759,8 +759,8 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Forms
                             {
                                 _filterViews[i].comboBoxFilterCriterias.SelectedItem = (_filterViews[i].comboBoxSearchBy.SelectedItem as IFilterBy<Element, object>)?.Criterias?.Find(x => { return x.Guid == config.ElementsFilter[i].FilterCriteriaGuid; }) ?? _filterViews[i].comboBoxFilterCriterias.Items[0];
                             }
-                            var cr = _filterViews[i].comboBoxFilterCriterias.SelectedItem as ICriteriaComparer<object>;
-                            if (cr?.Guid == ParameterNotNullCriteriaComparer.ValueNotNullCriteriaComparerGUID || cr?.Guid == ParameterNullCriteriaComparer.ValueNullCriteriaComparerGUID || cr?.Guid == BooleanYes.BooleanYesGuid || cr?.Guid == BooleanNo.BooleanNoGuid)
+                            var selectedCriteria = _filterViews[i].comboBoxFilterCriterias.SelectedItem as ICriteriaComparer<object>;
+                            if (selectedCriteria?.Guid == ParameterNotNullCriteriaComparer.ValueNotNullCriteriaComparerGUID || selectedCriteria?.Guid == ParameterNullCriteriaComparer.ValueNullCriteriaComparerGUID || selectedCriteria?.Guid == BooleanYes.BooleanYesGuid || selectedCriteria?.Guid == BooleanNo.BooleanNoGuid)
                             {
                                 _filterViews[i].textBoxSearch.Text = "";
                                 _filterViews[i].textBoxSearch.Enabled = false;
@@ -1077,18 +1077,18 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Forms
 
         private void buttonBack_Click(object sender, EventArgs e)
         {
-            string r = Mui.Localization.GetString("messageSelectParameterToEnterCalculatedValueIn");
-            var T = string.Format(Mui.Localization.GetString("labelSelectedCategory"), _category.Name);
-            string setPar = InstaceTextParametersGetter.GetTextParameter(_uiApp.ActiveUIDocument.Document, _category, "SortMark", r, 400, 0, T);
+            string windowName = Mui.Localization.GetString("messageSelectParameterToEnterCalculatedValueIn");
+            var message = string.Format(Mui.Localization.GetString("labelSelectedCategory"), _category.Name);
+            string parameterName = InstaceTextParametersGetter.GetTextParameter(_uiApp.ActiveUIDocument.Document, _category, "SortMark", windowName, 400, 0, message);
 
 
-            if (!string.IsNullOrWhiteSpace(setPar))
+            if (!string.IsNullOrWhiteSpace(parameterName))
             {
 
 
                 // ReloadConfigurations must be assigned by the caller; it receives the chosen
                 // parameter name.
-                ReloadConfigurations(setPar);
+                ReloadConfigurations(parameterName);
                 OnLoad();
             }
         }
