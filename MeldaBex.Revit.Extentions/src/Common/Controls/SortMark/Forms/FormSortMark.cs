@@ -466,7 +466,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Forms
                             config.ElementsFilter[index].ValueProvider = filterBy.ValueProvider;
                             config.ElementsFilter[index].CriteriaValueConverterToApi = filterBy.CriteriaValueConverterToApi;
                             config.ElementsFilter[index].CriteriaValueConverterFromApi = filterBy.CriteriaValueConverterFromApi;
-                            config.ElementsFilter[index].CriteriaComparer = criteria as ICriteriaComparer<object>;
+                            config.ElementsFilter[index].CriteriaComparer = criteria;
                             config.ElementsFilter[index].FilterCriteriaGuid = criteria.Guid;
                         }
                     }
@@ -905,8 +905,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Forms
         {
             // Always returns three entries, one per view, in view order. A non-null ElementsFilter
             // with fewer than three entries makes the indexer throw.
-            List<SMFilter> list = new List<SMFilter>() { GetCurrentFilterConfigFromUI(simpleFilteringView1, config.ElementsFilter?[0]), GetCurrentFilterConfigFromUI(simpleFilteringView2, config.ElementsFilter?[1]), GetCurrentFilterConfigFromUI(simpleFilteringView3, config.ElementsFilter?[2]) };
-            return list;
+            return new List<SMFilter>() { GetCurrentFilterConfigFromUI(simpleFilteringView1, config.ElementsFilter?[0]), GetCurrentFilterConfigFromUI(simpleFilteringView2, config.ElementsFilter?[1]), GetCurrentFilterConfigFromUI(simpleFilteringView3, config.ElementsFilter?[2]) };
         }
         public SMFilter GetCurrentFilterConfigFromUI(FilteringViewWithNextBooleanOperationSelection simpleFilteringView, SMFilter filter)
         {
