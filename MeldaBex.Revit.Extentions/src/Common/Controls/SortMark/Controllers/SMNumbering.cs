@@ -150,14 +150,14 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Controllers
             else
             {
                 text = "";
-                int value = 0;
+                int valueIndex = 0;
                 foreach (SMMarkPart part in config.Mark)
                 {
                     switch (part.Type)
                     {
                         case SMMarkPart.PartType.Text: text += part.Text; break;
                         case SMMarkPart.PartType.Parameter:
-                            object partValue = markValues[value++];
+                            object partValue = markValues[valueIndex++];
                             text += partValue is DBNull ? "" : Convert.ToString(partValue, CultureInfo.InvariantCulture);
                             break;
                         case SMMarkPart.PartType.Number: text += number; break;
