@@ -11,10 +11,10 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Config
     {
         private SMConfig _smConfig;
 
-        public SMModelCurvesFilter(SMConfig sMConfig)
+        public SMModelCurvesFilter(SMConfig smConfig)
             : base(new[] { BuiltInCategory.OST_Lines }, false)
         {
-            _smConfig = sMConfig;
+            _smConfig = smConfig;
         }
 
         public override bool AllowElement(Element element)
