@@ -99,7 +99,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Forms
         {
             try
             {
-                var table = PrepareDataTableScheduleFileds(configurations);
+                var table = PrepareDataTableOfConfigurations(configurations);
                 smConfigurationControl1.comboBoxConfigurations.DataSource = table;
                 smConfigurationControl1.comboBoxConfigurations.DisplayMember = "Name";
                 smConfigurationControl1.comboBoxConfigurations.ValueMember = "Element";
@@ -169,7 +169,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.Forms
         /// DefaultView sorts the list by name. Returns null on failure, which leaves the combo
         /// unbound.
         /// </summary>
-        private static System.Data.DataTable PrepareDataTableScheduleFileds(IEnumerable<DeserializedObjectFromFile<SMConfig>> configurations)
+        private static System.Data.DataTable PrepareDataTableOfConfigurations(IEnumerable<DeserializedObjectFromFile<SMConfig>> configurations)
         {
             try
             {
