@@ -119,7 +119,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
                 {
                     // When set, the column cannot be used directly and parameterName is replaced
                     // by the category's text parameter.
-                    Boolean isTextValue = false;
+                    Boolean useTextParameter = false;
                     Autodesk.Revit.DB.Element e = null;
 
                     elements = new List<Autodesk.Revit.DB.Element>();
@@ -142,13 +142,13 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
                         {
                             // A non-string storage type forces the replacement.
                             if (p.StorageType != StorageType.String)
-                                isTextValue = true;
+                                useTextParameter = true;
 
                             if (pType == StorageType.None)
                                 pType = p.StorageType;
 
                             if (p.StorageType != pType)
-                                isTextValue = true;
+                                useTextParameter = true;
 
                             // The element is added either way. Read-only only forces the
                             // replacement.
@@ -160,13 +160,13 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
                             else
                             {
                                 elements.Add(e);
-                                isTextValue = true;
+                                useTextParameter = true;
                             }
                         }
                     }
                     if (category != null)
                     {
-                        if (isTextValue)
+                        if (useTextParameter)
                         {
                             parameterName = InstaceTextParametersGetter.GetTextParameter(doc, category, "SortMark");
                             return true;
@@ -215,7 +215,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
                     // Several cells in one column: every row must share one category. A single
                     // unusable cell switches the parameter for all of them.
                     Autodesk.Revit.DB.Element e = null;
-                    Boolean isTextValue = false;
+                    Boolean useTextParameter = false;
 
 
                     elements = new List<Autodesk.Revit.DB.Element>();
@@ -248,13 +248,13 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
                             if (p != null)
                             {
                                 if (p.StorageType != StorageType.String)
-                                    isTextValue = true;
+                                    useTextParameter = true;
 
                                 if (pType == StorageType.None)
                                     pType = p.StorageType;
 
                                 if (p.StorageType != pType)
-                                    isTextValue = true;
+                                    useTextParameter = true;
 
                                 if (!p.IsReadOnly)
                                 {
@@ -264,14 +264,14 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
                                 else
                                 {
                                     elements.Add(e);
-                                    isTextValue = true;
+                                    useTextParameter = true;
                                 }
                             }
                         }
                     }
                     if (category != null)
                     {
-                        if (isTextValue)
+                        if (useTextParameter)
                         {
                             parameterName = InstaceTextParametersGetter.GetTextParameter(doc, category, "SortMark");
                             return true;
