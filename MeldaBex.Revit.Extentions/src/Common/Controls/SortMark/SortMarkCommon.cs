@@ -73,18 +73,18 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
         public static void CreateSharedParameters(SMConfig config, UIApplication app)
         {
             Categories categories = app.ActiveUIDocument.Document.Settings.Categories;
-            CategorySet cs = new CategorySet();
+            CategorySet categorySet = new CategorySet();
             // Walks every BuiltInCategory value. Lookups that throw or return null are skipped, so
             // only the document's real categories are collected.
-            foreach (BuiltInCategory bcat in Enum.GetValues(typeof(BuiltInCategory)))
+            foreach (BuiltInCategory builtInCategory in Enum.GetValues(typeof(BuiltInCategory)))
             {
                 try
                 {
-                    Category category = categories[bcat];
+                    Category category = categories[builtInCategory];
 
                     if (category != null && category.AllowsBoundParameters)
                     {
-                        cs.Insert(category);
+                        categorySet.Insert(category);
                     }
                 }
                 catch
@@ -93,13 +93,13 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
             }
 
 
-            Dictionary<string, MeldaBex.Revit.Extentions.Utilities.SharedParameters.Definition> dd = new Dictionary<string, Revit.Extentions.Utilities.SharedParameters.Definition>();
-            dd[SMConfig.ElementDataParameterName] = new MeldaBex.Revit.Extentions.Utilities.SharedParameters.Definition(SMConfig.ElementDataParameterName, ParameterType.Text, cs, BuiltInParameterGroup.INVALID, false, false);
+            Dictionary<string, MeldaBex.Revit.Extentions.Utilities.SharedParameters.Definition> definitions = new Dictionary<string, Revit.Extentions.Utilities.SharedParameters.Definition>();
+            definitions[SMConfig.ElementDataParameterName] = new MeldaBex.Revit.Extentions.Utilities.SharedParameters.Definition(SMConfig.ElementDataParameterName, ParameterType.Text, categorySet, BuiltInParameterGroup.INVALID, false, false);
 
 
 
             SharedParameters.CreateSharedParametersNew(app.ActiveUIDocument.Document, "T4R_SharedParameters.txt", SortMarkGlobalParameters.SortMarkSharedParameterGroup
-                , dd, false, true, false, false, false, false);
+                , definitions, false, true, false, false, false, false);
                 
         }
 
@@ -119,7 +119,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
                 {
                     // When set, the column cannot be used directly and parameterName is replaced
                     // by the category's text parameter.
-                    Boolean isTextValue = false;
+                    Boolean useTextParameter = false;
                     Autodesk.Revit.DB.Element e = null;
 
                     elements = new List<Autodesk.Revit.DB.Element>();
@@ -142,13 +142,13 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
                         {
                             // A non-string storage type forces the replacement.
                             if (p.StorageType != StorageType.String)
-                                isTextValue = true;
+                                useTextParameter = true;
 
                             if (pType == StorageType.None)
                                 pType = p.StorageType;
 
                             if (p.StorageType != pType)
-                                isTextValue = true;
+                                useTextParameter = true;
 
                             // The element is added either way. Read-only only forces the
                             // replacement.
@@ -160,13 +160,13 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
                             else
                             {
                                 elements.Add(e);
-                                isTextValue = true;
+                                useTextParameter = true;
                             }
                         }
                     }
                     if (category != null)
                     {
-                        if (isTextValue)
+                        if (useTextParameter)
                         {
                             parameterName = InstaceTextParametersGetter.GetTextParameter(doc, category, "SortMark");
                             return true;
@@ -215,7 +215,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
                     // Several cells in one column: every row must share one category. A single
                     // unusable cell switches the parameter for all of them.
                     Autodesk.Revit.DB.Element e = null;
-                    Boolean isTextValue = false;
+                    Boolean useTextParameter = false;
 
 
                     elements = new List<Autodesk.Revit.DB.Element>();
@@ -248,13 +248,13 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
                             if (p != null)
                             {
                                 if (p.StorageType != StorageType.String)
-                                    isTextValue = true;
+                                    useTextParameter = true;
 
                                 if (pType == StorageType.None)
                                     pType = p.StorageType;
 
                                 if (p.StorageType != pType)
-                                    isTextValue = true;
+                                    useTextParameter = true;
 
                                 if (!p.IsReadOnly)
                                 {
@@ -264,14 +264,14 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark
                                 else
                                 {
                                     elements.Add(e);
-                                    isTextValue = true;
+                                    useTextParameter = true;
                                 }
                             }
                         }
                     }
                     if (category != null)
                     {
-                        if (isTextValue)
+                        if (useTextParameter)
                         {
                             parameterName = InstaceTextParametersGetter.GetTextParameter(doc, category, "SortMark");
                             return true;
