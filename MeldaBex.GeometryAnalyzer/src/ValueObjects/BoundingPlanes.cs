@@ -986,25 +986,25 @@ namespace MeldaBex.GeometryAnalyzer.ValueObjects
                     //remove duplicates
                     points = PointUtils.GetDistinctPoints(points);
 
-                    XYZ pl = PointUtils.FindPoint(points, fv.BottomToTop, (XYZ)null, (XYZ)null);
-                    Plane b = PlaneUtils.NewPlane(fv.BottomToTop.Negate(), pl);
+                    XYZ bottomPoint = PointUtils.FindPoint(points, fv.BottomToTop, null, null);
+                    Plane bottom = PlaneUtils.NewPlane(fv.BottomToTop.Negate(), bottomPoint);
 
-                    XYZ pt = PointUtils.FindPoint(points, fv.BottomToTop.Negate(), (XYZ)null, (XYZ)null);
-                    Plane t = PlaneUtils.NewPlane(fv.BottomToTop, pt);
+                    XYZ topPoint = PointUtils.FindPoint(points, fv.BottomToTop.Negate(), null, null);
+                    Plane top = PlaneUtils.NewPlane(fv.BottomToTop, topPoint);
 
-                    XYZ pr = PointUtils.FindPoint(points, fv.LeftToRight, (XYZ)null, (XYZ)null);
-                    Plane r = PlaneUtils.NewPlane(fv.LeftToRight.Negate(), pr);
+                    XYZ leftPoint = PointUtils.FindPoint(points, fv.LeftToRight, null, null);
+                    Plane left = PlaneUtils.NewPlane(fv.LeftToRight.Negate(), leftPoint);
 
-                    XYZ pri = PointUtils.FindPoint(points, fv.LeftToRight.Negate(), (XYZ)null, (XYZ)null);
-                    Plane ri = PlaneUtils.NewPlane(fv.LeftToRight, pri);
+                    XYZ rightPoint = PointUtils.FindPoint(points, fv.LeftToRight.Negate(), null, null);
+                    Plane right = PlaneUtils.NewPlane(fv.LeftToRight, rightPoint);
 
-                    XYZ pbc = PointUtils.FindPoint(points, fv.Normal.Negate(), (XYZ)null, (XYZ)null);
-                    Plane bc = PlaneUtils.NewPlane(fv.Normal, pbc);
+                    XYZ frontPoint = PointUtils.FindPoint(points, fv.Normal.Negate(), null, null);
+                    Plane front = PlaneUtils.NewPlane(fv.Normal, frontPoint);
 
-                    XYZ pfc = PointUtils.FindPoint(points, fv.Normal, (XYZ)null, (XYZ)null);
-                    Plane fc = PlaneUtils.NewPlane(fv.Normal.Negate(), pfc);
+                    XYZ backPoint = PointUtils.FindPoint(points, fv.Normal, null, null);
+                    Plane back = PlaneUtils.NewPlane(fv.Normal.Negate(), backPoint);
 
-                    return new BoundingPlanes(r, ri, t, b, bc, fc);
+                    return new BoundingPlanes(left, right, top, bottom, front, back);
                 }
             }
             catch
