@@ -506,13 +506,13 @@ namespace MeldaBex.GeometryAnalyzer.ValueObjects
         /// plane the line crosses. With the flag set, a crossing counts only if IsPointInside
         /// accepts the crossing point.
         /// </summary>
-        public List<Tuple<CutPosition, Plane>> FindIntersectingPlanes(Line hitTest1, bool includeOnlyIntersectionsInsideBoundig = false)
+        public List<Tuple<CutPosition, Plane>> FindIntersectingPlanes(Line hitTest, bool includeOnlyIntersectionsInsideBoundig = false)
         {
             List<Tuple<CutPosition, Plane>> intersectingPlanes = new List<Tuple<CutPosition, Plane>>();
 
             if (Left != null)
             {
-                XYZ ixl = IntersectionUtils.CurvePlaneIntersection(hitTest1, Left, false);
+                XYZ ixl = IntersectionUtils.CurvePlaneIntersection(hitTest, Left, false);
 
                 if (ixl != null)
                 {
@@ -525,7 +525,7 @@ namespace MeldaBex.GeometryAnalyzer.ValueObjects
 
             if (Right != null)
             {
-                XYZ ixr = IntersectionUtils.CurvePlaneIntersection(hitTest1, Right, false);
+                XYZ ixr = IntersectionUtils.CurvePlaneIntersection(hitTest, Right, false);
 
                 if (ixr != null)
                 {
@@ -538,7 +538,7 @@ namespace MeldaBex.GeometryAnalyzer.ValueObjects
 
             if (Top != null)
             {
-                XYZ ixt = IntersectionUtils.CurvePlaneIntersection(hitTest1, Top, false);
+                XYZ ixt = IntersectionUtils.CurvePlaneIntersection(hitTest, Top, false);
 
                 if (ixt != null)
                 {
@@ -551,7 +551,7 @@ namespace MeldaBex.GeometryAnalyzer.ValueObjects
 
             if (Bottom != null)
             {
-                XYZ ixb = IntersectionUtils.CurvePlaneIntersection(hitTest1, Bottom, false);
+                XYZ ixb = IntersectionUtils.CurvePlaneIntersection(hitTest, Bottom, false);
 
                 if (ixb != null)
                 {
@@ -564,7 +564,7 @@ namespace MeldaBex.GeometryAnalyzer.ValueObjects
 
             if (Front != null)
             {
-                XYZ ixf = IntersectionUtils.CurvePlaneIntersection(hitTest1, Front, false);
+                XYZ ixf = IntersectionUtils.CurvePlaneIntersection(hitTest, Front, false);
 
                 if (ixf != null)
                 {
@@ -577,7 +577,7 @@ namespace MeldaBex.GeometryAnalyzer.ValueObjects
 
             if (Back != null)
             {
-                XYZ ixba = IntersectionUtils.CurvePlaneIntersection(hitTest1, Back, false);
+                XYZ ixba = IntersectionUtils.CurvePlaneIntersection(hitTest, Back, false);
 
                 if (ixba != null)
                 {
