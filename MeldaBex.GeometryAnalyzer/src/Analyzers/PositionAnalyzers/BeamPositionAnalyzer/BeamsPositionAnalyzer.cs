@@ -82,24 +82,24 @@ namespace MeldaBex.GeometryAnalyzer.Analyzers.PositionAnalyzers.BeamPositionAnal
                     var markings = beam.AdditionalCachedProperties["Markings"] as List<MarkingInfo>;
                     if (!markings.IsNullOrEmptyIList())
                     {
-                        var markArr = new List<Tuple<int, double>>();
+                        var sideDistances = new List<Tuple<int, double>>();
                         foreach (var marking in markings)
-                            markArr.Add(new Tuple<int, double>(CutParsingHelperUtils.GetRederenceSide(marking.Position), marking.Point.GetDistanceToPlaneWithRegardOfPlaneNormal(beam.BP.Left)));
+                            sideDistances.Add(new Tuple<int, double>(CutParsingHelperUtils.GetRederenceSide(marking.Position), marking.Point.GetDistanceToPlaneWithRegardOfPlaneNormal(beam.BP.Left)));
 
                         // Groups are sorted by side and distances ascending, so the text is
                         // stable. For example, side 1 at 100 and 250 plus side 2 at 80 gives
                         // "1;100;250; 2;80" in the project's display units.
-                        var gropp = markArr.GroupBy(x => x.Item1).OrderBy(x => x.Key);
-                        var del = new List<string>();
-                        foreach (var g in gropp)
+                        var sideGroups = sideDistances.GroupBy(x => x.Item1).OrderBy(x => x.Key);
+                        var groupTexts = new List<string>();
+                        foreach (var g in sideGroups)
                         {
-                            var dis = g.ToList().Select(x => x.Item2).ToList().OrderBy(x => x).ToList();
-                            var result1 = new List<object>() { g.Key };
-                            dis.ForEach(x => result1.Add(MyUnit.ConvertFromApiToVisibleStringValue(x, beam.Beam.Document, UnitType.UT_Length)));
+                            var distances = g.ToList().Select(x => x.Item2).ToList().OrderBy(x => x).ToList();
+                            var groupValues = new List<object>() { g.Key };
+                            distances.ForEach(x => groupValues.Add(MyUnit.ConvertFromApiToVisibleStringValue(x, beam.Beam.Document, UnitType.UT_Length)));
                             // Inside a group the values are joined by ";" and the groups by "; ".
-                            del.Add(string.Join(";", result1));
+                            groupTexts.Add(string.Join(";", groupValues));
                         }
-                        var final = string.Join("; ", del);
+                        var final = string.Join("; ", groupTexts);
                         result = PostionParameterProvider.SetValue(beam.Beam, final);
                     }
                 }
