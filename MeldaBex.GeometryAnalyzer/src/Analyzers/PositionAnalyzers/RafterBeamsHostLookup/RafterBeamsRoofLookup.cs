@@ -57,12 +57,12 @@ namespace MeldaBex.GeometryAnalyzer.Analyzers.PositionAnalyzers.RafterBeamsHostL
                                         var filter = RoofBelongsToBeamFilterFactory.Construct(pb);
                                         // A fresh filter is built for each beam because the
                                         // filters hold that beam's geometry and cache.
-                                        var parRoofs = roofs.FindAll(r => filter.Belongs(r));
+                                        var matchingRoofs = roofs.FindAll(r => filter.Belongs(r));
                                         // A mark is written only when exactly one roof matches.
                                         // With no match or several matches the beam is left blank.
-                                        if (parRoofs.Count > 0)
-                                            if (parRoofs.Count == 1)
-                                                if (BeamRoofHostMarkParameterProvider.SetValue(pb.Beam, HostMarkParameterProvider.Provide(parRoofs[0])))
+                                        if (matchingRoofs.Count > 0)
+                                            if (matchingRoofs.Count == 1)
+                                                if (BeamRoofHostMarkParameterProvider.SetValue(pb.Beam, HostMarkParameterProvider.Provide(matchingRoofs[0])))
                                                     result = true;
                                     }
                                 }
