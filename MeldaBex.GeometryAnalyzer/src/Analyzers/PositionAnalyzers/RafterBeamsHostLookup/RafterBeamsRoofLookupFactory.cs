@@ -34,13 +34,13 @@ namespace MeldaBex.GeometryAnalyzer.Analyzers.PositionAnalyzers.RafterBeamsHostL
         }
         public static IMultiCompositionFilter<Element> ConstructNonEmptyMarkRoofFilter()
         {
-            IFilter<Element> filter1 = new NotEmptyMarkFilterProvider().Construct();
+            IFilter<Element> nonEmptyMarkFilter = new NotEmptyMarkFilterProvider().Construct();
             // The Guid strings only identify these filter groups and carry no other meaning.
-            ICompositionFilter<Element> filter2 = new CompositeElementAndFilter() { Name = "Project Roofs", Guid = "1EFEACCB-8105-4349-9871-9AE5E3FC6EF2" };
-            filter2.Filters.Add(filter1);
-            var filter3 = new MultiCompositeElementFilter() { Name = "Project Roofs", Guid = "9A397B78-24EA-4D8E-9AA8-196AA9F4FD1A" };
-            filter3.Filters.Add(filter2);
-            return filter3;
+            ICompositionFilter<Element> roofsFilter = new CompositeElementAndFilter() { Name = "Project Roofs", Guid = "1EFEACCB-8105-4349-9871-9AE5E3FC6EF2" };
+            roofsFilter.Filters.Add(nonEmptyMarkFilter);
+            var multiRoofsFilter = new MultiCompositeElementFilter() { Name = "Project Roofs", Guid = "9A397B78-24EA-4D8E-9AA8-196AA9F4FD1A" };
+            multiRoofsFilter.Filters.Add(roofsFilter);
+            return multiRoofsFilter;
         }
     }
 }
