@@ -24,12 +24,12 @@ namespace MeldaBex.GeometryAnalyzer.Analyzers.PositionAnalyzers.RafterBeamsHostL
                 // radii (25 mm here), so the shortened curve stays at least 5 mm long.
                 if (curve.ApproximateLength > Radius*2.5)
                     curve = curve.LenthenCurve(-Radius,-Radius);
-                var solid1 = SolidUtilities.CreateSphereAt(curve.GetEndPoint(0), Radius);
-                var filter1 = new ElementIntersectsSolidFilter(solid1);
-                var solid2 = SolidUtilities.CreateSphereAt(curve.GetEndPoint(1), Radius);
-                var filter2 = new ElementIntersectsSolidFilter(solid2);
+                var startSphere = SolidUtilities.CreateSphereAt(curve.GetEndPoint(0), Radius);
+                var startFilter = new ElementIntersectsSolidFilter(startSphere);
+                var endSphere = SolidUtilities.CreateSphereAt(curve.GetEndPoint(1), Radius);
+                var endFilter = new ElementIntersectsSolidFilter(endSphere);
                 // The roof passes only when it touches both end spheres, not just one.
-                var filter = new LogicalAndFilter(filter1, filter2);
+                var filter = new LogicalAndFilter(startFilter, endFilter);
                 if (filter.PassesFilter(roof))
                     return true;
             }
