@@ -8,14 +8,14 @@ namespace MeldaBex.GeometryAnalyzer.Analyzers.PositionAnalyzers.RafterBeamsHostL
 {
     public class RoofBelongsToBeamFilterFactory : IFactory<ICompositionFilter<Element>, IParsedBeam>
     {
-        public ICompositionFilter<Element> Construct(IParsedBeam helper)
+        public ICompositionFilter<Element> Construct(IParsedBeam parsedBeam)
         {
             // A roof counts as the beam's host only when all three tests pass. The cheap
             // bounding-box test comes first.
             var filter = new CompositeElementAndFilter();
-            filter.Filters.Add(new RoofBelongsToBeamByBoundingBoxFilter(helper));
-            filter.Filters.Add(new RoofBelongsToBeamByElementInstersection(helper));
-            filter.Filters.Add(new RoofBelongsToBeamByStardEndSolidsIntersection(helper));
+            filter.Filters.Add(new RoofBelongsToBeamByBoundingBoxFilter(parsedBeam));
+            filter.Filters.Add(new RoofBelongsToBeamByElementInstersection(parsedBeam));
+            filter.Filters.Add(new RoofBelongsToBeamByStardEndSolidsIntersection(parsedBeam));
             return filter;
         }
     }
