@@ -175,14 +175,14 @@ namespace MeldaBex.GeometryAnalyzer.Models
                 // PlaneByCenter.
                 Plane cutPlane = PlaneUtils.NewPlane(fI.N, fI.C);
                 Plane tableSidePlabe = bp.TableSide;
-                Line intersection = IntersectionUtils.PlanePlaneIntersection(cutPlane, tableSidePlabe);
-                if (intersection != null)
+                Line tableSideIntersection = IntersectionUtils.PlanePlaneIntersection(cutPlane, tableSidePlabe);
+                if (tableSideIntersection != null)
                 {
                     Plane fenceSidePlabe = bp.FenceSide;
-                    Line intersection2 = IntersectionUtils.PlanePlaneIntersection(cutPlane, fenceSidePlabe);
-                    if (intersection2 != null)
+                    Line fenceSideIntersection = IntersectionUtils.PlanePlaneIntersection(cutPlane, fenceSidePlabe);
+                    if (fenceSideIntersection != null)
                     {
-                        if (intersection.GetLinesIntersectionPoint(intersection2) != null)
+                        if (tableSideIntersection.GetLinesIntersectionPoint(fenceSideIntersection) != null)
                         {
                             isEnd = true;
                         }
