@@ -84,7 +84,6 @@ namespace MeldaBex.GeometryAnalyzer.DataClasses
 			List<Curve> openingCurves;
 			if (opening.IsRectBoundary)
 			{
-				var curves = opening.BoundaryRect;
 				XYZ p0 = opening.BoundaryRect[0];
 				XYZ p1 = opening.BoundaryRect[1];
 				_openingOutline = new Outline(p0, p1);
