@@ -108,10 +108,10 @@ namespace MeldaBex.GeometryAnalyzer.DataClasses
 				if (!(startCurve is null) && !(endCurve is null))
 				{
 					XYZ connectionPoint = startCurve.GetConnectionPoint(endCurve, 0.0001);
-					var bCurve1 = startCurve.GetVectorFromPoint(connectionPoint, true);
-					var bCurve2 = endCurve.GetVectorFromPoint(connectionPoint, true);
+					var startVector = startCurve.GetVectorFromPoint(connectionPoint, true);
+					var endVector = endCurve.GetVectorFromPoint(connectionPoint, true);
 
-					_orientation = bCurve1.GetCrossProduct(bCurve2).Normalize();
+					_orientation = startVector.GetCrossProduct(endVector).Normalize();
 				}
 				else
 				{
