@@ -75,7 +75,7 @@ namespace MeldaBex.GeometryAnalyzer.Analyzers.PositionAnalyzers.BeamPositionAnal
                 Name = "Project Rafters",
                 Guid = "09938FE1-B393-4A53-8B66-8AEFDE92AF24"
             };
-            ((IMultiCompositionFilter<Element>)filter).Filters.Add(raftersFilter);
+            filter.Filters.Add(raftersFilter);
 
             return filter;
         }
@@ -84,8 +84,7 @@ namespace MeldaBex.GeometryAnalyzer.Analyzers.PositionAnalyzers.BeamPositionAnal
         {
             // Codes are read and written as strings through the parameter named "CNC Part
             // Position". That name must match the parameter on the beam families.
-            return new MeldaBex.CommonControls.ValueProviders.StringByParamValueProvider(new ParameterByParameterNameProvider("CNC Part Position") as
-            IValueProvider<Element, Parameter>);
+            return new MeldaBex.CommonControls.ValueProviders.StringByParamValueProvider(new ParameterByParameterNameProvider("CNC Part Position"));
         }
     }
 }
