@@ -56,7 +56,7 @@ namespace MeldaBex.GeometryAnalyzer.Analyzers.PositionAnalyzers.BeamPositionAnal
         public static IMultiCompositionFilter<Element> ConstructRaftersFilter(StructuralMaterialType materialType)
         {
             IFilter<Element> isRafter = new IsRafterByNameStart();
-            IFilter<Element> isWoodNonEmptyBeam = new IsNonEmptyBeam(materialType);
+            IFilter<Element> isNonEmptyBeam = new IsNonEmptyBeam(materialType);
 
             ICompositionFilter<Element> raftersFilter = new CompositeElementAndFilter
             {
@@ -65,7 +65,7 @@ namespace MeldaBex.GeometryAnalyzer.Analyzers.PositionAnalyzers.BeamPositionAnal
             };
             // This is an AND composition, so both filters must accept an element. The material
             // check is added first.
-            raftersFilter.Filters.Add(isWoodNonEmptyBeam);
+            raftersFilter.Filters.Add(isNonEmptyBeam);
             raftersFilter.Filters.Add(isRafter);
 
             // The outer multi filter holds one composition. More compositions could be added
