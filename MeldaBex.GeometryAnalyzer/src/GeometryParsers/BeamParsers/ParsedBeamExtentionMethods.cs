@@ -33,15 +33,15 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.BeamParsers
         {
             try
             {
-                int cnt = beam.Beam.Id.IntegerValue;
+                int partNumber = beam.Beam.Id.IntegerValue;
                 string str = beam.Beam.GetParameterValueString("CNC Part Number");
-                // TryParse sets cnt to 0 on failure, so the id must be restored here; when the
-                // string is blank TryParse never runs and cnt keeps the id.
-                if (!string.IsNullOrWhiteSpace(str) && !int.TryParse(str, out cnt))
+                // TryParse sets partNumber to 0 on failure, so the id must be restored here; when the
+                // string is blank TryParse never runs and partNumber keeps the id.
+                if (!string.IsNullOrWhiteSpace(str) && !int.TryParse(str, out partNumber))
                 {
-                    cnt = beam.Beam.Id.IntegerValue;
+                    partNumber = beam.Beam.Id.IntegerValue;
                 }
-                return cnt;
+                return partNumber;
             }
             catch
             {
@@ -56,13 +56,13 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.BeamParsers
         {
             try
             {
-                int cnt = -1;
+                int partNumber = -1;
                 string str = beam.Beam.GetParameterValueString("CNC Part Number");
-                if (!string.IsNullOrWhiteSpace(str) && !int.TryParse(str, out cnt))
+                if (!string.IsNullOrWhiteSpace(str) && !int.TryParse(str, out partNumber))
                 {
-                    cnt = beam.Beam.Id.IntegerValue;
+                    partNumber = beam.Beam.Id.IntegerValue;
                 }
-                return cnt;
+                return partNumber;
             }
             catch
             {
@@ -75,12 +75,12 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.BeamParsers
         {
             // The built-in host mark is preferred; the shared parameter is read only when it is
             // blank.
-            string hm = beam.Beam.GetParameterValueString(BuiltInParameter.REBAR_ELEM_HOST_MARK);
-            if(string.IsNullOrWhiteSpace(hm))
+            string hostMark = beam.Beam.GetParameterValueString(BuiltInParameter.REBAR_ELEM_HOST_MARK);
+            if(string.IsNullOrWhiteSpace(hostMark))
             {
-                hm = beam.Beam.GetParameterValueString("FM HostMemberSortMark");
+                hostMark = beam.Beam.GetParameterValueString("FM HostMemberSortMark");
             }
-            return hm;
+            return hostMark;
         }
 
         /// <summary>
