@@ -181,9 +181,9 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.BeamParsers
             }
             return new List<FamilyInstance>();
         }
-        public static void StructuralConnectorsOnBeam(this IParsedBeam beam, List<FamilyInstance> structuralConnectorsOnEnds)
+        public static void StructuralConnectorsOnBeam(this IParsedBeam beam, List<FamilyInstance> structuralConnectorsOnBeam)
         {
-            beam.AdditionalCachedProperties["StructuralConnectorsOnBeam"] = structuralConnectorsOnEnds;
+            beam.AdditionalCachedProperties["StructuralConnectorsOnBeam"] = structuralConnectorsOnBeam;
         }
     }
 }
