@@ -160,10 +160,10 @@ namespace MeldaBex.GeometryAnalyzer.HostModel
                             XYZ intersectionPoint = IntersectionUtils.LinePlaneIntersectionRealNotProjection(newPlaneToIntersectByTop, curve);
                             if (intersectionPoint != null)
                             {
-                                Line aNewLine = LineUtils.NewLineBound(nearestPointOnLine, intersectionPoint);
+                                Line connectingLine = LineUtils.NewLineBound(nearestPointOnLine, intersectionPoint);
                                 // The connecting segment must lie inside the face, so y never
                                 // points across a gap in the outline.
-                                if (_faceI.F.Intersect(aNewLine) == SetComparisonResult.Subset)
+                                if (_faceI.F.Intersect(connectingLine) == SetComparisonResult.Subset)
                                 {
                                     yVector = VectorUtils.GetVector(point, intersectionPoint);
                                     break;
@@ -193,9 +193,9 @@ namespace MeldaBex.GeometryAnalyzer.HostModel
         private void GetVectorsByEdgeWithSmallestAngleToHorizont(FaceInfo faceInfo, out XYZ xVector, out XYZ yVector)
         {
             var faceCurves = faceInfo.F.GetEdgesAsCurves().ToList();
-            Line lineToBasisNormalVectorIXYZ = GetEdgeLineWithSmallestAngleToHorizont(faceCurves);
-            xVector = lineToBasisNormalVectorIXYZ.Direction;
-            yVector = GetPerpendicularVectorToFaceEdgeLine(faceInfo.P, lineToBasisNormalVectorIXYZ);
+            Line flattestEdgeLine = GetEdgeLineWithSmallestAngleToHorizont(faceCurves);
+            xVector = flattestEdgeLine.Direction;
+            yVector = GetPerpendicularVectorToFaceEdgeLine(faceInfo.P, flattestEdgeLine);
         }
         private Line GetEdgeLineWithSmallestAngleToHorizont(List<Curve> faceCurves)
         {
