@@ -41,11 +41,11 @@ namespace MeldaBex.GeometryAnalyzer.Utils
                 // Faces already chosen by direction are removed by GUID so the end-cut pass cannot
                 // add them twice.
                 facesForProceed.RemoveAll(x => boundingFaces.Any(bf => bf.GUID == x.GUID));
-                foreach (FaceInfo fctemp in facesForProceed)
+                foreach (FaceInfo candidateFace in facesForProceed)
                 {
-                    if (CutInfo.IsCutFaceIsEndCut(fctemp, bp, facesToProceed))
+                    if (CutInfo.IsCutFaceIsEndCut(candidateFace, bp, facesToProceed))
                     {
-                        XYZ fcCenter = FaceUtils.GetFaceCenter(fctemp.F);
+                        XYZ fcCenter = FaceUtils.GetFaceCenter(candidateFace.F);
                         XYZ projSide = ProjectionUtils.PointProjectionOnPlane(side, fcCenter);
                         XYZ projRemainder = ProjectionUtils.PointProjectionOnPlane(bp.FindPlaneByNormal(side.Normal.Negate()), fcCenter);
                         double sideToCPoint = projSide.DistanceTo(fcCenter);
@@ -54,7 +54,7 @@ namespace MeldaBex.GeometryAnalyzer.Utils
                         // bounding this end.
                         if (sideToCPoint < remainderToCPoint || DoubleUtilities.IsDoublesEqual(sideToCPoint, remainderToCPoint))
                         {
-                            boundingFaces.Add(fctemp);
+                            boundingFaces.Add(candidateFace);
                         }
                     }
                 }
