@@ -35,7 +35,7 @@ namespace MeldaBex.GeometryAnalyzer.Utils
                 if (!CollectionUtils.IsNullOrEmptyIList(boundingFacesByDirection))
                 {
                     boundingFaces = boundingFacesByDirection.FindAll(f
-                        => PlaneUtils.IsFaceOnPlane(f.F, side, false, 0.001));
+                        => PlaneUtils.IsFaceOnPlane(f.F, side, false, PlaneUtils.TRESHOLD));
                 }
 
                 // Faces already chosen by direction are removed by GUID so the end-cut pass cannot
@@ -65,7 +65,7 @@ namespace MeldaBex.GeometryAnalyzer.Utils
                 if (CollectionUtils.IsNullOrEmptyIList(boundingFaces))
                 {
                     boundingFaces = facesForProceed.FindAll(x => !FaceUtils.GetNormal(x.F, Transform.Identity, true).GetVectorOnPlane(mainPlane).IsAlmostEqualTo(FaceUtils.GetNormal(x.F, Transform.Identity, true)));
-                    boundingFaces.RemoveAll(x => remainingSidePlanes.Any(p => PlaneUtils.IsFaceOnPlane(x.F, p, false, 0.001)));
+                    boundingFaces.RemoveAll(x => remainingSidePlanes.Any(p => PlaneUtils.IsFaceOnPlane(x.F, p, false, PlaneUtils.TRESHOLD)));
                     // Keeps only faces whose normal ray, a million units long from the face
                     // centre, reaches the side plane.
                     boundingFaces.RemoveAll(x =>
