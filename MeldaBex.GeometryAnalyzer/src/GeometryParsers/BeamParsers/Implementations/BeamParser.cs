@@ -37,8 +37,8 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations
                         // Faces are compared with the unmodified family geometry so that boundary
                         // faces are chosen only from faces found there or lying on a side plane,
                         // keeping faces created by cuts out of BF.
-                        var originalFind = SolidsExtractor.Get(beam, t, SolidUtilities.GetOriginalGeometryForFamilyInstance);
-                        var allFacesOriginal = BeamFacesCollector.CollectFaces(originalFind);
+                        var originalSolids = SolidsExtractor.Get(beam, t, SolidUtilities.GetOriginalGeometryForFamilyInstance);
+                        var allFacesOriginal = BeamFacesCollector.CollectFaces(originalSolids);
                         var distinctFaces = faces.FindAll(x => allFacesOriginal.Any(f => FaceUtils.IsOnFaceByPointDoubleCompare(f.F, x.F)) || BP.FaceIsOnSidePlane(x));
                         var BF = BoundaryFacesParser.Parse(PV, BP, distinctFaces);
                         // Cuts are collected from all visible faces, not only the filtered ones,
