@@ -84,7 +84,6 @@ namespace MeldaBex.GeometryAnalyzer.DataClasses
 			List<Curve> openingCurves;
 			if (opening.IsRectBoundary)
 			{
-				var curves = opening.BoundaryRect;
 				XYZ p0 = opening.BoundaryRect[0];
 				XYZ p1 = opening.BoundaryRect[1];
 				_openingOutline = new Outline(p0, p1);
@@ -109,10 +108,10 @@ namespace MeldaBex.GeometryAnalyzer.DataClasses
 				if (!(startCurve is null) && !(endCurve is null))
 				{
 					XYZ connectionPoint = startCurve.GetConnectionPoint(endCurve, 0.0001);
-					var bCurve1 = startCurve.GetVectorFromPoint(connectionPoint, true);
-					var bCurve2 = endCurve.GetVectorFromPoint(connectionPoint, true);
+					var startVector = startCurve.GetVectorFromPoint(connectionPoint, true);
+					var endVector = endCurve.GetVectorFromPoint(connectionPoint, true);
 
-					_orientation = bCurve1.GetCrossProduct(bCurve2).Normalize();
+					_orientation = startVector.GetCrossProduct(endVector).Normalize();
 				}
 				else
 				{

@@ -35,17 +35,17 @@ namespace MeldaBex.GeometryAnalyzer.Utils
                 if (!CollectionUtils.IsNullOrEmptyIList(boundingFacesByDirection))
                 {
                     boundingFaces = boundingFacesByDirection.FindAll(f
-                        => PlaneUtils.IsFaceOnPlane(f.F, side, false, 0.001));
+                        => PlaneUtils.IsFaceOnPlane(f.F, side, false, PlaneUtils.TRESHOLD));
                 }
 
                 // Faces already chosen by direction are removed by GUID so the end-cut pass cannot
                 // add them twice.
                 facesForProceed.RemoveAll(x => boundingFaces.Any(bf => bf.GUID == x.GUID));
-                foreach (FaceInfo fctemp in facesForProceed)
+                foreach (FaceInfo candidateFace in facesForProceed)
                 {
-                    if (CutInfo.IsCutFaceIsEndCut(fctemp, bp, facesToProceed))
+                    if (CutInfo.IsCutFaceIsEndCut(candidateFace, bp, facesToProceed))
                     {
-                        XYZ fcCenter = FaceUtils.GetFaceCenter(fctemp.F);
+                        XYZ fcCenter = FaceUtils.GetFaceCenter(candidateFace.F);
                         XYZ projSide = ProjectionUtils.PointProjectionOnPlane(side, fcCenter);
                         XYZ projRemainder = ProjectionUtils.PointProjectionOnPlane(bp.FindPlaneByNormal(side.Normal.Negate()), fcCenter);
                         double sideToCPoint = projSide.DistanceTo(fcCenter);
@@ -54,7 +54,7 @@ namespace MeldaBex.GeometryAnalyzer.Utils
                         // bounding this end.
                         if (sideToCPoint < remainderToCPoint || DoubleUtilities.IsDoublesEqual(sideToCPoint, remainderToCPoint))
                         {
-                            boundingFaces.Add(fctemp);
+                            boundingFaces.Add(candidateFace);
                         }
                     }
                 }
@@ -65,7 +65,7 @@ namespace MeldaBex.GeometryAnalyzer.Utils
                 if (CollectionUtils.IsNullOrEmptyIList(boundingFaces))
                 {
                     boundingFaces = facesForProceed.FindAll(x => !FaceUtils.GetNormal(x.F, Transform.Identity, true).GetVectorOnPlane(mainPlane).IsAlmostEqualTo(FaceUtils.GetNormal(x.F, Transform.Identity, true)));
-                    boundingFaces.RemoveAll(x => remainingSidePlanes.Any(p => PlaneUtils.IsFaceOnPlane(x.F, p, false, 0.001)));
+                    boundingFaces.RemoveAll(x => remainingSidePlanes.Any(p => PlaneUtils.IsFaceOnPlane(x.F, p, false, PlaneUtils.TRESHOLD)));
                     // Keeps only faces whose normal ray, a million units long from the face
                     // centre, reaches the side plane.
                     boundingFaces.RemoveAll(x =>

@@ -506,13 +506,13 @@ namespace MeldaBex.GeometryAnalyzer.ValueObjects
         /// plane the line crosses. With the flag set, a crossing counts only if IsPointInside
         /// accepts the crossing point.
         /// </summary>
-        public List<Tuple<CutPosition, Plane>> FindIntersectingPlanes(Line hitTest1, bool includeOnlyIntersectionsInsideBoundig = false)
+        public List<Tuple<CutPosition, Plane>> FindIntersectingPlanes(Line hitTest, bool includeOnlyIntersectionsInsideBoundig = false)
         {
             List<Tuple<CutPosition, Plane>> intersectingPlanes = new List<Tuple<CutPosition, Plane>>();
 
             if (Left != null)
             {
-                XYZ ixl = IntersectionUtils.CurvePlaneIntersection(hitTest1, Left, false);
+                XYZ ixl = IntersectionUtils.CurvePlaneIntersection(hitTest, Left, false);
 
                 if (ixl != null)
                 {
@@ -525,7 +525,7 @@ namespace MeldaBex.GeometryAnalyzer.ValueObjects
 
             if (Right != null)
             {
-                XYZ ixr = IntersectionUtils.CurvePlaneIntersection(hitTest1, Right, false);
+                XYZ ixr = IntersectionUtils.CurvePlaneIntersection(hitTest, Right, false);
 
                 if (ixr != null)
                 {
@@ -538,7 +538,7 @@ namespace MeldaBex.GeometryAnalyzer.ValueObjects
 
             if (Top != null)
             {
-                XYZ ixt = IntersectionUtils.CurvePlaneIntersection(hitTest1, Top, false);
+                XYZ ixt = IntersectionUtils.CurvePlaneIntersection(hitTest, Top, false);
 
                 if (ixt != null)
                 {
@@ -551,7 +551,7 @@ namespace MeldaBex.GeometryAnalyzer.ValueObjects
 
             if (Bottom != null)
             {
-                XYZ ixb = IntersectionUtils.CurvePlaneIntersection(hitTest1, Bottom, false);
+                XYZ ixb = IntersectionUtils.CurvePlaneIntersection(hitTest, Bottom, false);
 
                 if (ixb != null)
                 {
@@ -564,7 +564,7 @@ namespace MeldaBex.GeometryAnalyzer.ValueObjects
 
             if (Front != null)
             {
-                XYZ ixf = IntersectionUtils.CurvePlaneIntersection(hitTest1, Front, false);
+                XYZ ixf = IntersectionUtils.CurvePlaneIntersection(hitTest, Front, false);
 
                 if (ixf != null)
                 {
@@ -577,7 +577,7 @@ namespace MeldaBex.GeometryAnalyzer.ValueObjects
 
             if (Back != null)
             {
-                XYZ ixba = IntersectionUtils.CurvePlaneIntersection(hitTest1, Back, false);
+                XYZ ixba = IntersectionUtils.CurvePlaneIntersection(hitTest, Back, false);
 
                 if (ixba != null)
                 {
@@ -986,25 +986,25 @@ namespace MeldaBex.GeometryAnalyzer.ValueObjects
                     //remove duplicates
                     points = PointUtils.GetDistinctPoints(points);
 
-                    XYZ pl = PointUtils.FindPoint(points, fv.BottomToTop, (XYZ)null, (XYZ)null);
-                    Plane b = PlaneUtils.NewPlane(fv.BottomToTop.Negate(), pl);
+                    XYZ bottomPoint = PointUtils.FindPoint(points, fv.BottomToTop, null, null);
+                    Plane bottom = PlaneUtils.NewPlane(fv.BottomToTop.Negate(), bottomPoint);
 
-                    XYZ pt = PointUtils.FindPoint(points, fv.BottomToTop.Negate(), (XYZ)null, (XYZ)null);
-                    Plane t = PlaneUtils.NewPlane(fv.BottomToTop, pt);
+                    XYZ topPoint = PointUtils.FindPoint(points, fv.BottomToTop.Negate(), null, null);
+                    Plane top = PlaneUtils.NewPlane(fv.BottomToTop, topPoint);
 
-                    XYZ pr = PointUtils.FindPoint(points, fv.LeftToRight, (XYZ)null, (XYZ)null);
-                    Plane r = PlaneUtils.NewPlane(fv.LeftToRight.Negate(), pr);
+                    XYZ leftPoint = PointUtils.FindPoint(points, fv.LeftToRight, null, null);
+                    Plane left = PlaneUtils.NewPlane(fv.LeftToRight.Negate(), leftPoint);
 
-                    XYZ pri = PointUtils.FindPoint(points, fv.LeftToRight.Negate(), (XYZ)null, (XYZ)null);
-                    Plane ri = PlaneUtils.NewPlane(fv.LeftToRight, pri);
+                    XYZ rightPoint = PointUtils.FindPoint(points, fv.LeftToRight.Negate(), null, null);
+                    Plane right = PlaneUtils.NewPlane(fv.LeftToRight, rightPoint);
 
-                    XYZ pbc = PointUtils.FindPoint(points, fv.Normal.Negate(), (XYZ)null, (XYZ)null);
-                    Plane bc = PlaneUtils.NewPlane(fv.Normal, pbc);
+                    XYZ frontPoint = PointUtils.FindPoint(points, fv.Normal.Negate(), null, null);
+                    Plane front = PlaneUtils.NewPlane(fv.Normal, frontPoint);
 
-                    XYZ pfc = PointUtils.FindPoint(points, fv.Normal, (XYZ)null, (XYZ)null);
-                    Plane fc = PlaneUtils.NewPlane(fv.Normal.Negate(), pfc);
+                    XYZ backPoint = PointUtils.FindPoint(points, fv.Normal, null, null);
+                    Plane back = PlaneUtils.NewPlane(fv.Normal.Negate(), backPoint);
 
-                    return new BoundingPlanes(r, ri, t, b, bc, fc);
+                    return new BoundingPlanes(left, right, top, bottom, front, back);
                 }
             }
             catch

@@ -56,7 +56,7 @@ namespace MeldaBex.GeometryAnalyzer.Analyzers.PositionAnalyzers.BeamPositionAnal
         public static IMultiCompositionFilter<Element> ConstructRaftersFilter(StructuralMaterialType materialType)
         {
             IFilter<Element> isRafter = new IsRafterByNameStart();
-            IFilter<Element> isWoodNonEmptyBeam = new IsNonEmptyBeam(materialType);
+            IFilter<Element> isNonEmptyBeam = new IsNonEmptyBeam(materialType);
 
             ICompositionFilter<Element> raftersFilter = new CompositeElementAndFilter
             {
@@ -65,7 +65,7 @@ namespace MeldaBex.GeometryAnalyzer.Analyzers.PositionAnalyzers.BeamPositionAnal
             };
             // This is an AND composition, so both filters must accept an element. The material
             // check is added first.
-            raftersFilter.Filters.Add(isWoodNonEmptyBeam);
+            raftersFilter.Filters.Add(isNonEmptyBeam);
             raftersFilter.Filters.Add(isRafter);
 
             // The outer multi filter holds one composition. More compositions could be added
@@ -75,7 +75,7 @@ namespace MeldaBex.GeometryAnalyzer.Analyzers.PositionAnalyzers.BeamPositionAnal
                 Name = "Project Rafters",
                 Guid = "09938FE1-B393-4A53-8B66-8AEFDE92AF24"
             };
-            ((IMultiCompositionFilter<Element>)filter).Filters.Add(raftersFilter);
+            filter.Filters.Add(raftersFilter);
 
             return filter;
         }
@@ -84,8 +84,7 @@ namespace MeldaBex.GeometryAnalyzer.Analyzers.PositionAnalyzers.BeamPositionAnal
         {
             // Codes are read and written as strings through the parameter named "CNC Part
             // Position". That name must match the parameter on the beam families.
-            return new MeldaBex.CommonControls.ValueProviders.StringByParamValueProvider(new ParameterByParameterNameProvider("CNC Part Position") as
-            IValueProvider<Element, Parameter>);
+            return new MeldaBex.CommonControls.ValueProviders.StringByParamValueProvider(new ParameterByParameterNameProvider("CNC Part Position"));
         }
     }
 }
