@@ -46,21 +46,21 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                         var projected = ProjectionUtils.CurveProjectionOnPlane(edge.AsCurve(), beamM.BP.Left);
 
                         // Once projected onto the left plane, the edge must run along the normal
-                        // of one of the side planes; d records which side that is.
+                        // of one of the side planes; edgeDirectionSide records which side that is.
                         if (projected != null && beamM.BP.SidePlanes.Any(x => VectorUtils.IsVectorsEqualAnySide(x.Normal, projected.GetVectorOfCurve())))
                         {
                             var vec = projected.GetVectorOfCurve();
 
-                            var d = CutPosition.None;
-                            if (beamM.BP.FindPlaneByNormal(vec, ref d) != null && d != CutPosition.None)
+                            var edgeDirectionSide = CutPosition.None;
+                            if (beamM.BP.FindPlaneByNormal(vec, ref edgeDirectionSide) != null && edgeDirectionSide != CutPosition.None)
                             {
-                                var actualVec = beamM.LoctionLineDirection();
+                                var beamDirection = beamM.LoctionLineDirection();
 
                                 // Lines of length 1000000 in both directions from the face centre,
                                 // along the beam axis, make sure the left and right planes are hit
                                 // whichever way the axis points.
-                                var plLine = LineUtils.NewLine(cutFace1.C, cutFace1.C + actualVec * 1000000, true);
-                                var plLine2 = LineUtils.NewLine(cutFace1.C, cutFace1.C + actualVec.Negate() * 1000000, true);
+                                var plLine = LineUtils.NewLine(cutFace1.C, cutFace1.C + beamDirection * 1000000, true);
+                                var plLine2 = LineUtils.NewLine(cutFace1.C, cutFace1.C + beamDirection.Negate() * 1000000, true);
 
                                 var intSecPointLeft = IntersectionUtils.CurvePlaneIntersection(plLine, beamM.BP.Left, false) ?? IntersectionUtils.CurvePlaneIntersection(plLine2, beamM.BP.Left, false);
                                 var intSecPointRight = IntersectionUtils.CurvePlaneIntersection(plLine, beamM.BP.Right, false) ?? IntersectionUtils.CurvePlaneIntersection(plLine2, beamM.BP.Right, false);
@@ -70,20 +70,20 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                                     // The side closer to the first face's centre sets the
                                     // orientation; when the distances are equal the result is
                                     // Right.
-                                    var d2 = intSecPointLeft.DistanceTo(cutFace1.C) < intSecPointRight.DistanceTo(cutFace1.C) ? CutPosition.Left : CutPosition.Right;
-                                    var planeByPosition = beamM.BP.GetBoundingPlaneByPosition(d2);
+                                    var nearerEndSide = intSecPointLeft.DistanceTo(cutFace1.C) < intSecPointRight.DistanceTo(cutFace1.C) ? CutPosition.Left : CutPosition.Right;
+                                    var planeByPosition = beamM.BP.GetBoundingPlaneByPosition(nearerEndSide);
 
                                     // An edge running toward top or bottom measures the cut from
                                     // the back plane; any other direction measures it from the top
                                     // plane.
-                                    var d1 = d == CutPosition.Bottom || d == CutPosition.Top ? CutPosition.Back : CutPosition.Top;
-                                    var referenceSide = d1 == CutPosition.Back ? CutPosition.Front : CutPosition.Back;
+                                    var measuredFromSide = edgeDirectionSide == CutPosition.Bottom || edgeDirectionSide == CutPosition.Top ? CutPosition.Back : CutPosition.Top;
+                                    var referenceSide = measuredFromSide == CutPosition.Back ? CutPosition.Front : CutPosition.Back;
 
-                                    var frontPlane = beamM.BP.GetBoundingPlaneByPosition(d1);
+                                    var frontPlane = beamM.BP.GetBoundingPlaneByPosition(measuredFromSide);
                                     var backPlane = frontPlane != null ? beamM.BP.FindPlaneByNormal(frontPlane.Normal.Negate()) : null;
 
                                     var cutChangingPlane = beamM.BP.GetBoundingPlaneByPosition(referenceSide);
-                                    var playbottomAnyByNormal = cutChangingPlane != null ? beamM.BP.FindPlaneByNormal(cutChangingPlane.Normal.Negate()) : null;
+                                    var oppositeReferencePlane = cutChangingPlane != null ? beamM.BP.FindPlaneByNormal(cutChangingPlane.Normal.Negate()) : null;
 
                                     if (frontPlane != null && cutChangingPlane != null)
                                     {
@@ -101,26 +101,26 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                                         FaceInfo.GetVectorsOnConnectedFaces(f1, f2, ref vector1, ref vector2, beamM.Beam.Document.Application.ShortCurveTolerance);
 
                                         var vCutOp = new VCutOperation(cut);
-                                        vCutOp.Orientation = d2 == CutPosition.Left ? VectorDirection.Left : VectorDirection.Right;
+                                        vCutOp.Orientation = nearerEndSide == CutPosition.Left ? VectorDirection.Left : VectorDirection.Right;
                                         vCutOp.ReferenceSide = referenceSide;
 
-                                        // x is where the shared edge, treated as unbounded, meets
+                                        // referenceSidePoint is where the shared edge, treated as unbounded, meets
                                         // the reference-side plane; every distance and angle below
-                                        // is measured from x.
-                                        var x = IntersectionUtils.CurvePlaneIntersection(edge.AsCurve(), cutChangingPlane, true);
-                                        if (x != null)
+                                        // is measured from referenceSidePoint.
+                                        var referenceSidePoint = IntersectionUtils.CurvePlaneIntersection(edge.AsCurve(), cutChangingPlane, true);
+                                        if (referenceSidePoint != null)
                                         {
-                                            vCutOp.DistanceFromStart = CutParsingHelperUtils.DistanceFromStart(x, beamM.BP.StartPlaneForDistance);
+                                            vCutOp.DistanceFromStart = CutParsingHelperUtils.DistanceFromStart(referenceSidePoint, beamM.BP.StartPlaneForDistance);
 
                                             // The distance is measured to frontPlane, whatever the
                                             // property name suggests.
-                                            vCutOp.CutCenterDistanceFromRightSide = x.DistanceTo(ProjectionUtils.PointProjectionOnPlane(frontPlane, x));
+                                            vCutOp.CutCenterDistanceFromRightSide = referenceSidePoint.DistanceTo(ProjectionUtils.PointProjectionOnPlane(frontPlane, referenceSidePoint));
 
-                                            var extendedEdge = LineUtils.LengthenLineToPoint((edge.AsCurve() as Line), x);
+                                            var extendedEdge = LineUtils.LengthenLineToPoint((edge.AsCurve() as Line), referenceSidePoint);
 
                                             if (extendedEdge != null)
                                             {
-                                                var edgeStartToPoint = extendedEdge.GetVectorFromPoint(x);
+                                                var edgeStartToPoint = extendedEdge.GetVectorFromPoint(referenceSidePoint);
                                                 if (edgeStartToPoint != null)
                                                 {
                                                     // Angle1 and Angle2 get the same value because both
@@ -131,17 +131,17 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                                                     // units.
                                                     MyUnit.ConvertFromApiWithRounding(vCutOp.Angle1, DisplayUnitType.DUT_DECIMAL_DEGREES, UnitType.UT_Angle, beamM.Beam.Document, true, false);
 
-                                                    // y is where the edge meets the plane opposite the
+                                                    // oppositeSidePoint is where the edge meets the plane opposite the
                                                     // reference side. If that plane is missing, the null
                                                     // passed on here raises an exception that the catch
                                                     // turns into an empty result.
-                                                    var y = IntersectionUtils.CurvePlaneIntersection(edge.AsCurve(), playbottomAnyByNormal, true);
+                                                    var oppositeSidePoint = IntersectionUtils.CurvePlaneIntersection(edge.AsCurve(), oppositeReferencePlane, true);
 
-                                                    var edgeStartToPoint2 = (LineUtils.LengthenLineToPoint((edge.AsCurve() as Line), y)).GetVectorFromPoint(y).Negate();
-                                                    var bottom_any_plane = PlaneUtils.NewPlane(edgeStartToPoint2, y);
+                                                    var edgeStartToPoint2 = (LineUtils.LengthenLineToPoint((edge.AsCurve() as Line), oppositeSidePoint)).GetVectorFromPoint(oppositeSidePoint).Negate();
+                                                    var bottom_any_plane = PlaneUtils.NewPlane(edgeStartToPoint2, oppositeSidePoint);
 
                                                     // Both bevels are measured about the reversed edge
-                                                    // direction taken at y, one from each face's vector
+                                                    // direction taken at oppositeSidePoint, one from each face's vector
                                                     // to the side-plane normal.
                                                     vCutOp.Bevel1 = vector1.AngleOnPlaneTo(planeByPosition.Normal, edgeStartToPoint2); //start Angle calculation
                                                     vCutOp.Bevel2 = planeByPosition.Normal.AngleOnPlaneTo(vector2, edgeStartToPoint2); //end Angle calculation
