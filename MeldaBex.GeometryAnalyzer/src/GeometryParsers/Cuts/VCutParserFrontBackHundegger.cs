@@ -23,7 +23,7 @@ using MeldaBex.CommonControls.coreProcedures.GeometryAnalyser;
 namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
 {
     /// <summary>
-    /// Same geometry as the BTLX parser, except that ReferenceSide is d1 itself and, on the right
+    /// Same geometry as the BTLX parser, except that ReferenceSide is measuredFromSide itself and, on the right
     /// side, the angles are measured with every vector reversed.
     /// </summary>
     public class VCutParserFrontBackHundegger : ICutParser
@@ -47,13 +47,13 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                         {
                             var vec = projected.GetVectorOfCurve();
 
-                            var d = CutPosition.None;
-                            if (beamM.BP.FindPlaneByNormal(vec, ref d) != null && d != CutPosition.None)
+                            var edgeDirectionSide = CutPosition.None;
+                            if (beamM.BP.FindPlaneByNormal(vec, ref edgeDirectionSide) != null && edgeDirectionSide != CutPosition.None)
                             {
-                                var actualVec = beamM.LoctionLineDirection();
+                                var beamDirection = beamM.LoctionLineDirection();
 
-                                var plLine = LineUtils.NewLine(cutFace1.C, cutFace1.C + actualVec * 1000000, true);
-                                var plLine2 = LineUtils.NewLine(cutFace1.C, cutFace1.C + actualVec.Negate() * 1000000, true);
+                                var plLine = LineUtils.NewLine(cutFace1.C, cutFace1.C + beamDirection * 1000000, true);
+                                var plLine2 = LineUtils.NewLine(cutFace1.C, cutFace1.C + beamDirection.Negate() * 1000000, true);
 
                                 var intSecPointLeft = IntersectionUtils.CurvePlaneIntersection(plLine, beamM.BP.Left, false) ?? IntersectionUtils.CurvePlaneIntersection(plLine2, beamM.BP.Left, false);
                                 var intSecPointRight = IntersectionUtils.CurvePlaneIntersection(plLine, beamM.BP.Right, false) ?? IntersectionUtils.CurvePlaneIntersection(plLine2, beamM.BP.Right, false);
@@ -62,17 +62,17 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                                 {
                                     // The side nearer the centre of the first face decides whether
                                     // the angles below use the left or the mirrored formulas.
-                                    var d2 = intSecPointLeft.DistanceTo(cutFace1.C) < intSecPointRight.DistanceTo(cutFace1.C) ? CutPosition.Left : CutPosition.Right;
-                                    var planeByPosition = beamM.BP.GetBoundingPlaneByPosition(d2);
+                                    var nearerEndSide = intSecPointLeft.DistanceTo(cutFace1.C) < intSecPointRight.DistanceTo(cutFace1.C) ? CutPosition.Left : CutPosition.Right;
+                                    var planeByPosition = beamM.BP.GetBoundingPlaneByPosition(nearerEndSide);
 
-                                    var d1 = d == CutPosition.Bottom || d == CutPosition.Top ? CutPosition.Back : CutPosition.Top;
-                                    var referenceSide = d1 == CutPosition.Back ? CutPosition.Front : CutPosition.Back;
+                                    var measuredFromSide = edgeDirectionSide == CutPosition.Bottom || edgeDirectionSide == CutPosition.Top ? CutPosition.Back : CutPosition.Top;
+                                    var referenceSide = measuredFromSide == CutPosition.Back ? CutPosition.Front : CutPosition.Back;
 
-                                    var frontPlane = beamM.BP.GetBoundingPlaneByPosition(d1);
+                                    var frontPlane = beamM.BP.GetBoundingPlaneByPosition(measuredFromSide);
                                     var backPlane = frontPlane != null ? beamM.BP.FindPlaneByNormal(frontPlane.Normal.Negate()) : null;
 
                                     var cutChangingPlane = beamM.BP.GetBoundingPlaneByPosition(referenceSide);
-                                    var playbottomAnyByNormal = cutChangingPlane != null ? beamM.BP.FindPlaneByNormal(cutChangingPlane.Normal.Negate()) : null;
+                                    var oppositeReferencePlane = cutChangingPlane != null ? beamM.BP.FindPlaneByNormal(cutChangingPlane.Normal.Negate()) : null;
 
                                     if (frontPlane != null && cutChangingPlane != null)
                                     {
@@ -90,32 +90,32 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                                         FaceInfo.GetVectorsOnConnectedFaces(f1, f2, ref vector1, ref vector2, beamM.Beam.Document.Application.ShortCurveTolerance);
 
                                         var vCutOp = new VCutOperation(cut);
-                                        vCutOp.Orientation = d2 == CutPosition.Left ? VectorDirection.Left : VectorDirection.Right;
-                                        // Here the reference side is the measuring plane d1
+                                        vCutOp.Orientation = nearerEndSide == CutPosition.Left ? VectorDirection.Left : VectorDirection.Right;
+                                        // Here the reference side is the measuring plane measuredFromSide
                                         // itself, not the side opposite it.
-                                        vCutOp.ReferenceSide = d1;
+                                        vCutOp.ReferenceSide = measuredFromSide;
 
-                                        // The cut point still lies on the plane opposite d1, even
-                                        // though d1 is reported as the reference side.
-                                        var x = IntersectionUtils.CurvePlaneIntersection(edge.AsCurve(), cutChangingPlane, true);
-                                        if (x != null)
+                                        // The cut point still lies on the plane opposite measuredFromSide, even
+                                        // though measuredFromSide is reported as the reference side.
+                                        var referenceSidePoint = IntersectionUtils.CurvePlaneIntersection(edge.AsCurve(), cutChangingPlane, true);
+                                        if (referenceSidePoint != null)
                                         {
-                                            vCutOp.DistanceFromStart = CutParsingHelperUtils.DistanceFromStart(x, beamM.BP.StartPlaneForDistance);
+                                            vCutOp.DistanceFromStart = CutParsingHelperUtils.DistanceFromStart(referenceSidePoint, beamM.BP.StartPlaneForDistance);
 
-                                            vCutOp.CutCenterDistanceFromRightSide = x.DistanceTo(ProjectionUtils.PointProjectionOnPlane(frontPlane, x));
+                                            vCutOp.CutCenterDistanceFromRightSide = referenceSidePoint.DistanceTo(ProjectionUtils.PointProjectionOnPlane(frontPlane, referenceSidePoint));
 
-                                            var extendedEdge = LineUtils.LengthenLineToPoint((edge.AsCurve() as Line), x);
+                                            var extendedEdge = LineUtils.LengthenLineToPoint((edge.AsCurve() as Line), referenceSidePoint);
 
                                             if (extendedEdge != null)
                                             {
-                                                var edgeStartToPoint = extendedEdge.GetVectorFromPoint(x);
+                                                var edgeStartToPoint = extendedEdge.GetVectorFromPoint(referenceSidePoint);
                                                 if (edgeStartToPoint != null)
                                                 {
                                                     // On the left side the angle is taken from the
                                                     // inward left normal. The right case negates the
                                                     // reference and the rotation axis so that it comes
                                                     // out as a mirrored, comparable value.
-                                                    if (d2 == CutPosition.Left)
+                                                    if (nearerEndSide == CutPosition.Left)
                                                     {
                                                         vCutOp.Angle1 = planeByPosition.Normal.Negate().AngleOnPlaneTo(edgeStartToPoint, frontPlane.Normal);
                                                         vCutOp.Angle2 = planeByPosition.Normal.Negate().AngleOnPlaneTo(edgeStartToPoint, frontPlane.Normal);
@@ -131,15 +131,15 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
 
                                                     // When the opposite plane is null, the exception
                                                     // thrown here is caught and the result is empty.
-                                                    var y = IntersectionUtils.CurvePlaneIntersection(edge.AsCurve(), playbottomAnyByNormal, true);
+                                                    var oppositeSidePoint = IntersectionUtils.CurvePlaneIntersection(edge.AsCurve(), oppositeReferencePlane, true);
 
-                                                    var edgeStartToPoint2 = (LineUtils.LengthenLineToPoint((edge.AsCurve() as Line), y)).GetVectorFromPoint(y).Negate();
-                                                    var bottom_any_plane = PlaneUtils.NewPlane(edgeStartToPoint2, y);
+                                                    var edgeStartToPoint2 = (LineUtils.LengthenLineToPoint((edge.AsCurve() as Line), oppositeSidePoint)).GetVectorFromPoint(oppositeSidePoint).Negate();
+                                                    var bottom_any_plane = PlaneUtils.NewPlane(edgeStartToPoint2, oppositeSidePoint);
 
                                                     // On the right side all three vectors are negated,
                                                     // which mirrors the bevel measurement to match the
                                                     // left case.
-                                                    if (d2 == CutPosition.Left)
+                                                    if (nearerEndSide == CutPosition.Left)
                                                     {
                                                         vCutOp.Bevel1 = vector1.AngleOnPlaneTo(planeByPosition.Normal, edgeStartToPoint2); //start Angle calculation
                                                         vCutOp.Bevel2 = planeByPosition.Normal.AngleOnPlaneTo(vector2, edgeStartToPoint2); //end Angle calculation
@@ -199,14 +199,14 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                         {
                             var vec = projected.GetVectorOfCurve();
 
-                            var d = CutPosition.None;
-                            var plane = bp.FindPlaneByNormal(vec, ref d);
+                            var edgeDirectionSide = CutPosition.None;
+                            var edgeDirectionPlane = bp.FindPlaneByNormal(vec, ref edgeDirectionSide);
 
-                            // plane1 is not checked for null, so an unknown position throws, and
+                            // endPlane is not checked for null, so an unknown position throws, and
                             // the exception is caught and returns false.
-                            var plane1 = bp.GetBoundingPlaneByPosition(position);
+                            var endPlane = bp.GetBoundingPlaneByPosition(position);
 
-                            if (plane != null && d != CutPosition.None)
+                            if (edgeDirectionPlane != null && edgeDirectionSide != CutPosition.None)
                             {
                                 var f1 = cutFace1;
                                 var f2 = cutFace2;
@@ -215,9 +215,9 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                                 // Sorts the faces into left and right about the side normal, seen
                                 // relative to the end plane, so that the angle below has a fixed
                                 // sign.
-                                FaceInfo.GetAndDefineLeftRightFaceAndVector(plane.Normal, plane1.Normal, ref f1, ref f2, ref v1, ref v2);
+                                FaceInfo.GetAndDefineLeftRightFaceAndVector(edgeDirectionPlane.Normal, endPlane.Normal, ref f1, ref f2, ref v1, ref v2);
 
-                                return v1.AngleOnPlaneTo(v2, plane.Normal) < Math.PI;
+                                return v1.AngleOnPlaneTo(v2, edgeDirectionPlane.Normal) < Math.PI;
                             }
                         }
                     }
