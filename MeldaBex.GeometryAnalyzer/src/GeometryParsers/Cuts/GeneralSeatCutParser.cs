@@ -100,12 +100,12 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                 Plane midPlane = PlaneUtils.NewPlane(rightSidePlane.Normal, CurveUtils.GetMiddlePointOfCurve(beamM.BP.CenterL));
 
                 var facesWithCutCenterPlaneIntersection = new List<Tuple<Curve, FaceInfo>>();
-                foreach (var centerFace in cut.CutFaces)
+                foreach (var cutFace in cut.CutFaces)
                 {
-                    var intersection = CutParsingHelperUtils.FindFacePlaneIntersectionCurveByEdges(centerFace, midPlane) as Line;
+                    var intersection = CutParsingHelperUtils.FindFacePlaneIntersectionCurveByEdges(cutFace, midPlane) as Line;
                     if (!(intersection is null))
                     {
-                        facesWithCutCenterPlaneIntersection.Add(new Tuple<Curve, FaceInfo>(intersection, centerFace));
+                        facesWithCutCenterPlaneIntersection.Add(new Tuple<Curve, FaceInfo>(intersection, cutFace));
                     }
                 }
 
@@ -164,21 +164,21 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                             // The first and last projected points after sorting along the right
                             // normal mark the two ends of the notch; the 10-unit lines only serve
                             // to give a direction for the plane intersections.
-                            var cutMidLineProjTmp = LineUtils.NewLineBound(projectedLowerEdgePoints.FirstOrDefault(), projectedLowerEdgePoints.FirstOrDefault() + connectedEdgeDirection * 10);
-                            var cutMidLineProjMain = LineUtils.NewLineBound(projectedLowerEdgePoints.LastOrDefault(), projectedLowerEdgePoints.LastOrDefault() + connectedEdgeDirection * 10);
+                            var leftSideCurve = LineUtils.NewLineBound(projectedLowerEdgePoints.FirstOrDefault(), projectedLowerEdgePoints.FirstOrDefault() + connectedEdgeDirection * 10);
+                            var rightSideCurve = LineUtils.NewLineBound(projectedLowerEdgePoints.LastOrDefault(), projectedLowerEdgePoints.LastOrDefault() + connectedEdgeDirection * 10);
 
-                            var insertionPointLeftPlane = IntersectionUtils.CurvePlaneIntersection(cutMidLineProjTmp, rightSidePlane, true);
-                            var insertionPointLeftposR = IntersectionUtils.CurvePlaneIntersection(cutMidLineProjTmp, leftSidePlane, true);
+                            var leftBottomPoint = IntersectionUtils.CurvePlaneIntersection(leftSideCurve, rightSidePlane, true);
+                            var leftTopPoint = IntersectionUtils.CurvePlaneIntersection(leftSideCurve, leftSidePlane, true);
 
-                            var insertionPointRightPlane = IntersectionUtils.CurvePlaneIntersection(cutMidLineProjMain, rightSidePlane, true);
-                            var insertionPointRightposR = IntersectionUtils.CurvePlaneIntersection(cutMidLineProjMain, leftSidePlane, true);
+                            var rightBottomPoint = IntersectionUtils.CurvePlaneIntersection(rightSideCurve, rightSidePlane, true);
+                            var rightTopPoint = IntersectionUtils.CurvePlaneIntersection(rightSideCurve, leftSidePlane, true);
 
                             // All four corners are needed to build the edge lines, so if any
                             // side-plane intersection is missing the result is null.
-                            if (insertionPointLeftPlane != null && insertionPointLeftposR != null && insertionPointRightPlane != null && insertionPointRightposR != null)
+                            if (leftBottomPoint != null && leftTopPoint != null && rightBottomPoint != null && rightTopPoint != null)
                             {
-                                cutMidLineProjTmp = LineUtils.NewLineBound(insertionPointLeftPlane, insertionPointLeftposR);
-                                cutMidLineProjMain = LineUtils.NewLineBound(insertionPointRightPlane, insertionPointRightposR);
+                                leftSideCurve = LineUtils.NewLineBound(leftBottomPoint, leftTopPoint);
+                                rightSideCurve = LineUtils.NewLineBound(rightBottomPoint, rightTopPoint);
 
 
 
@@ -203,11 +203,11 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
 
 
 
-                                cutRes.LeftSideCenterFaceCurve = cutMidLineProjTmp;
-                                cutRes.RightSideCenterFaceCurve = cutMidLineProjMain;
+                                cutRes.LeftSideCenterFaceCurve = leftSideCurve;
+                                cutRes.RightSideCenterFaceCurve = rightSideCurve;
 
-                                cutRes.TopSideCenterFaceCurve = LineUtils.NewLineBound(insertionPointLeftposR, insertionPointRightposR);
-                                cutRes.BottomSideCenterFaceCurve = LineUtils.NewLineBound(insertionPointLeftPlane, insertionPointRightPlane);
+                                cutRes.TopSideCenterFaceCurve = LineUtils.NewLineBound(leftTopPoint, rightTopPoint);
+                                cutRes.BottomSideCenterFaceCurve = LineUtils.NewLineBound(leftBottomPoint, rightBottomPoint);
 
                                 cutRes.InsertionPoint = cutRes.BottomSideCenterFaceCurve.GetMiddlePointOfCurve();
 
