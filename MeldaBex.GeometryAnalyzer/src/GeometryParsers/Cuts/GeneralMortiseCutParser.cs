@@ -92,9 +92,9 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
 
                                     if (p0 != null)
                                     {
-                                        XYZ pP3 = ProjectionUtils.PointProjectionOnPlane(rightSidePlane, p0);
+                                        XYZ rightSideProjection = ProjectionUtils.PointProjectionOnPlane(rightSidePlane, p0);
 
-                                        if (pP3 != null)
+                                        if (rightSideProjection != null)
                                         {
                                             Line location_Line =  LineUtils.MakeLineUnbound(beamM.LC_by_Solids as Line);
 
@@ -106,8 +106,8 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                                             // A segment 1000 units long into the beam, in the
                                             // internal length units, meant to reach the cut bottom
                                             // face.
-                                            XYZ pPoint = p0 + (cutPositionPlane.Normal.Negate() * 1000);
-                                            Line cutDepthLine = LineUtils.NewLine(p0, pPoint,true);
+                                            XYZ depthLineEnd = p0 + (cutPositionPlane.Normal.Negate() * 1000);
+                                            Line cutDepthLine = LineUtils.NewLine(p0, depthLineEnd,true);
 
                                             XYZ pDepth = ProjectionUtils.PointProjectionOnPlane(oppositePlane, p0);
                                             // Default depth is the full distance to the opposite
@@ -163,7 +163,7 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                                                     mortise.CutPositionPlane = cutPositionPlane;
                                                     mortise.LeftSidePlane = leftSidePlane;
                                                     mortise.RightSidePlane = rightSidePlane;
-                                                    mortise.DistanceFromReferenceSide = p0.DistanceTo(pP3);
+                                                    mortise.DistanceFromReferenceSide = p0.DistanceTo(rightSideProjection);
                                                     mortise.CutDepth = depth;
                                                     mortise.InsertionPoint = p0;
                                                     mortise.DepthPoint = pDepth;
