@@ -43,8 +43,8 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
 
                         if (otherFace != null && !otherFace.F.GetPointsOfFaceEadges().IsNullOrEmptyIList())
                         {
-                            Plane omPlane = null;
-                            Plane reference_LeftRightSidePlane = CutParsingHelperUtils.GetPlaneForOpeningCenterDistanceFromSide(BeamData, cut.Position, ref omPlane);
+                            Plane crossMeas2Plane = null;
+                            Plane reference_LeftRightSidePlane = CutParsingHelperUtils.GetPlaneForOpeningCenterDistanceFromSide(BeamData, cut.Position, ref crossMeas2Plane);
                             if (reference_LeftRightSidePlane != null)
                             {
                                 // Width is measured against the other non-side position the cut
