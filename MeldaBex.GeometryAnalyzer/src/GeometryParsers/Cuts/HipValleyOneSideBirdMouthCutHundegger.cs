@@ -25,40 +25,40 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
         {
             try
             {
-                var obs = CalculateInitialInfo(beamM, cut);
-                if (obs == null)
+                var initialInfo = CalculateInitialInfo(beamM, cut);
+                if (initialInfo == null)
                     return new List<ICut>();
                 // The plane opposite the angle plane bounds the notch on its other side; its edges
                 // on the main face set the purlin distances further down.
-                Plane other = beamM.BP.FindPlaneByNormal(obs.AnglePlane.Normal.Negate());
-                double angle = obs.MainFI.N.AngleOnPlaneTo(obs.PositionPlane.Normal, obs.AnglePlane.Normal);
-                FaceInfo mainFace = obs.MainFI;
-                List<Edge> edges = mainFace.ExtractEagesOnPlane(obs.AnglePlane);
+                Plane other = beamM.BP.FindPlaneByNormal(initialInfo.AnglePlane.Normal.Negate());
+                double angle = initialInfo.MainFI.N.AngleOnPlaneTo(initialInfo.PositionPlane.Normal, initialInfo.AnglePlane.Normal);
+                FaceInfo mainFace = initialInfo.MainFI;
+                List<Edge> edges = mainFace.ExtractEagesOnPlane(initialInfo.AnglePlane);
                 List<Edge> secondEdges = mainFace.ExtractEagesOnPlane(other);
                 if (!edges.IsNullOrEmptyIList() && !secondEdges.IsNullOrEmptyIList())
                 {
                     List<XYZ> points = CurveUtils.GetPointsOfCurves(EdgeUtils.GetEdgesAsCurves(edges), false, true, false);
                     if (!points.IsNullOrEmptyIList())
                     {
-                        points = PointUtils.SortPointsInDirection(points, obs.PositionPlane.Normal.Negate());
-                        XYZ mostNeededPoint = points.Last();
+                        points = PointUtils.SortPointsInDirection(points, initialInfo.PositionPlane.Normal.Negate());
+                        XYZ notchPoint = points.Last();
                         // The notch point is moved 0.001 internal units towards the right side
                         // before the distance and height are measured from it.
-                        mostNeededPoint += 0.001 * beamM.BP.Right.Normal;
+                        notchPoint += 0.001 * beamM.BP.Right.Normal;
                         var direction = VectorDirection.Vertical;
                         // An angle below a right angle between the main face normal and the
                         // position plane normal marks the notch as diagonal; a right angle or more
                         // keeps it vertical.
                         if (angle < Constants.HALF_PI)
                             direction = VectorDirection.Diagonal;
-                        if (mostNeededPoint != null)
+                        if (notchPoint != null)
                         {
-                            double distanceFromStart = CutParsingHelperUtils.DistanceFromStart(mostNeededPoint, beamM.BP.StartPlaneForDistance);
-                            double ridgeHeight = mostNeededPoint.DistanceTo(ProjectionUtils.PointProjectionOnPlane(obs.PositionPlane, mostNeededPoint));
+                            double distanceFromStart = CutParsingHelperUtils.DistanceFromStart(notchPoint, beamM.BP.StartPlaneForDistance);
+                            double ridgeHeight = notchPoint.DistanceTo(ProjectionUtils.PointProjectionOnPlane(initialInfo.PositionPlane, notchPoint));
                             // The connection line is lengthened by 1000000 at each end so that it
                             // meets both side planes even when the edge stops short of them.
-                            Line extendedConnectionLine = LineUtils.LengthenLine(obs.ConnectionLine, 1000000, 1000000);
-                            XYZ intResLeft = IntersectionUtils.CurvePlaneIntersection(extendedConnectionLine, obs.AnglePlane, false);
+                            Line extendedConnectionLine = LineUtils.LengthenLine(initialInfo.ConnectionLine, 1000000, 1000000);
+                            XYZ intResLeft = IntersectionUtils.CurvePlaneIntersection(extendedConnectionLine, initialInfo.AnglePlane, false);
                             XYZ intResRight = IntersectionUtils.CurvePlaneIntersection(extendedConnectionLine, other, false);
                             // The right vector runs from where the extended line meets the angle
                             // plane to where it meets the opposite plane, giving the ridge
@@ -80,10 +80,10 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                                 }
                                 BirdMouthHipValley bird = new BirdMouthHipValley(cut);
                                 bird.Orientation = direction;
-                                bird.DistanceFromStart = CutParsingHelperUtils.DistanceFromStart(mostNeededPoint, beamM.BP.StartPlaneForDistance);
+                                bird.DistanceFromStart = CutParsingHelperUtils.DistanceFromStart(notchPoint, beamM.BP.StartPlaneForDistance);
                                 bird.Type = type;
                                 bird.CutPosition = cut.Position;
-                                bird.Bevel = obs.BevelAngle;
+                                bird.Bevel = initialInfo.BevelAngle;
                                 bird.AngleRight = angleRight;
                                 bird.CutCenterDistanceFromRightSide = 0;
                                 bird.RidgeHeight = ridgeHeight;
@@ -93,8 +93,8 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                                 // The line runs parallel to the connection line through the
                                 // opposite-side point farthest from the notch point, so the
                                 // perpendicular distance to it is the seat width across the notch.
-                                Line morePointLine = LineUtils.NewLineUnbound(PointUtils.GetMostDistantPoint(EdgeUtils.GetPoints(secondEdges), mostNeededPoint), VectorUtils.GetVectorOfCurve(obs.ConnectionLine));
-                                bird.PurlinRight = mostNeededPoint.DistanceTo(ProjectionUtils.GetPointProjectedWith90Deg(morePointLine, mostNeededPoint));
+                                Line farthestPointLine = LineUtils.NewLineUnbound(PointUtils.GetMostDistantPoint(EdgeUtils.GetPoints(secondEdges), notchPoint), VectorUtils.GetVectorOfCurve(initialInfo.ConnectionLine));
+                                bird.PurlinRight = notchPoint.DistanceTo(ProjectionUtils.GetPointProjectedWith90Deg(farthestPointLine, notchPoint));
                                 // A one-sided notch has one seat, so the left and right purlin
                                 // values are the same.
                                 bird.PurlinLeft = bird.PurlinRight;
@@ -149,29 +149,29 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                                 // Rays are cast 1000000 units from each face centre, along its
                                 // normal and along its in-face direction, to find the beam planes
                                 // that the face is open towards.
-                                Line lRPVonFLAndFr = LineUtils.NewLineBound(cut.CutFaces[0].C, cut.CutFaces[0].C + cut.CutFaces[0].N * 1000000);
-                                Line lRPVonFRAndFr = LineUtils.NewLineBound(cut.CutFaces[1].C, cut.CutFaces[1].C + cut.CutFaces[1].N * 1000000);
-                                Line lRPVonFL = LineUtils.NewLineBound(cut.CutFaces[0].C, cut.CutFaces[0].C + vonFL * 1000000);
-                                Line lRPVonFR = LineUtils.NewLineBound(cut.CutFaces[1].C, cut.CutFaces[1].C + vonFR * 1000000);
-                                List<Tuple<CutPosition, Plane>> intersectigPlanesByLRPVonFLAndFR = beam.BP.FindIntersectingPlanes(lRPVonFLAndFr, true);
-                                List<Tuple<CutPosition, Plane>> intersectigPlanesByLRPVonFRAndFR = beam.BP.FindIntersectingPlanes(lRPVonFRAndFr, true);
+                                Line leftNormalRay = LineUtils.NewLineBound(cut.CutFaces[0].C, cut.CutFaces[0].C + cut.CutFaces[0].N * 1000000);
+                                Line rightNormalRay = LineUtils.NewLineBound(cut.CutFaces[1].C, cut.CutFaces[1].C + cut.CutFaces[1].N * 1000000);
+                                Line leftInFaceRay = LineUtils.NewLineBound(cut.CutFaces[0].C, cut.CutFaces[0].C + vonFL * 1000000);
+                                Line rightInFaceRay = LineUtils.NewLineBound(cut.CutFaces[1].C, cut.CutFaces[1].C + vonFR * 1000000);
+                                List<Tuple<CutPosition, Plane>> leftRayPlanes = beam.BP.FindIntersectingPlanes(leftNormalRay, true);
+                                List<Tuple<CutPosition, Plane>> rightRayPlanes = beam.BP.FindIntersectingPlanes(rightNormalRay, true);
 
-                                intersectigPlanesByLRPVonFLAndFR.AddRange(beam.BP.FindIntersectingPlanes(lRPVonFL, true));
-                                intersectigPlanesByLRPVonFRAndFR.AddRange(beam.BP.FindIntersectingPlanes(lRPVonFR, true));
-                                beam.BP.FindIntersectingPlanes(lRPVonFL, true);
-                                beam.BP.FindIntersectingPlanes(lRPVonFR, true);
-                                if (intersectigPlanesByLRPVonFLAndFR.Count > 0 && intersectigPlanesByLRPVonFRAndFR.Count > 0)
+                                leftRayPlanes.AddRange(beam.BP.FindIntersectingPlanes(leftInFaceRay, true));
+                                rightRayPlanes.AddRange(beam.BP.FindIntersectingPlanes(rightInFaceRay, true));
+                                beam.BP.FindIntersectingPlanes(leftInFaceRay, true);
+                                beam.BP.FindIntersectingPlanes(rightInFaceRay, true);
+                                if (leftRayPlanes.Count > 0 && rightRayPlanes.Count > 0)
                                 {
                                     // Left and right planes, repeated positions, and the planes
                                     // already met by the connection line are removed, so only the
                                     // plane both faces open towards is left.
-                                    intersectigPlanesByLRPVonFLAndFR.RemoveAll(x => x.Item1 == CutPosition.Left || x.Item1 == CutPosition.Right);
-                                    intersectigPlanesByLRPVonFRAndFR.RemoveAll(x => x.Item1 == CutPosition.Left || x.Item1 == CutPosition.Right);
-                                    intersectigPlanesByLRPVonFLAndFR = intersectigPlanesByLRPVonFLAndFR.GroupBy(p => p.Item1).Select(g => g.First()).ToList();
-                                    intersectigPlanesByLRPVonFRAndFR = intersectigPlanesByLRPVonFRAndFR.GroupBy(p => p.Item1).Select(g => g.First()).ToList();
-                                    intersectigPlanesByLRPVonFLAndFR.RemoveAll(x => intersectigPlanesByConnectioEdge.Any(y => y.Item1 == x.Item1));
-                                    intersectigPlanesByLRPVonFRAndFR.RemoveAll(x => intersectigPlanesByConnectioEdge.Any(y => y.Item1 == x.Item1));
-                                    var common = intersectigPlanesByLRPVonFLAndFR.FindAll(x => intersectigPlanesByLRPVonFRAndFR.Find(y => y.Item1 == x.Item1) != null);
+                                    leftRayPlanes.RemoveAll(x => x.Item1 == CutPosition.Left || x.Item1 == CutPosition.Right);
+                                    rightRayPlanes.RemoveAll(x => x.Item1 == CutPosition.Left || x.Item1 == CutPosition.Right);
+                                    leftRayPlanes = leftRayPlanes.GroupBy(p => p.Item1).Select(g => g.First()).ToList();
+                                    rightRayPlanes = rightRayPlanes.GroupBy(p => p.Item1).Select(g => g.First()).ToList();
+                                    leftRayPlanes.RemoveAll(x => intersectigPlanesByConnectioEdge.Any(y => y.Item1 == x.Item1));
+                                    rightRayPlanes.RemoveAll(x => intersectigPlanesByConnectioEdge.Any(y => y.Item1 == x.Item1));
+                                    var common = leftRayPlanes.FindAll(x => rightRayPlanes.Find(y => y.Item1 == x.Item1) != null);
                                     // The notch position has to be one unique side plane that both
                                     // faces share; that plane becomes the position plane.
                                     if (common.Count == 1 && beam.BP.SidePlanes.Any(x => PointUtils.IsTwoPointsEqual(common[0].Item2.Normal, x.Normal)))
