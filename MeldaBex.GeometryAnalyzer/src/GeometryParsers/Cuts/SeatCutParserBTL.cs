@@ -106,16 +106,16 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
 
                     var depthFaceInfo = cut.CutFaces.Find(x => x.GUID != bostomFaceInfo.GUID);
                     var connectionEdge = FaceInfo.GetConnectionEdge(bostomFaceInfo, depthFaceInfo);
-                    var botCenter = bostomFaceInfo.N;
+                    var bottomNormal = bostomFaceInfo.N;
                     // For a cut on the right side the bottom normal is flipped, so that the top
                     // angle is measured from the same side as for left cuts.
                     if (cutPositions.Contains(CutPosition.Right))
                     {
-                        botCenter = bostomFaceInfo.N.Negate();
+                        bottomNormal = bostomFaceInfo.N.Negate();
                     }
                     // RecalculateAngle normalizes the signed in-plane angle; below it is folded
                     // into a range of at most 90 degrees wherever a sine or tangent is taken.
-                    var topAngle = botCenter.AngleOnPlaneTo(cutSide1Plane.Normal, bPlane.Normal).RecalculateAngle();
+                    var topAngle = bottomNormal.AngleOnPlaneTo(cutSide1Plane.Normal, bPlane.Normal).RecalculateAngle();
                     var bottAngle = MyUnit.ConvertFromApiWithRounding(AngleUtils.GetRealAngle(bPlane.Normal, bostomFaceInfo.N), DisplayUnitType.DUT_DECIMAL_DEGREES, UnitType.UT_Angle, doc);
                     var centerPlaneInter = VectorUtils.AreParallel(depthFaceInfo.N, bPlane.Normal);
                     var positionOfCutInCut = CutPosition.None;
@@ -131,7 +131,7 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                         if (!CollectionUtils.IsNullOrEmptyIList(edgesForDist) || !CollectionUtils.IsNullOrEmptyIList(edgesForDist2))
                         {
                             Curve longestCurveFordist = null;
-                            var forDistFirst = false;
+                            var curveFromOppositePlane = false;
                             if (!CollectionUtils.IsNullOrEmptyIList(edgesForDist))
                             {
                                 longestCurveFordist = edgesForDist[0].AsCurve();
@@ -161,7 +161,7 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                                 if (longestCurveFordist == null)
                                 {
                                     longestCurveFordist = edgesForDist2[0].AsCurve();
-                                    forDistFirst = true;
+                                    curveFromOppositePlane = true;
                                 }
                                 else
                                 {
@@ -171,7 +171,7 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                                     if (longestCurveFordist.ApproximateLength < edgesForDist2[0].ApproximateLength && !longestCurveFordist.ApproximateLength.IsDoublesEqual(edgesForDist2[0].ApproximateLength))
                                     {
                                         longestCurveFordist = edgesForDist2[0].AsCurve();
-                                        forDistFirst = true;
+                                        curveFromOppositePlane = true;
                                     }
                                 }
                                 if (edgesForDist2.Count > 1)
@@ -191,7 +191,7 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                                     catch { }
                                 }
                             }
-                            if (!forDistFirst)
+                            if (!curveFromOppositePlane)
                             {
                                 longestCurveFordist.GetMiddlePointOfCurve();
                             }
@@ -215,7 +215,7 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                                 {
                                     drDirection = BeamData.LoctionLineDirection().Negate();
                                 }
-                                var r = projPoint.Add(drDirection.Multiply(dist));
+                                var offsetPoint = projPoint.Add(drDirection.Multiply(dist));
                             }
                             if (longestCurveFordist != null)
                             {
