@@ -284,12 +284,12 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts.CutsRecognizer
 		public static bool IsPosibleRectangularOpening(IParsedBeam beam, CutInfo cut)
 		{
 			List<Edge> lstEdges = null;
-			bool b = FaceInfo.IsClosedLoopOnMainFace(cut.MainFace, cut.CutFaces, ref lstEdges)
+			bool isOpening = FaceInfo.IsClosedLoopOnMainFace(cut.MainFace, cut.CutFaces, ref lstEdges)
 			&& ((cut.CutFaces.Count == 4 && cut.CutFaces.All(x => x.F is PlanarFace)) || (cut.CutFaces.Count == 5 && cut.CutFaces.All(x => x.F is PlanarFace)));
 
 			// Fallback for three faces not taken as a housing: it counts as an opening only if it
 			// goes through and touches neither of the two planes flanking its exit plane.
-			if (!b && cut.CutFaces.Count == 3 && !IsPosibleHousingCutTypeByFaces(beam, cut))
+			if (!isOpening && cut.CutFaces.Count == 3 && !IsPosibleHousingCutTypeByFaces(beam, cut))
 			{
 				List<CutPosition> positions = cut.HostSolidData.BF.FindCutPositions(cut.CutFaces);
 
@@ -298,23 +298,23 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts.CutsRecognizer
 				// found from the face positions.
 				if (CutInfo.CheckIfCutGoesThrough(cut, positions, ref position, false))
 				{
-					Plane p = beam.BP.GetBoundingPlaneByPosition(position);
+					Plane positionPlane = beam.BP.GetBoundingPlaneByPosition(position);
 
 					Plane leftSidePlane = null;
 					Plane rightSidePlane = null;
-					beam.BP.FindLeftRightSidePlanesForCutPossition(p, ref leftSidePlane, ref rightSidePlane);
+					beam.BP.FindLeftRightSidePlanesForCutPossition(positionPlane, ref leftSidePlane, ref rightSidePlane);
 
 					CutPosition leftSidePosition = beam.BP.FindPositionByNormal(leftSidePlane.Normal);
 					CutPosition rightSidePosition = beam.BP.FindPositionByNormal(rightSidePlane.Normal);
 					if (!positions.Any(x => x == leftSidePosition) && !positions.Any(x => x == rightSidePosition))
 					{
-						b = cut.CutFaces.All(x => x.F is PlanarFace)
+						isOpening = cut.CutFaces.All(x => x.F is PlanarFace)
 						&& (cut.Position == CutPosition.Bottom || cut.Position == CutPosition.Top || cut.Position == CutPosition.Back || cut.Position == CutPosition.Front)
 						&& FaceInfo.CheckIfConnectedFacesArePerpendicular(cut.CutFaces);
 					}
 				}
 			}
-			return b;
+			return isOpening;
 		}
 
 		public static bool IsPosibleMortise(IParsedBeam beam, CutInfo cut)
