@@ -52,11 +52,11 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                 // from another side, so the position is moved and parsing is tried once more.
                 if (CollectionUtils.IsNullOrEmptyIList(op))
                 {
-                    var temp = cut.Position;
+                    var initialPosition = cut.Position;
                     var newPos = cut.Position;
                     // The retry only runs when the through-check reports a position that differs
                     // from the original one, so it cannot loop back to the same result.
-                    if (CutInfo.CheckIfCutGoesThrough(cut, ref newPos) && newPos != temp)
+                    if (CutInfo.CheckIfCutGoesThrough(cut, ref newPos) && newPos != initialPosition)
                     {
                         cut.Position = newPos;
                         // On the retry path the parser's result is returned as it is, even when
@@ -80,7 +80,7 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                             return op;
                         }
                         else
-                            cut.Position = temp;
+                            cut.Position = initialPosition;
                     }
                 }
                 return op;
