@@ -192,14 +192,14 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                     // exception is swallowed, and the length is 0.
                     var locationLine = LineUtils.MakeLineUnbound(beamData.LC_by_Solids as Line);
 
-                    var one = ProjectionUtils.GetPointProjectedWith90Deg(locationLine, pointList.First());
+                    var firstProjection = ProjectionUtils.GetPointProjectedWith90Deg(locationLine, pointList.First());
 
-                    var two = ProjectionUtils.GetPointProjectedWith90Deg(locationLine, pointList.Last());
+                    var lastProjection = ProjectionUtils.GetPointProjectedWith90Deg(locationLine, pointList.Last());
 
                     // The length is measured between the projections on the unbound location line,
                     // so only the span along the beam counts and offsets across the beam are
                     // ignored.
-                    result = one.DistanceTo(two);
+                    result = firstProjection.DistanceTo(lastProjection);
                 }
 
             }
@@ -216,20 +216,20 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
 
             try
             {
-                var ppList = FaceInfo.CollectAllCutFacesPoints(cutFaces);
+                var cutFacePoints = FaceInfo.CollectAllCutFacesPoints(cutFaces);
 
-                if (!CollectionUtils.IsNullOrEmptyIList(ppList))
+                if (!CollectionUtils.IsNullOrEmptyIList(cutFacePoints))
                 {
                     // After sorting by the plane normal, the first point is taken as the deepest,
                     // i.e. the one farthest against the normal. This assumes the normal points out
                     // of the beam.
                     var comparer = new XYZ_ByDirectionComparer(cutBoundingPlane.Normal);
 
-                    ppList.Sort(comparer);
+                    cutFacePoints.Sort(comparer);
 
                     // deepestPoint is written only when points exist. On empty input or an
                     // exception it keeps the caller's value and the depth is 0.
-                    deepestPoint = ppList.First();
+                    deepestPoint = cutFacePoints.First();
 
                     var proj = ProjectionUtils.PointProjectionOnPlane(
                         cutBoundingPlane,
@@ -427,16 +427,16 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                 {
                     if (fiOther.GUID != fi.GUID)
                     {
-                        var pp = IntersectionUtils.FindIntersectionMethod(unbLine, fiOther.F);
+                        var intersectionPoints = IntersectionUtils.FindIntersectionMethod(unbLine, fiOther.F);
 
-                        if (!CollectionUtils.IsNullOrEmptyIList(pp))
+                        if (!CollectionUtils.IsNullOrEmptyIList(intersectionPoints))
                         {
                             // A hit counts only if it is away from this face's centre (tolerance
                             // 0.0001) and off this face, and some hit also lies off every edge of
                             // the other face, so merely touching a shared edge is not a hit.
-                            if (pp.Any(x => !PointUtils.IsTwoPointsEqualByDoubleComparison(x, fi.C, 0.0001) &&
+                            if (intersectionPoints.Any(x => !PointUtils.IsTwoPointsEqualByDoubleComparison(x, fi.C, 0.0001) &&
                                             !PointUtils.IsPointOnFaceByPointDoubleCompare(fi.F, x)) &&
-                                pp.Any(x => !fiOther.EdgesAll.Any(e => CurveUtils.IsOnCurve(e.AsCurve(), x, 0.001))))
+                                intersectionPoints.Any(x => !fiOther.EdgesAll.Any(e => CurveUtils.IsOnCurve(e.AsCurve(), x, 0.001))))
                             {
                                 return true;
                             }
@@ -455,19 +455,19 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
         {
             try
             {
-                var leng = LineUtils.NewLine(fi.C, fi.C + dir * 1000000, true);
+                var lengthenedLine = LineUtils.NewLine(fi.C, fi.C + dir * 1000000, true);
 
                 foreach (var fiOther in faces)
                 {
                     if (fiOther.GUID != fi.GUID)
                     {
-                        var pp = IntersectionUtils.FindIntersectionMethod(leng, fiOther.F);
+                        var intersectionPoints = IntersectionUtils.FindIntersectionMethod(lengthenedLine, fiOther.F);
 
-                        if (!CollectionUtils.IsNullOrEmptyIList(pp))
+                        if (!CollectionUtils.IsNullOrEmptyIList(intersectionPoints))
                         {
                             // Points lying on an edge of the other face (tolerance 0.001) are
                             // ignored, so faces that only share an edge with the ray do not count.
-                            if (pp.Any(x => !fiOther.EdgesAll.Any(e => CurveUtils.IsOnCurve(e.AsCurve(), x, 0.001))))
+                            if (intersectionPoints.Any(x => !fiOther.EdgesAll.Any(e => CurveUtils.IsOnCurve(e.AsCurve(), x, 0.001))))
                             {
                                 return true;
                             }
@@ -547,11 +547,11 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
             {
                 foreach (var fiOther in faces)
                 {
-                    var pp = IntersectionUtils.FindIntersectionMethod(hitTestLine, fiOther.F);
+                    var intersectionPoints = IntersectionUtils.FindIntersectionMethod(hitTestLine, fiOther.F);
 
-                    if (!CollectionUtils.IsNullOrEmptyIList(pp))
+                    if (!CollectionUtils.IsNullOrEmptyIList(intersectionPoints))
                     {
-                        if (pp.Any(x => !fiOther.EdgesAll.Any(e => CurveUtils.IsOnCurve(e.AsCurve(), x, 0.001))))
+                        if (intersectionPoints.Any(x => !fiOther.EdgesAll.Any(e => CurveUtils.IsOnCurve(e.AsCurve(), x, 0.001))))
                         {
                             return true;
                         }
@@ -584,8 +584,8 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
         {
             // The test line runs 1000 units from the insertion point against the position plane
             // normal, that is, into the beam.
-            var mDist = insertionPoint + cutPositionPlane.Normal.Negate() * 1000;
-            var l = LineUtils.NewLine(insertionPoint, mDist, true);
+            var depthLineEnd = insertionPoint + cutPositionPlane.Normal.Negate() * 1000;
+            var depthLine = LineUtils.NewLine(insertionPoint, depthLineEnd, true);
             // The default depth is the projection onto the opposite plane, which is the depth of a
             // cut that passes fully through the beam.
             XYZ depthPoint = ProjectionUtils.PointProjectionOnPlane(opositeCutPositionPlane, insertionPoint);
@@ -596,7 +596,7 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
             {
                 try
                 {
-                    var resultAll = IntersectionUtils.FindIntersectionMethod(l, f.F);
+                    var resultAll = IntersectionUtils.FindIntersectionMethod(depthLine, f.F);
 
                     if (!CollectionUtils.IsNullOrEmptyIList(resultAll))
                     {
@@ -679,15 +679,15 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                 // Every edge of the face is cut by the plane, and the two points farthest apart
                 // span the section line. This returns null when there are no hits or on any
                 // exception.
-                var ppp = IntersectionUtils.CurvePlaneIntersection(cutFace.EdgesAll.GetEdgesAsCurves(), profileReadPlane, false);
+                var intersectionPoints = IntersectionUtils.CurvePlaneIntersection(cutFace.EdgesAll.GetEdgesAsCurves(), profileReadPlane, false);
 
-                if (!CollectionUtils.IsNullOrEmptyIList(ppp))
+                if (!CollectionUtils.IsNullOrEmptyIList(intersectionPoints))
                 {
-                    var pp = ppp.GetMostDistantTwoPoints();
+                    var mostDistantPoints = intersectionPoints.GetMostDistantTwoPoints();
 
-                    if (!CollectionUtils.IsNullOrEmptyIList(pp))
+                    if (!CollectionUtils.IsNullOrEmptyIList(mostDistantPoints))
                     {
-                        return LineUtils.NewLineBound(pp[0], pp[1]);
+                        return LineUtils.NewLineBound(mostDistantPoints[0], mostDistantPoints[1]);
                     }
                 }
 
