@@ -123,7 +123,7 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
 
                         // Pointing the centre line along the beam's right normal fixes which end
                         // counts as left and which as right.
-                        centerFace = new Tuple<Curve, FaceInfo>((Curve)(centerFace.Item1 as Line).MakeLineGoDirection(beamM.BP.Right.Normal), centerFace.Item2);
+                        centerFace = new Tuple<Curve, FaceInfo>((centerFace.Item1 as Line).MakeLineGoDirection(beamM.BP.Right.Normal), centerFace.Item2);
 
                         var leftFace = facesWithCutCenterPlaneIntersection.FirstOrDefault(x => CurveUtils.AreConnectedInEndPoint(centerFace.Item1, x.Item1, CurveUtils.GetEndPoint(centerFace.Item1, 0)));
                         var rightFace = facesWithCutCenterPlaneIntersection.FirstOrDefault(x => CurveUtils.AreConnectedInEndPoint(centerFace.Item1, x.Item1, CurveUtils.GetEndPoint(centerFace.Item1, 1)));
