@@ -24,9 +24,7 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                 // Any exception from the newer parser is caught, and an empty list is returned
                 // instead.
                 var parser = new SeatCutParserHundeggerNew1();
-                var cresult = parser.Calculate(beamM, cut);
-
-                return cresult;
+                return parser.Calculate(beamM, cut);
             }
             catch { }
 
