@@ -571,9 +571,7 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
             // and is not affected by the cuts.
             var allPoints = LineUtils.GetPointsOfCurves(beamModel.BP.BeamUncutedLines);
 
-            var wPoint = PointUtils.FindPoint(allPoints, leftToRightDir, bottomToTopDir, layerPlane.Normal);
-
-            return wPoint;
+            return PointUtils.FindPoint(allPoints, leftToRightDir, bottomToTopDir, layerPlane.Normal);
         }
 
         public static XYZ CalculateDepthPoint(XYZ insertionPoint,
