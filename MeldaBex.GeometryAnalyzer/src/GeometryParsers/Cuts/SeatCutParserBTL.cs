@@ -249,9 +249,9 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                                 if (edPoint1 != null && edPoint2 != null)
                                 {
                                     var locLine = BeamData.LC_by_Solids as Line;
-                                    var lineLocck = LineUtils.MakeLineUnbound(locLine);
-                                    var projPoint1 = ProjectionUtils.GetPointProjectedWith90Deg(lineLocck, edPoint1);
-                                    var projPoint2 = ProjectionUtils.GetPointProjectedWith90Deg(lineLocck, edPoint2);
+                                    var unboundLocationLine = LineUtils.MakeLineUnbound(locLine);
+                                    var projPoint1 = ProjectionUtils.GetPointProjectedWith90Deg(unboundLocationLine, edPoint1);
+                                    var projPoint2 = ProjectionUtils.GetPointProjectedWith90Deg(unboundLocationLine, edPoint2);
                                     // Of the two curve ends, the one whose projection on the
                                     // unbounded location line lies nearer the beam start becomes
                                     // the insertion point.
@@ -419,9 +419,9 @@ namespace MeldaBex.GeometryAnalyzer.GeometryParsers.Cuts
                                                             mo.Depth = depth;
 
                                                             var locLine = BeamData.LC_by_Solids as Line;
-                                                            var lineLock = LineUtils.MakeLineUnbound(locLine);
-                                                            var projPoint1 = ProjectionUtils.GetPointProjectedWith90Deg(lineLock, pointCenter);
-                                                            var projPoint2 = ProjectionUtils.GetPointProjectedWith90Deg(lineLock, pointTop);
+                                                            var unboundLocationLine = LineUtils.MakeLineUnbound(locLine);
+                                                            var projPoint1 = ProjectionUtils.GetPointProjectedWith90Deg(unboundLocationLine, pointCenter);
+                                                            var projPoint2 = ProjectionUtils.GetPointProjectedWith90Deg(unboundLocationLine, pointTop);
                                                             // Whichever corner projects closer to the beam start
                                                             // along the location line becomes the insertion
                                                             // point, and the distance from start is measured
