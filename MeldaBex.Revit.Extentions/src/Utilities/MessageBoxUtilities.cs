@@ -15,7 +15,7 @@ namespace MeldaBex.Revit.Extentions.Utilities
         }
 
         /// <summary>An OK box with the icon; titled with the add-in's name unless told not to, and written to the debug log when asked.</summary>
-        public static void ShowMessage1(string text, MessageBoxIcon icon, bool titled, bool log)
+        public static void ShowMessage(string text, MessageBoxIcon icon, bool titled, bool log)
         {
             if (log)
                 DebugUtils.WriteLine(text);

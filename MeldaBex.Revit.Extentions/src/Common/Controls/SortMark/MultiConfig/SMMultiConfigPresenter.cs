@@ -104,7 +104,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.MultiConfig
                         }
                     }
                     else {
-                        MessageBoxUtilities.ShowMessage1(Localization.GetString("messageNameContainsInvalidCharacters"), 
+                        MessageBoxUtilities.ShowMessage(Localization.GetString("messageNameContainsInvalidCharacters"), 
                             MessageBoxIcon.Warning, true, false);
 
                     }
@@ -181,7 +181,7 @@ namespace MeldaBex.Revit.Extentions.Common.Controls.SortMark.MultiConfig
                     }
                     else
                     {
-                        MessageBoxUtilities.ShowMessage1(Localization.GetString("messageNameContainsInvalidCharacters"), 
+                        MessageBoxUtilities.ShowMessage(Localization.GetString("messageNameContainsInvalidCharacters"), 
                             MessageBoxIcon.Warning, true, false);
 
                     }
