@@ -161,7 +161,7 @@ namespace MeldaBex.Revit.Extentions.BID.WallSplits
             Autodesk.Revit.DB.XYZ pointWall0 = WallUtilities.GetWallEndPoint(wall0, (int)wall0EndType);
             Autodesk.Revit.DB.XYZ pointWall1 = WallUtilities.GetWallEndPoint(wall1, (int)wall1EndType);
             double distanceBetweenWalls = -1;
-            if ((int)wall0EndType == (int)WallEndType.Start && wall1EndType == WallEndType.End)
+            if (wall0EndType == WallEndType.Start && wall1EndType == WallEndType.End)
             {
                 distanceBetweenWalls = Geometry.VectorUtils.GetDistanceByVector(pointWall0, pointWall1,
                     Geometry.LocationUtils.GetVectorOfElementLocationLine(wall0).Negate(), -1);
