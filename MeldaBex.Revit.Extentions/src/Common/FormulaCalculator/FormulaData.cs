@@ -145,35 +145,35 @@ namespace MeldaBex.Revit.Extentions.Common.FormulaCalculator
                 string value = MeldaBex.ElementUtils.ParameterUtils.GetParameterValueString(element, FormulaDataParameterName);
                 if (!string.IsNullOrEmpty(value))
                 {
-                    FormulaData funcdata = MeldaBex.Utilities.SerializationUtils.Serializer.DeserializeXml(value, typeof(FormulaData)) as FormulaData;
-                    if (funcdata != null)
+                    FormulaData formulaData = MeldaBex.Utilities.SerializationUtils.Serializer.DeserializeXml(value, typeof(FormulaData)) as FormulaData;
+                    if (formulaData != null)
                     {
-                        System.Collections.Generic.Dictionary<string, object> dic = new Dictionary<string, object>();
+                        System.Collections.Generic.Dictionary<string, object> variables = new Dictionary<string, object>();
                         System.Collections.Generic.List<List<object>> values = new List<List<object>>();
 
                         // Assumes the deserialized value carries NormativeData with a non-null
                         // item list; otherwise this throws and ends the whole loop, since
                         // Calculate has no catch.
-                        foreach (NormativeDataItem item in funcdata.NormativeData.NormativeDataItems)
+                        foreach (NormativeDataItem item in formulaData.NormativeData.NormativeDataItems)
                         {
                             // Item names become calculator variable names, so a duplicate name
                             // makes Dictionary.Add throw.
-                            dic.Add(item.Name, null);
+                            variables.Add(item.Name, null);
                             List<object> list = new List<object>();
                             // Each variable gets a one-value list holding the stored Value, which
                             // may be null.
                             list.Add(item.Value);
                             values.Add(list);
                         }                       
-                        MeldaBex.Revit.Extentions.CalculateValue.CalculateValue calvalue = new MeldaBex.Revit.Extentions.CalculateValue.CalculateValue(dic, values, Autodesk.Revit.DB.StorageType.Double) { TextBoxParametersCalculateFormula={Text = funcdata.Formula} };
-                        calvalue.Calculate();
-                        List<object> objects = calvalue.SelectedCalculatedValues;
+                        MeldaBex.Revit.Extentions.CalculateValue.CalculateValue calculator = new MeldaBex.Revit.Extentions.CalculateValue.CalculateValue(variables, values, Autodesk.Revit.DB.StorageType.Double) { TextBoxParametersCalculateFormula={Text = formulaData.Formula} };
+                        calculator.Calculate();
+                        List<object> objects = calculator.SelectedCalculatedValues;
                         // The result is written only when the calculator returns exactly one
                         // value; zero or several results leave the target parameter unchanged.
                         if (objects.Count==1)
                         {
                             double val = System.Convert.ToDouble(objects[0]);
-                            MeldaBex.ElementUtils.ParameterUtils.SetParameterValue(element, funcdata.ParameterName, val);
+                            MeldaBex.ElementUtils.ParameterUtils.SetParameterValue(element, formulaData.ParameterName, val);
                         }
                     }
                 }
