@@ -240,7 +240,7 @@ namespace MeldaBex.Revit.Extentions.Calculate.Profile
         /// </summary>
         public static List<CompoundStructureLayerInfo> GetDummyCurtainWallCompoundStructureLayerInfo(WallType wt, Wall w)
         {
-            List<CompoundStructureLayerInfo> cn = new List<CompoundStructureLayerInfo>();
+            List<CompoundStructureLayerInfo> layers = new List<CompoundStructureLayerInfo>();
 
             Curve line = null, line0 = null, line1 = null, line2 = null, line3 = null, line4 = null, line5 = null, line6 = null, line7 = null;
             XYZ direction = null;
@@ -341,16 +341,16 @@ namespace MeldaBex.Revit.Extentions.Calculate.Profile
             l6.LayerIndex = 6;
             l7.LayerIndex = 7;
 
-            cn.Add(l0);
-            cn.Add(l1);
-            cn.Add(l2);
-            cn.Add(l3);
-            cn.Add(l4);
-            cn.Add(l5);
-            cn.Add(l6);
-            cn.Add(l7);
+            layers.Add(l0);
+            layers.Add(l1);
+            layers.Add(l2);
+            layers.Add(l3);
+            layers.Add(l4);
+            layers.Add(l5);
+            layers.Add(l6);
+            layers.Add(l7);
 
-            return cn;
+            return layers;
         }
 
         /// <summary>
