@@ -315,10 +315,10 @@ namespace MeldaBex.Revit.Extentions.Calculate.Profile
 
                         XYZ middlePoint = CurveUtils.GetMiddlePointOfCurve(wallLc);
                         XYZ arcTangetVectorAtMiddle = CurveUtils.GetArcTangetVectorAtPoint(wallLc as Arc, middlePoint);
-                        bool isPi = VectorUtils.IsVectorPointingToSide(arcTangetVectorAtMiddle.CrossProduct(bottomToTop), HostObjectUtilities.GetHostObjectNormal(wall), 0);
+                        bool posOffset = VectorUtils.IsVectorPointingToSide(arcTangetVectorAtMiddle.CrossProduct(bottomToTop), HostObjectUtilities.GetHostObjectNormal(wall), 0);
                         // On an arc exactly one of the two offsets is negated, so the two layers
                         // end up on opposite sides.
-                        if (!isPi)
+                        if (!posOffset)
                         {
                             extDistOffset = -extDistOffset;
                         }
@@ -370,7 +370,7 @@ namespace MeldaBex.Revit.Extentions.Calculate.Profile
             Dictionary<int, bool> res = new Dictionary<int, bool>();
             try
             {
-                List<List<int>> verletageRegIds = new List<List<int>>();
+                List<List<int>> splitRegionIds = new List<List<int>>();
                 var verticalSementIds = cs.GetSegmentIds().ToList();
                 // Only vertical segments split layers side by side; horizontal ones are dropped.
                 verticalSementIds.RemoveAll(x => cs.GetSegmentOrientation(x) != RectangularGridSegmentOrientation.Vertical);
@@ -380,11 +380,11 @@ namespace MeldaBex.Revit.Extentions.Calculate.Profile
                     // A segment with a single adjacent region does not split anything, so it is
                     // not kept.
                     if (allRegionIds.Count > 1)
-                        verletageRegIds.Add(allRegionIds);
+                        splitRegionIds.Add(allRegionIds);
                 }
                 // Distinct on lists compares references, so equal lists from different segments
                 // are all kept.
-                verletageRegIds = verletageRegIds.Distinct().ToList();
+                splitRegionIds = splitRegionIds.Distinct().ToList();
 
                 Dictionary<int, bool> done = new Dictionary<int, bool>();
                 CompoundStructureLayer previous = null;
@@ -392,7 +392,7 @@ namespace MeldaBex.Revit.Extentions.Calculate.Profile
                 {
                     foreach (var verticalRegionId in cs.GetRegionsAssociatedToLayer(l.LayerId).ToList())
                     {
-                        if (verletageRegIds.Any(x => x.Contains(verticalRegionId)))
+                        if (splitRegionIds.Any(x => x.Contains(verticalRegionId)))
                         {
                             // Add throws if a layer id repeats, and the catch then hands back only
                             // what was found so far.
@@ -482,20 +482,20 @@ namespace MeldaBex.Revit.Extentions.Calculate.Profile
             List<CompoundStructureLayerInfo> resLayers = new List<CompoundStructureLayerInfo>();
             try
             {
-                HostObjAttributes floorType = HostObjectUtilities.GetHostObjectType(roofBase);
-                CompoundStructure floorCs = floorType.GetCompoundStructure();
-                if (floorCs != null)
+                HostObjAttributes roofType = HostObjectUtilities.GetHostObjectType(roofBase);
+                CompoundStructure roofCs = roofType.GetCompoundStructure();
+                if (roofCs != null)
                 {
                     bool coreBegins = false;
                     bool isExternalStructureLayer = true;
                     bool isCore = false;
-                    var layers = floorCs.GetLayers();
+                    var layers = roofCs.GetLayers();
                     double offset = 0;
                     if (layers != null)
                     {
                         XYZ org = HostObjectUtilities.GetHostObjectOrigin(roofBase);
                         XYZ normal = HostObjectUtilities.GetHostObjectNormal(roofBase);
-                        double thickness = CompoundStructureLayerUtils.GetThicknessFromLayers(floorType);
+                        double thickness = CompoundStructureLayerUtils.GetThicknessFromLayers(roofType);
                         XYZ dir = HostObjectUtilities.GetHostObjectStartToEndDirectionFraming(roofBase);
                         org = org + normal.Negate() * (thickness / 2.0);
 
@@ -504,7 +504,7 @@ namespace MeldaBex.Revit.Extentions.Calculate.Profile
                         foreach (var l in layers)
                         {
                             isCore = false;
-                            if (floorCs.IsCoreLayer(l.LayerId))
+                            if (roofCs.IsCoreLayer(l.LayerId))
                             {
                                 isCore = true;
                                 coreBegins = true;
