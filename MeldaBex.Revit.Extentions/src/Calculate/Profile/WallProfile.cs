@@ -552,25 +552,25 @@ namespace MeldaBex.Revit.Extentions.Calculate.Profile
             {
                 // Unbounded line through the wall's start point, projected onto the face plane and
                 // running along the wall direction. It acts as the base line for sorting curves.
-                Line wallStartPoint = LineUtils.NewLineUnbound(ProjectionUtils.PointProjectionOnPlane(lcFacePlane.Normal, lcFacePlane.Origin, CurveUtils.GetEndPoint(LocationUtils.GetLocationCurveCurve(wall), 0)), VectorUtils.GetVectorOfCurve(LocationUtils.GetLocationCurveCurve(wall)));
+                Line baseLine = LineUtils.NewLineUnbound(ProjectionUtils.PointProjectionOnPlane(lcFacePlane.Normal, lcFacePlane.Origin, CurveUtils.GetEndPoint(LocationUtils.GetLocationCurveCurve(wall), 0)), VectorUtils.GetVectorOfCurve(LocationUtils.GetLocationCurveCurve(wall)));
                 // The reference height is the Z of the location curve's start point.
-                double zMax = CurveUtils.GetEndPoint(LocationUtils.GetLocationCurveCurve(wall), 0).Z;
+                double startZ = CurveUtils.GetEndPoint(LocationUtils.GetLocationCurveCurve(wall), 0).Z;
                 foreach (Curve curve in profile)
                 {
                     // A curve counts for the top only if at least one end is at or above that
                     // height. Curves wholly below it go to the bottom.
-                    if (CurveUtils.GetEndPoint(curve, 0).Z >= zMax || CurveUtils.GetEndPoint(curve, 1).Z >= zMax)
+                    if (CurveUtils.GetEndPoint(curve, 0).Z >= startZ || CurveUtils.GetEndPoint(curve, 1).Z >= startZ)
                     {
                         // A curve that does not touch the base line at all is a top curve.
-                        if (!IntersectionUtils.IsCurvesIntersectingInAnyWay(curve, wallStartPoint))
+                        if (!IntersectionUtils.IsCurvesIntersectingInAnyWay(curve, baseLine))
                         {
                             topCurvesList.Add(curve);
                         }
-                        else if (IntersectionUtils.IsCurvesIntersectingInSubsetOrEqual(curve, wallStartPoint))
+                        else if (IntersectionUtils.IsCurvesIntersectingInSubsetOrEqual(curve, baseLine))
                         {
                             profileBottomCurves.Append(curve);
                         }
-                        else if (CurveUtils.GetEndPoint(curve, 0).Z <= zMax && CurveUtils.GetEndPoint(curve, 1).Z <= zMax)
+                        else if (CurveUtils.GetEndPoint(curve, 0).Z <= startZ && CurveUtils.GetEndPoint(curve, 1).Z <= startZ)
                         {
                             profileBottomCurves.Append(curve);
                         }
