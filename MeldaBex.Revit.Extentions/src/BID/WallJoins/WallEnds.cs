@@ -33,19 +33,19 @@ namespace MeldaBex.Revit.Extentions.BID.WallJoins
         /// Keeps one record per end type; a later record replaces the earlier one. The dictionary
         /// is created lazily, so it stays null until the first record is added.
         /// </summary>
-        internal void AddWallEndInformation(WallEndInformation wei)
+        internal void AddWallEndInformation(WallEndInformation information)
         {
             if (wallEnds == null)
             {
                 wallEnds = new SerializableDictionary<WallEndType, WallEndInformation>();
             }
-            if (wallEnds.ContainsKey(wei.EndType))
+            if (wallEnds.ContainsKey(information.EndType))
             {
-                wallEnds[wei.EndType] = wei;
+                wallEnds[information.EndType] = information;
             }
             else
             {
-                wallEnds[wei.EndType] = wei;
+                wallEnds[information.EndType] = information;
             }
         }
 
@@ -142,10 +142,10 @@ namespace MeldaBex.Revit.Extentions.BID.WallJoins
                 if (w != null)
                 {
                     WallUtilities.AllowWallJoinAtEnd(w, j.EndType);
-                    var wwj = MeldaBex.Revit.Extentions.Common.Controls.Modify2MenuCommands.WallJoinsPersistance.GetWallJoinInformation(w);
-                    if (wwj != null)
+                    var joinedWallEnds = MeldaBex.Revit.Extentions.Common.Controls.Modify2MenuCommands.WallJoinsPersistance.GetWallJoinInformation(w);
+                    if (joinedWallEnds != null)
                     {
-                        wwj.wallEnds[j.EndType].RestoreOriginal(wwj.Id, uiApp, j.EndType);
+                        joinedWallEnds.wallEnds[j.EndType].RestoreOriginal(joinedWallEnds.Id, uiApp, j.EndType);
                     }
                 }
             }
@@ -161,10 +161,10 @@ namespace MeldaBex.Revit.Extentions.BID.WallJoins
                     var w = j.GetWall(uiApp.ActiveUIDocument.Document);
                     if (w != null)
                     {
-                        var wwj = MeldaBex.Revit.Extentions.Common.Controls.Modify2MenuCommands.WallJoinsPersistance.GetWallJoinInformation(w);
-                        if (wwj != null)
+                        var joinedWallEnds = MeldaBex.Revit.Extentions.Common.Controls.Modify2MenuCommands.WallJoinsPersistance.GetWallJoinInformation(w);
+                        if (joinedWallEnds != null)
                         {
-                            wwj.wallEnds[j.EndType].RestoreOriginal(wwj.Id, uiApp, j.EndType);
+                            joinedWallEnds.wallEnds[j.EndType].RestoreOriginal(joinedWallEnds.Id, uiApp, j.EndType);
                         }
                     }
                 }
@@ -256,8 +256,8 @@ namespace MeldaBex.Revit.Extentions.BID.WallJoins
                 if (wallEnds[endType].Shortened)
                 {
                     {
-                        var wa = WallUtilities.GetWall(Id, uiApp.ActiveUIDocument.Document);
-                        gapDistance = RecalculateGapDistance(wa, endType, uiApp);
+                        var wall = WallUtilities.GetWall(Id, uiApp.ActiveUIDocument.Document);
+                        gapDistance = RecalculateGapDistance(wall, endType, uiApp);
                         if (gapDistance != -1)
                         {
                             // A positive step shortens the wall and a negative one lengthens it.
@@ -265,17 +265,17 @@ namespace MeldaBex.Revit.Extentions.BID.WallJoins
                             // wall is shortened by 0.2. With a target of 0.2 and a measured gap of
                             // 0.5, it is lengthened by 0.3.
                             dist = newGapDistance - gapDistance;
-                            if (wa != null)
+                            if (wall != null)
                             {
                                 XYZ pt = null;
                                 if (dist > 0)
                                 {
-                                    pt = WallUtilities.MakeWallShorter(wa, (int)endType, dist, uiApp.ActiveUIDocument.Document);
+                                    pt = WallUtilities.MakeWallShorter(wall, (int)endType, dist, uiApp.ActiveUIDocument.Document);
                                 }
                                 else
                                 {
                                     dist = Math.Abs(dist);
-                                    pt = WallUtilities.MakeWallLonger(wa, (int)endType, dist, uiApp.ActiveUIDocument.Document);
+                                    pt = WallUtilities.MakeWallLonger(wall, (int)endType, dist, uiApp.ActiveUIDocument.Document);
                                 }
                                 // The new gap is stored only when the end was actually moved, so
                                 // the stored value never runs ahead of the model.
@@ -305,11 +305,11 @@ namespace MeldaBex.Revit.Extentions.BID.WallJoins
                     var w = j.GetWall(uiApp.ActiveUIDocument.Document);
                     if (w != null)
                     {
-                        var wwj = MeldaBex.Revit.Extentions.Common.Controls.Modify2MenuCommands.WallJoinsPersistance.GetWallJoinInformation(w);
-                        if (wwj != null)
+                        var joinedWallEnds = MeldaBex.Revit.Extentions.Common.Controls.Modify2MenuCommands.WallJoinsPersistance.GetWallJoinInformation(w);
+                        if (joinedWallEnds != null)
                         {
-                            wwj.ChangeGapDistanceOneEnd(newGapDistance, j.EndType, uiApp, false);
-                            MeldaBex.Revit.Extentions.Common.Controls.Modify2MenuCommands.WallJoinsPersistance.SetWallJoinInformation(w, wwj);
+                            joinedWallEnds.ChangeGapDistanceOneEnd(newGapDistance, j.EndType, uiApp, false);
+                            MeldaBex.Revit.Extentions.Common.Controls.Modify2MenuCommands.WallJoinsPersistance.SetWallJoinInformation(w, joinedWallEnds);
                         }
                     }
                 }
@@ -331,13 +331,13 @@ namespace MeldaBex.Revit.Extentions.BID.WallJoins
                 // inside that branch returns, so the later entries in JoinsTo are never checked.
                 foreach (var j in wallEnds[endType].JoinsTo)
                 {
-                    var wj = j.GetWall(uiApp.ActiveUIDocument.Document);
+                    var joinedWall = j.GetWall(uiApp.ActiveUIDocument.Document);
                     // A joined wall deleted since the record was stored is passed over.
-                    if (wj == null)
+                    if (joinedWall == null)
                     {
                         continue;
                     }
-                    LocationCurve locationCurveJoined = LocationUtils.GetLocationCurve(wj);
+                    LocationCurve locationCurveJoined = LocationUtils.GetLocationCurve(joinedWall);
                     XYZ ptJoined = ProjectionUtils.GetPointProjected(WallUtilities.LengthenCurve(locationCurveJoined.Curve,
                                         uiApp.ActiveUIDocument.Document), pt);
                     if (ptJoined != null)
@@ -349,7 +349,7 @@ namespace MeldaBex.Revit.Extentions.BID.WallJoins
                         // the wall direction, facing either way.
                         if (v.IsAlmostEqualTo(d) || v.IsAlmostEqualTo(d.Negate()))
                         {
-                            return GetGapDistanceBetweenWalls(wall, wj, endType, j.EndType, uiApp);
+                            return GetGapDistanceBetweenWalls(wall, joinedWall, endType, j.EndType, uiApp);
                         }
                         try
                         {
@@ -368,7 +368,7 @@ namespace MeldaBex.Revit.Extentions.BID.WallJoins
                                         d = locationCurve.Curve.GetVectorOfCurve();
                                         if (v.IsAlmostEqualTo(d) || v.IsAlmostEqualTo(d.Negate()))
                                         {
-                                            return GetGapDistanceBetweenWalls(wall, wj, endType, j.EndType, uiApp);
+                                            return GetGapDistanceBetweenWalls(wall, joinedWall, endType, j.EndType, uiApp);
                                         }
                                     }
                                 }
@@ -399,14 +399,14 @@ namespace MeldaBex.Revit.Extentions.BID.WallJoins
             var locationCurveWall0 = LocationUtils.GetLocationCurve(wall0);
             Plane p0, p1;
             WallUtilities.GetWallSideFacesPlanes(wall1, out p0, out p1);
-            var crv = LineUtils.NewLine(CurveUtils.GetEndPoint(locationCurveWall0.Curve, 0), CurveUtils.GetEndPoint(locationCurveWall0.Curve, 1), false);
-            XYZ ptc0 = crv.Evaluate(0, false);
-            XYZ ptc1 = crv.Evaluate(1, false);
-            XYZ pt00c = IntersectionUtils.LinePlaneIntersection(p0.Normal, p0.Origin, ptc0, ptc1);
-            XYZ pt01c = IntersectionUtils.LinePlaneIntersection(p1.Normal, p1.Origin, ptc0, ptc1);
-            XYZ ptc = CurveUtils.GetEndPoint(locationCurveWall0.Curve, (int)wall0EndType);
-            double dist0 = ptc.DistanceTo(pt00c);
-            double dist1 = ptc.DistanceTo(pt01c);
+            var axis = LineUtils.NewLine(CurveUtils.GetEndPoint(locationCurveWall0.Curve, 0), CurveUtils.GetEndPoint(locationCurveWall0.Curve, 1), false);
+            XYZ axisStart = axis.Evaluate(0, false);
+            XYZ axisEnd = axis.Evaluate(1, false);
+            XYZ hit0 = IntersectionUtils.LinePlaneIntersection(p0.Normal, p0.Origin, axisStart, axisEnd);
+            XYZ hit1 = IntersectionUtils.LinePlaneIntersection(p1.Normal, p1.Origin, axisStart, axisEnd);
+            XYZ endPoint = CurveUtils.GetEndPoint(locationCurveWall0.Curve, (int)wall0EndType);
+            double dist0 = endPoint.DistanceTo(hit0);
+            double dist1 = endPoint.DistanceTo(hit1);
             if (dist0 < dist1)
             {
                 return dist0;
