@@ -170,7 +170,7 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
         {
             // Windows, doors, openings and embedded walls are found here and deleted below so they
             // do not cut holes in the side face and the outline read from it is the bare wall.
-            var cccc = originalWall.Wall.FindInserts(true, true, true, true);
+            var insertIds = originalWall.Wall.FindInserts(true, true, true, true);
             CurveArray crvs = new CurveArray();
             profile = new CurveArray();
             // Deleting inserts and clearing sweeps happen inside a sub-transaction that is always
@@ -181,7 +181,7 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
 
             try
             {
-                foreach (var item in cccc)
+                foreach (var item in insertIds)
                 {
                     var el = CollectorUtils.GetElement(commandRunner.UiApp.ActiveUIDocument.Document, item);
                     DocumentUtils.DeleteElement(commandRunner.UiApp.ActiveUIDocument.Document, el);
@@ -246,12 +246,12 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
             }
 
 
-            CurveArray cArr2 = new CurveArray();
+            CurveArray joinedProfile = new CurveArray();
             // The joined segments replace the raw edges only when exactly four remain; otherwise
             // the profile keeps every edge of the loop.
-            if (IsCurveArrayRectangleAndJoinSegments(ref crvs, commandRunner, out cArr2))
+            if (IsCurveArrayRectangleAndJoinSegments(ref crvs, commandRunner, out joinedProfile))
             {
-                profile = cArr2;
+                profile = joinedProfile;
             }
 
 
@@ -326,34 +326,34 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
                     foreach (var item in continius)
                     {
                         Curve current = null;
-                        foreach (var item2 in item)
+                        foreach (var segment in item)
                         {
 
                             if (current == null)
                             {
-                                current = item2;
+                                current = segment;
                             }
-                            else if (CurveUtils.GetEndPoint(current, 1).IsAlmostEqualTo(CurveUtils.GetEndPoint(item2, 0)))
+                            else if (CurveUtils.GetEndPoint(current, 1).IsAlmostEqualTo(CurveUtils.GetEndPoint(segment, 0)))
                             {
 
-                                var v1 = item2.GetVectorOfCurve();
+                                var v1 = segment.GetVectorOfCurve();
                                 var v0 = current.GetVectorOfCurve();
 
                                 if (v1 != null && v0 != null && v1.IsAlmostEqualTo(v0))
                                 {
-                                    current = LineUtils.NewLine(CurveUtils.GetEndPoint(current, 0), CurveUtils.GetEndPoint(item2, 1), true);
+                                    current = LineUtils.NewLine(CurveUtils.GetEndPoint(current, 0), CurveUtils.GetEndPoint(segment, 1), true);
                                 }
                                 else
                                 {
                                     rectangularCurveArr.Append(current);
-                                    current = item2;
+                                    current = segment;
                                 }
                             }
                             else
                             {
                                 rectangularCurveArr.Append(current);
                                 //end of line
-                                current = item2;
+                                current = segment;
                             }
                         }
 
@@ -396,14 +396,14 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
             var result = edgeArrayArray[0];
             foreach (EdgeArray item in edgeArrayArray)
             {
-                double l1 = 0;
+                double loopLength = 0;
                 foreach (Edge itemEdge in item)
                 {
-                    l1 += itemEdge.ApproximateLength;
+                    loopLength += itemEdge.ApproximateLength;
                 }
-                if (l1 > maxLength)
+                if (loopLength > maxLength)
                 {
-                    maxLength = l1;
+                    maxLength = loopLength;
                     result = item;
                 }
             }
@@ -431,11 +431,11 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
                 }
                 else
                 {
-                    foreach (var tee in crv.Tessellate())
+                    foreach (var point in crv.Tessellate())
                     {
-                        if (tee.Z < res)
+                        if (point.Z < res)
                         {
-                            res = tee.Z;
+                            res = point.Z;
                         }
                     }
                 }
@@ -529,9 +529,9 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
         /// Endpoints are compared with tolerance, start to start and end to end, so a reversed
         /// curve is not equal.
         /// </summary>
-        private static bool IsCurvesEqual(Curve curve, Curve curve_2)
+        private static bool IsCurvesEqual(Curve curve, Curve otherCurve)
         {
-            if (CurveUtils.GetEndPoint(curve, 0).IsAlmostEqualTo(CurveUtils.GetEndPoint(curve_2, 0)) && CurveUtils.GetEndPoint(curve, 1).IsAlmostEqualTo(CurveUtils.GetEndPoint(curve_2, 1)))
+            if (CurveUtils.GetEndPoint(curve, 0).IsAlmostEqualTo(CurveUtils.GetEndPoint(otherCurve, 0)) && CurveUtils.GetEndPoint(curve, 1).IsAlmostEqualTo(CurveUtils.GetEndPoint(otherCurve, 1)))
             {
                 return true;
             }
@@ -556,11 +556,11 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
                 }
                 else
                 {
-                    foreach (var tee in crv.Tessellate())
+                    foreach (var point in crv.Tessellate())
                     {
-                        if (tee.Z > res)
+                        if (point.Z > res)
                         {
-                            res = tee.Z;
+                            res = point.Z;
                         }
                     }
                 }
