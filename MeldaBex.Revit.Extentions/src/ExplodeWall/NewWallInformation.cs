@@ -573,10 +573,10 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
         /// Only writable parameters outside the exclusion list are stored. The type list is left
         /// empty, and nothing in this class adds to it.
         /// </summary>
-        private void SaveParameters(Wall fi)
+        private void SaveParameters(Wall wall)
         {
             parameters = new List<ParameterInformation>();
-            foreach (Parameter p in fi.ParametersSet())
+            foreach (Parameter p in wall.ParametersSet())
             {
                 if (!p.IsReadOnly && !GlobalSettings.DontCopySuchParameters.Contains(p.Id.IntegerValue))
                 {
@@ -589,14 +589,14 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
         /// <summary>
         /// Restores all the parameter values
         /// </summary>
-        /// <param name="fi">The wall were to restore parameters</param>
-        public void RestoreParameters(Wall fi)
+        /// <param name="wall">The wall were to restore parameters</param>
+        public void RestoreParameters(Wall wall)
         {
-            if (fi.WallType != null)
+            if (wall.WallType != null)
             {
                 foreach (ParameterInformation pri in parametersType)
                 {
-                    pri.RestoreParameterType(fi.WallType);
+                    pri.RestoreParameterType(wall.WallType);
                 }
             }
 
@@ -607,13 +607,13 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
                 // restores them again. Failures here are ignored.
                 try
                 {
-                    string topOffset = LabelUtils.GetLabelFor(BuiltInParameter.WALL_HEIGHT_TYPE);
-                    ParameterInformation pri = parameters.Find(x => x.definition.Name == topOffset);
-                    if (pri != null) pri.RestoreParameter(fi);
+                    string topConstraintName = LabelUtils.GetLabelFor(BuiltInParameter.WALL_HEIGHT_TYPE);
+                    ParameterInformation topConstraint = parameters.Find(x => x.definition.Name == topConstraintName);
+                    if (topConstraint != null) topConstraint.RestoreParameter(wall);
 
-                    string bottomOffset = LabelUtils.GetLabelFor(BuiltInParameter.WALL_BASE_CONSTRAINT);
-                    ParameterInformation pri2 = parameters.Find(x => x.definition.Name == bottomOffset);
-                    if (pri2 != null) pri2.RestoreParameter(fi);
+                    string baseConstraintName = LabelUtils.GetLabelFor(BuiltInParameter.WALL_BASE_CONSTRAINT);
+                    ParameterInformation baseConstraint = parameters.Find(x => x.definition.Name == baseConstraintName);
+                    if (baseConstraint != null) baseConstraint.RestoreParameter(wall);
                 }
                 catch { }
             }
@@ -621,25 +621,25 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
             #endregion
             foreach (ParameterInformation pri in parameters)
             {
-                pri.RestoreParameter(fi);
+                pri.RestoreParameter(wall);
             }
             // Offsets and height are written only when the wall sits on a non-cyclic curve. Any
             // failure while setting them is ignored.
-            if (!(fi.Location as LocationCurve).Curve.IsCyclic)
+            if (!(wall.Location as LocationCurve).Curve.IsCyclic)
             {
                 try
                 {
-                    var pBaseOffset = fi.GetParameter(BuiltInParameter.WALL_BASE_OFFSET);
+                    var pBaseOffset = wall.GetParameter(BuiltInParameter.WALL_BASE_OFFSET);
                     if (pBaseOffset != null && !pBaseOffset.IsReadOnly)
                     {
                         pBaseOffset.Set(profileZBaseOffset);
                     }
-                    var pTopOffset = fi.GetParameter(BuiltInParameter.WALL_TOP_OFFSET);
+                    var pTopOffset = wall.GetParameter(BuiltInParameter.WALL_TOP_OFFSET);
                     if (pTopOffset != null && !pTopOffset.IsReadOnly)
                     {
                         pTopOffset.Set(profileZTopOffset);
                     }
-                    var pUnConnectedHeight = fi.GetParameter(BuiltInParameter.WALL_USER_HEIGHT_PARAM);
+                    var pUnConnectedHeight = wall.GetParameter(BuiltInParameter.WALL_USER_HEIGHT_PARAM);
                     if (pUnConnectedHeight != null && !pUnConnectedHeight.IsReadOnly)
                     {
                         pUnConnectedHeight.Set(unConnectedHeight);
