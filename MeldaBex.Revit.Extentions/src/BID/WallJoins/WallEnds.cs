@@ -358,10 +358,10 @@ namespace MeldaBex.Revit.Extentions.BID.WallJoins
                                 // Fallback for the case where the projection is off-axis. It
                                 // intersects this wall's unbounded axis with the joined wall's
                                 // line and repeats the parallel check. Any failure ends in -1.
-                                Line locationCurve1 = LineUtils.NewLineUnbound(CurveUtils.GetEndPoint(locationCurve.Curve, 0), VectorUtils.GetVector(CurveUtils.GetEndPoint(locationCurve.Curve, 0), CurveUtils.GetEndPoint(locationCurve.Curve, 1)));
+                                Line unboundAxis = LineUtils.NewLineUnbound(CurveUtils.GetEndPoint(locationCurve.Curve, 0), VectorUtils.GetVector(CurveUtils.GetEndPoint(locationCurve.Curve, 0), CurveUtils.GetEndPoint(locationCurve.Curve, 1)));
                                 if (locationCurveJoined.Curve is Line)
                                 {
-                                    ptJoined = IntersectionUtils.GetLinesIntersectionPoint(locationCurve1, (locationCurveJoined.Curve as Line));
+                                    ptJoined = IntersectionUtils.GetLinesIntersectionPoint(unboundAxis, (locationCurveJoined.Curve as Line));
                                     if (ptJoined != null)
                                     {
                                         v = VectorUtils.GetVector(pt, ptJoined);
