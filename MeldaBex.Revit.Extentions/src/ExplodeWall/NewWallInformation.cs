@@ -485,11 +485,11 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
                         #region Solids from another bulets
                         if (geo is Solid solid)
                         {
-                            foreach (var face1 in faces)
+                            foreach (var face in faces)
                             {
                                 foreach (Face f in solid.Faces)
                                 {
-                                    if (IsFacesEqual(face1, f))
+                                    if (IsFacesEqual(face, f))
                                     {
                                         result.Add(f);
                                     }
