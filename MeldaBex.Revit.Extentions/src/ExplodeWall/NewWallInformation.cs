@@ -170,7 +170,7 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
         {
             // Windows, doors, openings and embedded walls are found here and deleted below so they
             // do not cut holes in the side face and the outline read from it is the bare wall.
-            var cccc = originalWall.Wall.FindInserts(true, true, true, true);
+            var insertIds = originalWall.Wall.FindInserts(true, true, true, true);
             CurveArray crvs = new CurveArray();
             profile = new CurveArray();
             // Deleting inserts and clearing sweeps happen inside a sub-transaction that is always
@@ -181,7 +181,7 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
 
             try
             {
-                foreach (var item in cccc)
+                foreach (var item in insertIds)
                 {
                     var el = CollectorUtils.GetElement(commandRunner.UiApp.ActiveUIDocument.Document, item);
                     DocumentUtils.DeleteElement(commandRunner.UiApp.ActiveUIDocument.Document, el);
@@ -246,12 +246,12 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
             }
 
 
-            CurveArray cArr2 = new CurveArray();
+            CurveArray joinedProfile = new CurveArray();
             // The joined segments replace the raw edges only when exactly four remain; otherwise
             // the profile keeps every edge of the loop.
-            if (IsCurveArrayRectangleAndJoinSegments(ref crvs, commandRunner, out cArr2))
+            if (IsCurveArrayRectangleAndJoinSegments(ref crvs, commandRunner, out joinedProfile))
             {
-                profile = cArr2;
+                profile = joinedProfile;
             }
 
 
@@ -326,34 +326,34 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
                     foreach (var item in continius)
                     {
                         Curve current = null;
-                        foreach (var item2 in item)
+                        foreach (var segment in item)
                         {
 
                             if (current == null)
                             {
-                                current = item2;
+                                current = segment;
                             }
-                            else if (CurveUtils.GetEndPoint(current, 1).IsAlmostEqualTo(CurveUtils.GetEndPoint(item2, 0)))
+                            else if (CurveUtils.GetEndPoint(current, 1).IsAlmostEqualTo(CurveUtils.GetEndPoint(segment, 0)))
                             {
 
-                                var v1 = item2.GetVectorOfCurve();
+                                var v1 = segment.GetVectorOfCurve();
                                 var v0 = current.GetVectorOfCurve();
 
                                 if (v1 != null && v0 != null && v1.IsAlmostEqualTo(v0))
                                 {
-                                    current = LineUtils.NewLine(CurveUtils.GetEndPoint(current, 0), CurveUtils.GetEndPoint(item2, 1), true);
+                                    current = LineUtils.NewLine(CurveUtils.GetEndPoint(current, 0), CurveUtils.GetEndPoint(segment, 1), true);
                                 }
                                 else
                                 {
                                     rectangularCurveArr.Append(current);
-                                    current = item2;
+                                    current = segment;
                                 }
                             }
                             else
                             {
                                 rectangularCurveArr.Append(current);
                                 //end of line
-                                current = item2;
+                                current = segment;
                             }
                         }
 
@@ -396,14 +396,14 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
             var result = edgeArrayArray[0];
             foreach (EdgeArray item in edgeArrayArray)
             {
-                double l1 = 0;
+                double loopLength = 0;
                 foreach (Edge itemEdge in item)
                 {
-                    l1 += itemEdge.ApproximateLength;
+                    loopLength += itemEdge.ApproximateLength;
                 }
-                if (l1 > maxLength)
+                if (loopLength > maxLength)
                 {
-                    maxLength = l1;
+                    maxLength = loopLength;
                     result = item;
                 }
             }
@@ -431,11 +431,11 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
                 }
                 else
                 {
-                    foreach (var tee in crv.Tessellate())
+                    foreach (var point in crv.Tessellate())
                     {
-                        if (tee.Z < res)
+                        if (point.Z < res)
                         {
-                            res = tee.Z;
+                            res = point.Z;
                         }
                     }
                 }
@@ -485,11 +485,11 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
                         #region Solids from another bulets
                         if (geo is Solid solid)
                         {
-                            foreach (var face1 in faces)
+                            foreach (var face in faces)
                             {
                                 foreach (Face f in solid.Faces)
                                 {
-                                    if (IsFacesEqual(face1, f))
+                                    if (IsFacesEqual(face, f))
                                     {
                                         result.Add(f);
                                     }
@@ -529,9 +529,9 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
         /// Endpoints are compared with tolerance, start to start and end to end, so a reversed
         /// curve is not equal.
         /// </summary>
-        private static bool IsCurvesEqual(Curve curve, Curve curve_2)
+        private static bool IsCurvesEqual(Curve curve, Curve otherCurve)
         {
-            if (CurveUtils.GetEndPoint(curve, 0).IsAlmostEqualTo(CurveUtils.GetEndPoint(curve_2, 0)) && CurveUtils.GetEndPoint(curve, 1).IsAlmostEqualTo(CurveUtils.GetEndPoint(curve_2, 1)))
+            if (CurveUtils.GetEndPoint(curve, 0).IsAlmostEqualTo(CurveUtils.GetEndPoint(otherCurve, 0)) && CurveUtils.GetEndPoint(curve, 1).IsAlmostEqualTo(CurveUtils.GetEndPoint(otherCurve, 1)))
             {
                 return true;
             }
@@ -556,11 +556,11 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
                 }
                 else
                 {
-                    foreach (var tee in crv.Tessellate())
+                    foreach (var point in crv.Tessellate())
                     {
-                        if (tee.Z > res)
+                        if (point.Z > res)
                         {
-                            res = tee.Z;
+                            res = point.Z;
                         }
                     }
                 }
@@ -573,10 +573,10 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
         /// Only writable parameters outside the exclusion list are stored. The type list is left
         /// empty, and nothing in this class adds to it.
         /// </summary>
-        private void SaveParameters(Wall fi)
+        private void SaveParameters(Wall wall)
         {
             parameters = new List<ParameterInformation>();
-            foreach (Parameter p in fi.ParametersSet())
+            foreach (Parameter p in wall.ParametersSet())
             {
                 if (!p.IsReadOnly && !GlobalSettings.DontCopySuchParameters.Contains(p.Id.IntegerValue))
                 {
@@ -589,14 +589,14 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
         /// <summary>
         /// Restores all the parameter values
         /// </summary>
-        /// <param name="fi">The wall were to restore parameters</param>
-        public void RestoreParameters(Wall fi)
+        /// <param name="wall">The wall were to restore parameters</param>
+        public void RestoreParameters(Wall wall)
         {
-            if (fi.WallType != null)
+            if (wall.WallType != null)
             {
                 foreach (ParameterInformation pri in parametersType)
                 {
-                    pri.RestoreParameterType(fi.WallType);
+                    pri.RestoreParameterType(wall.WallType);
                 }
             }
 
@@ -607,13 +607,13 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
                 // restores them again. Failures here are ignored.
                 try
                 {
-                    string topOffset = LabelUtils.GetLabelFor(BuiltInParameter.WALL_HEIGHT_TYPE);
-                    ParameterInformation pri = parameters.Find(x => x.definition.Name == topOffset);
-                    if (pri != null) pri.RestoreParameter(fi);
+                    string topConstraintName = LabelUtils.GetLabelFor(BuiltInParameter.WALL_HEIGHT_TYPE);
+                    ParameterInformation topConstraint = parameters.Find(x => x.definition.Name == topConstraintName);
+                    if (topConstraint != null) topConstraint.RestoreParameter(wall);
 
-                    string bottomOffset = LabelUtils.GetLabelFor(BuiltInParameter.WALL_BASE_CONSTRAINT);
-                    ParameterInformation pri2 = parameters.Find(x => x.definition.Name == bottomOffset);
-                    if (pri2 != null) pri2.RestoreParameter(fi);
+                    string baseConstraintName = LabelUtils.GetLabelFor(BuiltInParameter.WALL_BASE_CONSTRAINT);
+                    ParameterInformation baseConstraint = parameters.Find(x => x.definition.Name == baseConstraintName);
+                    if (baseConstraint != null) baseConstraint.RestoreParameter(wall);
                 }
                 catch { }
             }
@@ -621,25 +621,25 @@ namespace MeldaBex.Revit.Extentions.ExplodeWall
             #endregion
             foreach (ParameterInformation pri in parameters)
             {
-                pri.RestoreParameter(fi);
+                pri.RestoreParameter(wall);
             }
             // Offsets and height are written only when the wall sits on a non-cyclic curve. Any
             // failure while setting them is ignored.
-            if (!(fi.Location as LocationCurve).Curve.IsCyclic)
+            if (!(wall.Location as LocationCurve).Curve.IsCyclic)
             {
                 try
                 {
-                    var pBaseOffset = fi.GetParameter(BuiltInParameter.WALL_BASE_OFFSET);
+                    var pBaseOffset = wall.GetParameter(BuiltInParameter.WALL_BASE_OFFSET);
                     if (pBaseOffset != null && !pBaseOffset.IsReadOnly)
                     {
                         pBaseOffset.Set(profileZBaseOffset);
                     }
-                    var pTopOffset = fi.GetParameter(BuiltInParameter.WALL_TOP_OFFSET);
+                    var pTopOffset = wall.GetParameter(BuiltInParameter.WALL_TOP_OFFSET);
                     if (pTopOffset != null && !pTopOffset.IsReadOnly)
                     {
                         pTopOffset.Set(profileZTopOffset);
                     }
-                    var pUnConnectedHeight = fi.GetParameter(BuiltInParameter.WALL_USER_HEIGHT_PARAM);
+                    var pUnConnectedHeight = wall.GetParameter(BuiltInParameter.WALL_USER_HEIGHT_PARAM);
                     if (pUnConnectedHeight != null && !pUnConnectedHeight.IsReadOnly)
                     {
                         pUnConnectedHeight.Set(unConnectedHeight);
