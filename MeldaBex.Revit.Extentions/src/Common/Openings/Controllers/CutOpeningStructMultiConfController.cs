@@ -34,7 +34,7 @@ namespace MeldaBex.Revit.Extentions.Common.Openings.Controllers
             {
                 if (refreshCallback != null)
                 {
-                    refreshCallback(""); ;
+                    refreshCallback("");
                 }
                 // Sort and filter are re-applied only when the browser has both a configuration
                 // controller and a sort-filter controller.
